@@ -1,0 +1,74 @@
+namespace Galtarix.OmniPageCSDK.IproPlus
+{
+    using System;
+    using System.Runtime.InteropServices;
+
+    /// <summary>
+    /// Defines the EngineMarshaler class.
+    /// </summary>
+    public class EngineMarshaler : ICustomMarshaler
+    {
+        /// <summary>
+        /// Private static object that stores an instance of the EngineMarshaler class.
+        /// </summary>
+        private static EngineMarshaler marshaler;
+
+        /// <summary>
+        /// The Constructor for EngineMarshaler
+        /// </summary>
+        public EngineMarshaler()
+        {
+        }
+
+        /// <summary>
+        /// Performs necessary cleanup of the managed data when the ICustomMarshaler instance is no longer needed.
+        /// </summary>
+        /// <param name="ManagedObj">The managed object to be destroyed.</param>
+        [System.Security.SecuritySafeCritical]
+        public void CleanUpManagedData(object ManagedObj)
+        {
+        }
+
+        /// <summary>
+        ///  Returns the size of the native data to be marshaled.
+        /// </summary>
+        /// <returns>Size of native data</returns>
+        [System.Security.SecuritySafeCritical]
+        public int GetNativeDataSize()
+        {
+            return (-1);
+        }
+
+        /// <summary>
+        /// Converts unmanaged data to managed data.
+        /// </summary>
+        /// <param name="pNativeData">Pointer to native data</param>
+        /// <returns>Reference to marshaled object</returns>
+        [System.Security.SecuritySafeCritical]
+        public object MarshalNativeToManaged(IntPtr pNativeData)
+        {
+            if (pNativeData == IntPtr.Zero) return null;
+            else return new Engine(pNativeData, true);
+        }
+
+        /// <summary>
+        /// Creates the static instance of this class.
+        /// </summary>
+        /// <param name="cookie">Modifies the actions of the marshaler instance.</param>
+        /// <returns>An instance of the EngineMarshaler class.</returns>
+        [System.Security.SecuritySafeCritical]
+        public static ICustomMarshaler GetInstance(string cookie)
+        {
+            // If the marshaler object doesn't exist, create it.
+            if (marshaler == null)
+            {
+                return marshaler = new EngineMarshaler();
+            }
+            else
+            {
+                // Return the stored instance of the marshaler object.
+                return marshaler;
+            }
+        }
+    }
+}
