@@ -32,7 +32,7 @@ namespace Galtarix.OmniPageCSDK.Tests.NativeMarshalers
             Assert.Equal(new[] { "a.xml", "b 😀.xml" }, Cross(marshaler, new[] { "a.xml", "b 😀.xml" }));
             int[][] errors = { new[] { 5, 6 }, new[] { 7 } };
             Assert.Equal(errors, Assert.IsType<int[][]>(Cross(marshaler, errors)));
-            string[][,] descriptions = { new string[,] { { "message", "operation", "file" }, { "m2", "o2", "f2" } } };
+            string[][,] descriptions = { new string[,] { { "message", "operation", "file" }, { "m2", "o2", "f2" } }, null };
             string[][,] back = Assert.IsType<string[][,]>(Cross(marshaler, descriptions));
             Assert.Equal(descriptions[0], back[0]);
             Assert.Equal("o2", back[0][1, 1]);

@@ -9,7 +9,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.OCRServer
 		internal static Guid clsid = new Guid("B2AEB82F-9C42-44D6-AC60-E9D158481675");
 		internal static Guid iid = new Guid("2E16EFA7-8AB2-4495-AD64-7F6778277A0E");
 
-		internal static VTable vtable = new VTable();
+		internal VTable vtable = new VTable();
 
 		internal DoneHandler pDoneHandler;
 
@@ -141,7 +141,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.OCRServer
 		internal delegate int CPUUsageDelegate([In] IntPtr ptr, [In] long CPUUsage);
 
 		public delegate void DoneHandler(string ID, int StartError, int[] StartErrors, int[][] RuntimeErrors,
-			string[,][] RuntimeErrorDescriptions, string[] ResponseXMLFiles);
+			string[][,] RuntimeErrorDescriptions, string[] ResponseXMLFiles);
 
 		internal delegate int LogDelegate([In] IntPtr ptr, [In] short Log);
 

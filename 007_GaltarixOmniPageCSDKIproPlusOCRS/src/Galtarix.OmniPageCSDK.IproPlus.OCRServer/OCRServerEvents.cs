@@ -23,7 +23,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.OCRServer
 			int[][] RuntimeErrors, [In] [MarshalAs(UnmanagedType.CustomMarshaler,
 				                         MarshalType =
 					                         "Galtarix.OmniPageCSDK.IproPlus.NativeMarshalers.NativeSafeArrayMarshaler, Galtarix.OmniPageCSDK.NETCore.IproPlus.NativeMarshalers, Version=21.1.0.0, Culture=neutral, PublicKeyToken=60828db85fc49b42")]
-			string[,][] RuntimeErrorDescriptions, [In] [MarshalAs(UnmanagedType.CustomMarshaler,
+			string[][,] RuntimeErrorDescriptions, [In] [MarshalAs(UnmanagedType.CustomMarshaler,
 				                                      MarshalType =
 					                                      "Galtarix.OmniPageCSDK.IproPlus.NativeMarshalers.NativeSafeArrayMarshaler, Galtarix.OmniPageCSDK.NETCore.IproPlus.NativeMarshalers, Version=21.1.0.0, Culture=neutral, PublicKeyToken=60828db85fc49b42")]
 			string[] ResponseXMLFiles)
@@ -93,7 +93,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.OCRServer
 			int[][] RuntimeErrors, [In] [MarshalAs(UnmanagedType.CustomMarshaler,
 				                         MarshalType =
 					                         "Galtarix.OmniPageCSDK.IproPlus.NativeMarshalers.NativeSafeArrayMarshaler, Galtarix.OmniPageCSDK.NETCore.IproPlus.NativeMarshalers, Version=21.1.0.0, Culture=neutral, PublicKeyToken=60828db85fc49b42")]
-			string[,][] RuntimeErrorDescriptions,
+			string[][,] RuntimeErrorDescriptions,
 			[In] [MarshalAs(UnmanagedType.CustomMarshaler,
 				MarshalType =
 					"Galtarix.OmniPageCSDK.IproPlus.NativeMarshalers.NativeSafeArrayMarshaler, Galtarix.OmniPageCSDK.NETCore.IproPlus.NativeMarshalers, Version=21.1.0.0, Culture=neutral, PublicKeyToken=60828db85fc49b42")]

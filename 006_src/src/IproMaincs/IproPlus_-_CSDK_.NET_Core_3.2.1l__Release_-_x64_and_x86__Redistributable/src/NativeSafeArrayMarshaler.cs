@@ -154,8 +154,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus.NativeMarshalers {
                     elements[i] = vt == VARENUM.VT_RECORD ? Marshal.PtrToStructure(pData + i * size, type) : Marshal.PtrToStructure<Variant>(pData + i * size).ToObject();
                 }
                 // an array of arrays gets the element type that all its items share
-                if (vt == VARENUM.VT_VARIANT && elements.Length > 0 && elements.All(e => e != null && e.GetType() == elements[0].GetType())) {
-                    type = elements[0].GetType();
+                Type[] types = elements.Where(e => e != null).Select(e => e.GetType()).Distinct().ToArray();
+                if (vt == VARENUM.VT_VARIANT && types.Length == 1) {
+                    type = types[0];
                 }
                 global::System.Array res = global::System.Array.CreateInstance(type, bounds);
                 int[] index = new int[bounds.Length];
