@@ -30,6 +30,19 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         }
 
         /// <summary>
+        /// Releases the interface pointer that MarshalManagedToNative handed out.
+        /// </summary>
+        /// <param name="pNativeData">Pointer to native data</param>
+        [System.Security.SecuritySafeCritical]
+        public void CleanUpNativeData(IntPtr pNativeData)
+        {
+            if (pNativeData == IntPtr.Zero) return;
+            VTable vtable = new VTable();
+            vtable.Initialize(pNativeData, false);
+            vtable.pRelease(pNativeData);
+        }
+
+        /// <summary>
         ///  Returns the size of the native data to be marshaled.
         /// </summary>
         /// <returns>Size of native data</returns>
@@ -49,6 +62,20 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             if (pNativeData == IntPtr.Zero) return null;
             else return new Engine(pNativeData, true);
+        }
+
+        /// <summary>
+        /// Converts managed data to unmanaged data.
+        /// </summary>
+        /// <param name="ManagedObj">The managed object to be converted.</param>
+        /// <returns>The object's interface pointer, AddRef'ed</returns>
+        [System.Security.SecuritySafeCritical]
+        public IntPtr MarshalManagedToNative(object ManagedObj)
+        {
+            Engine obj = ManagedObj as Engine;
+            if (obj == null || obj.pInterface == IntPtr.Zero) return IntPtr.Zero;
+            obj.vtable.pAddRef(obj.pInterface);
+            return obj.pInterface;
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Runtime.Versioning;
-using SECNATIVECOMAPILib;
 namespace Galtarix.OmniPageCSDK.IproPlus
 {
     public class Character : CoClass

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Security;
 using System.Runtime.Versioning;
-using SECNATIVECOMAPILib;
 using System.Collections;
 using System.Collections.Generic;
 namespace Galtarix.OmniPageCSDK.IproPlus

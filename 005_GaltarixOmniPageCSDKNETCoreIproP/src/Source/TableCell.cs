@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Security;
-using Galtarix.OmniPageCSDK.Graphics;
 
 namespace Galtarix.OmniPageCSDK.IproPlus
 {

@@ -137,7 +137,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         /// Delegate for the OCRZone.GetFilter COM method.
         /// </summary>
         [EditorBrowsable( EditorBrowsableState.Never )]
-        internal delegate Int32 GetFilterDelegate( [In] IntPtr pInterface, [MarshalAs(UnmanagedType.Struct)] out CHR_FILTER Filter );
+        internal delegate Int32 GetFilterDelegate( [In] IntPtr pInterface, [MarshalAs(UnmanagedType.I4)] out CHR_FILTER Filter );
         /// <summary>
         /// Static method of the associated COM delegate.
         /// </summary>

@@ -1,7 +1,6 @@
 using global::System;
 using global::System.Runtime.InteropServices;
 using global::System.Runtime.CompilerServices;
-using Galtarix.OmniPageCSDK.Interop.Implementation;
 using System.CodeDom.Compiler;
 using System.ComponentModel;
 using Galtarix.OmniPageCSDK.IproPlus.NativeMarshalers;

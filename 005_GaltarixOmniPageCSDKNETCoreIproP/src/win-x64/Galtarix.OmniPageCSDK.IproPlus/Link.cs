@@ -106,7 +106,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			)
 		{
 			 IStream imImg;
-			Marshal.ThrowExceptionForHR(pImage(pInterface, Large ? (Int16)-1 : (Int16)0,out imImg));
+			Marshal.ThrowExceptionForHR(pImage(pInterface, Large ? (Int16)(-1) : (Int16)0,out imImg));
 			return imImg;
 		}
 
