@@ -33,7 +33,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             {
                 string format = null;
 
-                CSDKException.Check(RecAPIPlus.RecGetOutputFormat(settings.settingID, ref format), true);
+                CSDKException.Check(RecAPIPlus.RecGetOutputFormat(settings.settingID, out format), true);
 
                 return format;
             }
@@ -55,7 +55,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             {
                 string[] names = null;
 
-                CSDKException.Check(RecAPIPlus.RecGetAllOutputFormats(ref names), true);
+                CSDKException.Check(RecAPIPlus.RecGetAllOutputFormats(out names), true);
 
                 return names;
             }
@@ -86,7 +86,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             {
                 OUTPUTLEVEL output = OUTPUTLEVEL.OUTLEVEL_ADVANCED;
 
-                CSDKException.Check(RecAPIPlus.RecGetOutputLevel(settings.settingID, ref output), true);
+                CSDKException.Check(RecAPIPlus.RecGetOutputLevel(settings.settingID, out output), true);
 
                 return output;
             }
@@ -105,7 +105,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             {
                 IntPtr item = IntPtr.Zero;
 
-                CSDKException.Check(RecAPIPlus.RecGetOutputSettingsHandle(settings.settingID, ref item), true);
+                CSDKException.Check(RecAPIPlus.RecGetOutputSettingsHandle(settings.settingID, out item), true);
 
                 return new SettingNode(item, settings.settingID);
             }

@@ -44,7 +44,7 @@ namespace Galtarix.OmniPageCSDK.Objects
         }
 
         [SecuritySafeCritical]
-        static void Push(Page page)
+        internal static void Push(Page page)
         {
             Monitor.Enter(listPages);
 

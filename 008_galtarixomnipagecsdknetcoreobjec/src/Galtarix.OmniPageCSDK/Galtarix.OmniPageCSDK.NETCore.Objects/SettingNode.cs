@@ -36,7 +36,7 @@ namespace Galtarix.OmniPageCSDK.Objects
 		internal SettingNode(IntPtr hsetting, int sid)
 		{
             name = "";            
-            CSDKException.Check(RecAPI.kRecSettingGetName(hsetting, ref name));
+            CSDKException.Check(RecAPI.kRecSettingGetName(hsetting, out name));
 			this.settingID = sid;
 		}
 
@@ -53,8 +53,8 @@ namespace Galtarix.OmniPageCSDK.Objects
             this.name = "";
             IntPtr handle = IntPtr.Zero;
 
-            CSDKException.Check(RecAPI.kRecSettingCreateInt(ref handle, STSTYPES.kRecSTSInt, parent.SettingHandle, name, flags, defvalue, null));
-            CSDKException.Check(RecAPI.kRecSettingGetName(handle, ref this.name));
+            CSDKException.Check(RecAPI.kRecSettingCreateInt(out handle, STSTYPES.kRecSTSInt, parent.SettingHandle, name, flags, defvalue, null));
+            CSDKException.Check(RecAPI.kRecSettingGetName(handle, out this.name));
 
 			this.settingID = parent.settingID;
 		}
@@ -72,8 +72,8 @@ namespace Galtarix.OmniPageCSDK.Objects
             this.name = "";
             IntPtr handle = IntPtr.Zero;
 
-            CSDKException.Check(RecAPI.kRecSettingCreateInt(ref handle, STSTYPES.kRecSTSBool, parent.SettingHandle, name, flags, defvalue ? 1 : 0, null));
-            CSDKException.Check(RecAPI.kRecSettingGetName(handle, ref this.name));
+            CSDKException.Check(RecAPI.kRecSettingCreateInt(out handle, STSTYPES.kRecSTSBool, parent.SettingHandle, name, flags, defvalue ? 1 : 0, null));
+            CSDKException.Check(RecAPI.kRecSettingGetName(handle, out this.name));
 
 			this.settingID = parent.settingID;
 		}
@@ -92,7 +92,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             IntPtr handle = IntPtr.Zero;
 
             CSDKException.Check(RecAPI.kRecSettingCreateDouble(ref handle, parent.SettingHandle, name, flags, defvalue));
-            CSDKException.Check(RecAPI.kRecSettingGetName(handle, ref this.name));
+            CSDKException.Check(RecAPI.kRecSettingGetName(handle, out this.name));
 
 			this.settingID = parent.settingID;
 		}
@@ -119,7 +119,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             {
                 CSDKException.Check(RecAPI.kRecSettingCreateString(ref handle, parent.SettingHandle, name, flags, defvalue));
             }
-            CSDKException.Check(RecAPI.kRecSettingGetName(handle, ref this.name));
+            CSDKException.Check(RecAPI.kRecSettingGetName(handle, out this.name));
 
 			this.settingID = parent.settingID;
 		}
@@ -147,8 +147,8 @@ namespace Galtarix.OmniPageCSDK.Objects
                 enums[i].id = val.ToString();
             }
 
-            CSDKException.Check(RecAPI.kRecSettingCreateInt(ref handle, STSTYPES.kRecSTSEnum, parent.SettingHandle, name, flags, Convert.ToInt32(defvalue), enums));
-            CSDKException.Check(RecAPI.kRecSettingGetName(handle, ref this.name));
+            CSDKException.Check(RecAPI.kRecSettingCreateInt(out handle, STSTYPES.kRecSTSEnum, parent.SettingHandle, name, flags, Convert.ToInt32(defvalue), enums));
+            CSDKException.Check(RecAPI.kRecSettingGetName(handle, out this.name));
 
 			this.settingID = parent.settingID;
 		}
@@ -167,7 +167,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             IntPtr handle = IntPtr.Zero;
 
             CSDKException.Check(RecAPI.kRecSettingCreateIntArray(ref handle, STSTYPES.kRecSTSIntArray, parent.SettingHandle, name, flags, defvalues, null));
-            CSDKException.Check(RecAPI.kRecSettingGetName(handle, ref this.name));
+            CSDKException.Check(RecAPI.kRecSettingGetName(handle, out this.name));
 
 			this.settingID = parent.settingID;
 		}
@@ -186,7 +186,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             IntPtr handle = IntPtr.Zero;
 
             CSDKException.Check(RecAPI.kRecSettingCreateIntArray(ref handle, STSTYPES.kRecSTSBoolArray, parent.SettingHandle, name, flags, defvalues.Select(element => element ? 1 : 0).ToArray(), null));
-            CSDKException.Check(RecAPI.kRecSettingGetName(handle, ref this.name));
+            CSDKException.Check(RecAPI.kRecSettingGetName(handle, out this.name));
 
 			this.settingID = parent.settingID;
 		}
@@ -204,8 +204,8 @@ namespace Galtarix.OmniPageCSDK.Objects
             this.name = "";
             IntPtr handle = IntPtr.Zero;
 
-            CSDKException.Check(RecAPI.kRecSettingCreateDoubleArray(ref handle, parent.SettingHandle, name, flags, defvalues));
-            CSDKException.Check(RecAPI.kRecSettingGetName(handle, ref this.name));
+            CSDKException.Check(RecAPI.kRecSettingCreateDoubleArray(out handle, parent.SettingHandle, name, flags, defvalues));
+            CSDKException.Check(RecAPI.kRecSettingGetName(handle, out this.name));
 
 			this.settingID = parent.settingID;
 		}
@@ -234,7 +234,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             }
 
             CSDKException.Check(RecAPI.kRecSettingCreateIntArray(ref handle, STSTYPES.kRecSTSEnumArray, parent.SettingHandle, name, flags, defvalues.Select(element => (int)(object)element).ToArray(), enums));
-            CSDKException.Check(RecAPI.kRecSettingGetName(handle, ref this.name));
+            CSDKException.Check(RecAPI.kRecSettingGetName(handle, out this.name));
 
 			this.settingID = parent.settingID;
 		}
@@ -264,7 +264,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             }
 
             CSDKException.Check(RecAPI.kRecSettingCreateIntArray(ref handle, STSTYPES.kRecSTSBoolSet, parent.SettingHandle, name, flags, defvalues.Select(element => element ? 1 : 0).ToArray(), enums));
-            CSDKException.Check(RecAPI.kRecSettingGetName(handle, ref this.name));
+            CSDKException.Check(RecAPI.kRecSettingGetName(handle, out this.name));
 
             this.settingID = parent.settingID;
 		}
@@ -275,7 +275,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             get 
             {
                 IntPtr handle = IntPtr.Zero;
-                CSDKException.Check(RecAPI.kRecSettingGetHandle(this.name, ref handle));
+                CSDKException.Check(RecAPI.kRecSettingGetHandle(this.name, out handle));
                 return handle;
             }
         }
@@ -345,7 +345,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             {
                 string name = null;
 
-                CSDKException.Check(RecAPI.kRecSettingGetName(this.SettingHandle, ref name));
+                CSDKException.Check(RecAPI.kRecSettingGetName(this.SettingHandle, out name));
                 return name;
             }
 
@@ -381,7 +381,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             get
             {
                 IntPtr handle = IntPtr.Zero;
-                CSDKException.Check(RecAPI.kRecSettingGetHandle(this.SettingHandle, name , ref handle));
+                CSDKException.Check(RecAPI.kRecSettingGetHandle(this.SettingHandle, name , out handle));
                 return new SettingNode(handle, this.settingID);
             }
         }
@@ -476,7 +476,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             get
             {
                 String value = null;
-                CSDKException.Check(RecAPI.kRecSettingGetSymbolic(this.settingID, this.SettingHandle, ref value));
+                CSDKException.Check(RecAPI.kRecSettingGetSymbolic(this.settingID, this.SettingHandle, out value));
                 return value;
             }
         }
@@ -598,9 +598,9 @@ namespace Galtarix.OmniPageCSDK.Objects
                 String value = null;
                 
                 if (Type == STSTYPES.kRecSTSString)
-                    CSDKException.Check(RecAPI.kRecSettingGetString(this.settingID, this.SettingHandle, ref value));
+                    CSDKException.Check(RecAPI.kRecSettingGetString(this.settingID, this.SettingHandle, out value));
                 else
-                    CSDKException.Check(RecAPI.kRecSettingGetUString(this.settingID, this.SettingHandle, ref value));
+                    CSDKException.Check(RecAPI.kRecSettingGetUString(this.settingID, this.SettingHandle, out value));
 
                 return value;
             }
@@ -625,9 +625,9 @@ namespace Galtarix.OmniPageCSDK.Objects
                 String value = null;
 
                 if (Type == STSTYPES.kRecSTSString)
-                    CSDKException.Check(RecAPI.kRecSettingGetStringDefault(this.SettingHandle, ref value));
+                    CSDKException.Check(RecAPI.kRecSettingGetStringDefault(this.SettingHandle, out value));
                 else
-                    CSDKException.Check(RecAPI.kRecSettingGetUStringDefault(this.SettingHandle, ref value));
+                    CSDKException.Check(RecAPI.kRecSettingGetUStringDefault(this.SettingHandle, out value));
 
                 return value;
             }
@@ -654,7 +654,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             get
             {
                 Int32[] value = null;
-                CSDKException.Check(RecAPI.kRecSettingGetIntArray(this.settingID, this.SettingHandle, ref value));
+                CSDKException.Check(RecAPI.kRecSettingGetIntArray(this.settingID, this.SettingHandle, out value));
                 return value;
             }
             [SecuritySafeCritical]
@@ -673,7 +673,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             get
             {
                 Int32[] value = null;
-                CSDKException.Check(RecAPI.kRecSettingGetIntArrayDefault(this.SettingHandle, ref value));
+                CSDKException.Check(RecAPI.kRecSettingGetIntArrayDefault(this.SettingHandle, out value));
                 return value;
             }          
         }
@@ -687,7 +687,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             get
             {
                 Int32[] ints = null;
-                CSDKException.Check(RecAPI.kRecSettingGetIntArray(this.settingID, this.SettingHandle, ref ints));
+                CSDKException.Check(RecAPI.kRecSettingGetIntArray(this.settingID, this.SettingHandle, out ints));
                 return ints.Select(element => element == 0 ? false : true).ToArray();
             }
             [SecuritySafeCritical]
@@ -706,7 +706,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             get
             {
                 Int32[] ints = null;
-                CSDKException.Check(RecAPI.kRecSettingGetIntArrayDefault(this.SettingHandle, ref ints));
+                CSDKException.Check(RecAPI.kRecSettingGetIntArrayDefault(this.SettingHandle, out ints));
                 return ints.Select(element => element == 0 ? false : true).ToArray();
             }          
         }
@@ -720,7 +720,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             get
             {
                 Double[] value = null;
-                CSDKException.Check(RecAPI.kRecSettingGetDoubleArray(this.settingID, this.SettingHandle, ref value));
+                CSDKException.Check(RecAPI.kRecSettingGetDoubleArray(this.settingID, this.SettingHandle, out value));
                 return value;
             }
             [SecuritySafeCritical]
@@ -739,7 +739,7 @@ namespace Galtarix.OmniPageCSDK.Objects
             get
             {
                 double[] value = null;
-                CSDKException.Check(RecAPI.kRecSettingGetDoubleArrayDefault(this.SettingHandle, ref value));
+                CSDKException.Check(RecAPI.kRecSettingGetDoubleArrayDefault(this.SettingHandle, out value));
                 return value;
             }
         }
@@ -873,7 +873,7 @@ namespace Galtarix.OmniPageCSDK.Objects
                 get
                 {
                     int size = 0;
-                    CSDKException.Check(RecAPI.kRecSettingGetSizeOfArray(parent.SettingHandle, ref size));
+                    CSDKException.Check(RecAPI.kRecSettingGetSizeOfArray(parent.SettingHandle, out size));
                     return size;
                 }
             }
@@ -1179,7 +1179,7 @@ namespace Galtarix.OmniPageCSDK.Objects
 				get
                 {
                     SEnumTypeElement enumElement = new SEnumTypeElement();
-                    CSDKException.Check(RecAPI.kRecSettingGetEnumElement(parent.SettingHandle, index, ref enumElement.id, ref enumElement.val));
+                    CSDKException.Check(RecAPI.kRecSettingGetEnumElement(parent.SettingHandle, index, out enumElement.id, out enumElement.val));
                     return enumElement;
                 }
             }

@@ -199,7 +199,7 @@ namespace Galtarix.OmniPageCSDK.CAPI
         public static RECERR kRecGetAutoBarTypes(Int32 sid, out BAR_ENA[] pBarEna)
         {
             pBarEna = new BAR_ENA[41];
-            return _kRecSetBarTypes(sid, pBarEna);
+            return _kRecGetAutoBarTypes(sid, pBarEna);
         }
 
         public static RECERR kRecGetAllScanners(out String[] pScanners)
@@ -638,11 +638,11 @@ namespace Galtarix.OmniPageCSDK.CAPI
         /// reserved. do not use.
         public static readonly Char UNICODE_MISSING = '\uFFFF';
 
-        private static ConcurrentDictionary<IntPtr, Dictionary<CHECKWORD_CB.CallBackDelegate, bool>> checkWordCallBacks =
+        internal static ConcurrentDictionary<IntPtr, Dictionary<CHECKWORD_CB.CallBackDelegate, bool>> checkWordCallBacks =
            new ConcurrentDictionary<IntPtr, Dictionary<CHECKWORD_CB.CallBackDelegate, bool>>();
 
         static IStreamAPI g_StreamAPI = null;
-        private static ConcurrentDictionary<Int32, PROGMON_CB.CallBackDelegate> progressMonitors =
+        internal static ConcurrentDictionary<Int32, PROGMON_CB.CallBackDelegate> progressMonitors =
             new ConcurrentDictionary<Int32, PROGMON_CB.CallBackDelegate>();
 
     }

@@ -147,6 +147,50 @@ namespace Galtarix.OmniPageCSDK.CAPI
         [DllImport(RECAPIPLUSDLL, EntryPoint = "RecGetRPPErrorList", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         private static extern RECERR _RecGetRPPErrorList(ref IntPtr rppErrs);
 
+        public static RECERR RecProcessPagesEx(int sid, String pDocFile, String[] pImageFiles, ONETOUCH_CB callback)
+        {
+            IntPtr[] imageFiles = ToNative(pImageFiles);
+            try
+            {
+                using (callback)
+                {
+                    ONETOUCH_CB.CallBackDelegate callbackDel = null;
+                    if (callback != null)
+                        callbackDel = callback.OneTouchCallBack;
+                    return _RecProcessPagesEx(sid, pDocFile, imageFiles, callbackDel, IntPtr.Zero);
+                }
+            }
+            finally
+            {
+                FreeNative(imageFiles);
+            }
+        }
+
+        // the list holds the count of image files of the last RecProcessPagesEx, then the result of each
+        public static RECERR RecGetRPPErrorList(out RECERR[] rppErrs)
+        {
+            IntPtr list = IntPtr.Zero;
+            RECERR rc = _RecGetRPPErrorList(ref list);
+            rppErrs = new RECERR[list == IntPtr.Zero ? 0 : Marshal.ReadInt32(list)];
+            for (int i = 0; i < rppErrs.Length; i++)
+                rppErrs[i] = (RECERR)Marshal.ReadInt32(list, 4 * (i + 1));
+            return rc;
+        }
+
+        static IntPtr[] ToNative(String[] strings)
+        {
+            IntPtr[] list = new IntPtr[strings.Length + 1];
+            for (int i = 0; i < strings.Length; i++)
+                list[i] = Marshal.StringToHGlobalUni(strings[i]);
+            return list;
+        }
+
+        static void FreeNative(IntPtr[] list)
+        {
+            foreach (IntPtr p in list)
+                Marshal.FreeHGlobal(p);
+        }
+
         [DllImport(RECAPIPLUSDLL, EntryPoint = "RecExecuteWorkflowW", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
         public static extern RECERR RecExecuteWorkflow(int sid, string workflowFilename);
 
@@ -255,6 +299,20 @@ namespace Galtarix.OmniPageCSDK.CAPI
             IntPtr[] wordlist, FindTextFlags flags, int wordEnvLen, out IntPtr hFt,
             [Out] FoundText ft);
         
+        public static RECERR RecFindTextFirst(IntPtr hDoc, int page, int position, String[] wordlist, FindTextFlags flags, int wordEnvLen, out IntPtr hFt, out FoundText ft)
+        {
+            IntPtr[] words = ToNative(wordlist);
+            try
+            {
+                ft = new FoundText();
+                return _RecFindTextFirst(hDoc, page, position, words, flags, wordEnvLen, out hFt, ft);
+            }
+            finally
+            {
+                FreeNative(words);
+            }
+        }
+
         [DllImport(RECAPIPLUSDLL, EntryPoint = "RecFindTextNext", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
         private static extern RECERR _RecFindTextNext(IntPtr hFt, [Out] FoundText ft);
         
@@ -285,6 +343,33 @@ namespace Galtarix.OmniPageCSDK.CAPI
 
         [DllImport(RECAPIPLUSDLL, EntryPoint = "RecProcessFormPagesTemplateW", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
         private static extern RECERR _RecProcessFormPagesTemplate(int sid, IntPtr[] inputFormTemplFiles, IntPtr[] inputFormFiles, String outputDTXTFile);
+
+        public static RECERR RecProcessFormPagesPDF(int sid, String sampleFormFile, String pageRange, String[] inputFormFiles, String outputDTXTFile)
+        {
+            IntPtr[] inputs = ToNative(inputFormFiles);
+            try
+            {
+                return _RecProcessFormPagesPDF(sid, sampleFormFile, pageRange, inputs, outputDTXTFile);
+            }
+            finally
+            {
+                FreeNative(inputs);
+            }
+        }
+
+        public static RECERR RecProcessFormPagesTemplate(int sid, String[] inputFormTemplFiles, String[] inputFormFiles, String outputDTXTFile)
+        {
+            IntPtr[] templates = ToNative(inputFormTemplFiles), inputs = ToNative(inputFormFiles);
+            try
+            {
+                return _RecProcessFormPagesTemplate(sid, templates, inputs, outputDTXTFile);
+            }
+            finally
+            {
+                FreeNative(templates);
+                FreeNative(inputs);
+            }
+        }
 
         #endregion
 

@@ -355,11 +355,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 
    public enum RSDPP:int
    {
+      PP_A4 = 0,
+      PP_LETTER = 1
    }
 
 
    public enum RSDPS:int
    {
+      PS_FLATBED = 0
    }
 
 
@@ -431,16 +434,23 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 
    public enum WFEXEC_STATE:int
    {
+      WFEXEC_READY = 0,
+      WFEXEC_RUNNING = 1,
+      WFEXEC_FINISHED = 2,
+      WFEXEC_FAILED = 3
    }
 
 
    public enum WFORIGIN:int
    {
+      WFORIGIN_NEW = 0,
+      WFORIGIN_FILE = 1
    }
 
 
    public enum WFPROCMODE:int
    {
+      WFPM_NORMAL = 0
    }
 
 
@@ -454,6 +464,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 
    public enum WFSTEP_TYPE:int
    {
+      WFSTEP_LOAD = 0,
+      WFSTEP_OCR = 1,
+      WFSTEP_EXPORT = 2
    }
 
 

@@ -1,0 +1,701 @@
+/* Stand-in for the native IproPlus engine: export (job IP-12): Converters, Converter, ConverterProperty,
+ * ConverterEnumValues, ConverterEnumValue, and ConvertResults, which writes the recognised text as plain text
+ * or HTML with the converter's settings. */
+#include <iconv.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include "page.h"
+
+static IID IID_IConvertersEvents;
+
+__attribute__((constructor)) static void converters_iids(void)
+{
+	guid_parse("35577398-E1CA-4044-AC04-AB187122A3DC", &IID_IConvertersEvents);
+}
+
+/* the converters and their properties: name, type, default, the enum's value names ("|"-separated) */
+typedef struct { const char *name; int32_t type; const char *def, *values; } PropDef;
+static const PropDef text_props[] = {
+	{ "PageBreak", PT_BOOL, "0", NULL },
+	{ "LineEnding", PT_ENUM, "0", "LF|CRLF" },
+	{ "Encoding", PT_ENUM, "0", "UTF-8|UTF-16LE|ISO-8859-1" },
+	{ NULL, 0, NULL, NULL } };
+static const PropDef html_props[] = {
+	{ "Title", PT_STRING, "", NULL },
+	{ "PageBreak", PT_BOOL, "-1", NULL },
+	{ NULL, 0, NULL, NULL } };
+static const struct { const char *name, *display, *ext; const PropDef *props; } kinds[] = {
+	{ "Text", "Plain text", "txt", text_props },
+	{ "HTML", "HTML page", "html", html_props } };
+
+typedef struct Converter Converter;
+
+typedef struct {
+	Object base;
+	Converter *conv;      /* not referenced: the converter holds its properties */
+	const PropDef *def;
+	VARIANT value;
+} Property;
+
+struct Converter {
+	Collection c;         /* the properties */
+	int kind;
+	char *name;
+	Converter *parent;    /* referenced, for clones */
+	int32_t file_option, level;
+};
+
+typedef struct {
+	Object base;
+	int32_t value;
+	char *name;
+} EnumValue;
+
+static const ClassInfo property_class, converter_class, enum_value_class, enum_values_class;
+
+static void prop_default(Property *p)
+{
+	VariantClear(&p->value);
+	if (p->def->type == PT_STRING)
+		variant_set_str(&p->value, p->def->def);
+	else if (p->def->type == PT_BOOL) {
+		p->value.vt = VT_BOOL;
+		p->value.boolVal = (VARIANT_BOOL)atoi(p->def->def);
+	} else
+		variant_set_int(&p->value, atoi(p->def->def));
+}
+
+static int32_t prop_int(Converter *c, const char *name)
+{
+	int32_t v = 0;
+	for (int i = 0; i < c->c.count; i++)
+		if (strcmp(((Property *)c->c.items[i])->def->name, name) == 0)
+			variant_int(&((Property *)c->c.items[i])->value, &v);
+	return v;
+}
+
+static char *prop_str(Converter *c, const char *name)
+{
+	for (int i = 0; i < c->c.count; i++)
+		if (strcmp(((Property *)c->c.items[i])->def->name, name) == 0)
+			return variant_str(&((Property *)c->c.items[i])->value);
+	return str_dup("");
+}
+
+/* value names of an enum property; count returned */
+static int enum_names(const PropDef *d, char names[][32])
+{
+	int n = 0;
+	for (const char *s = d->values; s && *s && n < 8; n++) {
+		size_t len = strcspn(s, "|");
+		snprintf(names[n], 32, "%.*s", (int)len, s);
+		s += len + (s[len] == '|');
+	}
+	return n;
+}
+
+static HRESULT prop_set(Property *p, const VARIANT *v)
+{
+	int32_t i;
+	char *s, names[8][32];
+	VARIANT nv = { 0 };
+	if (p->def->type == PT_STRING) {
+		if (!(s = variant_str(v)))
+			return IPRO_E_PARAMETER;
+		variant_set_str(&nv, s);
+		free(s);
+	} else if (p->def->type == PT_ENUM && (s = variant_str(v))) {   /* an enum value by name */
+		int n = enum_names(p->def, names), k;
+		for (k = 0; k < n && strcmp(names[k], s) != 0; k++)
+			;
+		free(s);
+		if (k == n)
+			return IPRO_E_PARAMETER;
+		variant_set_int(&nv, k);
+	} else if (!variant_int(v, &i) || (p->def->type == PT_ENUM && (i < 0 || i >= enum_names(p->def, names))))
+		return IPRO_E_PARAMETER;
+	else if (p->def->type == PT_BOOL) {
+		nv.vt = VT_BOOL;
+		nv.boolVal = i ? VARIANT_TRUE : VARIANT_FALSE;
+	} else
+		variant_set_int(&nv, i);
+	VariantClear(&p->value);
+	p->value = nv;
+	return S_OK;
+}
+
+/* ---- ConverterEnumValues / ConverterEnumValue ---- */
+
+static void enum_value_destroy(Object *o)
+{
+	free(((EnumValue *)o)->name);
+}
+
+static HRESULT ev_GetValue(EnumValue *e, VARIANT *v)
+{
+	if (!v)
+		return E_POINTER;
+	variant_set_int(v, e->value);
+	return S_OK;
+}
+
+static HRESULT ev_GetName(EnumValue *e, BSTR *v)
+{
+	return out_bstr(e->name, v);
+}
+
+static HRESULT ev_GetEnabled(EnumValue *e, VARIANT_BOOL *v)
+{
+	if (!v)
+		return E_POINTER;
+	*v = VARIANT_TRUE;
+	return S_OK;
+}
+
+VTABLE(enum_value_vtbl, 4)
+	SLOT(0, ev_GetValue) SLOT(1, ev_GetName) SLOT(2, ev_GetName) SLOT(3, ev_GetEnabled)
+VTABLE_END
+static const ClassInfo enum_value_class = { "ConverterEnumValue", enum_value_vtbl, 4, enum_value_destroy, { NULL } };
+
+static const char *enum_value_name(Object *o)
+{
+	return ((EnumValue *)o)->name;
+}
+
+VTABLE(enum_values_vtbl, 3)
+	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByVariant) SLOT(2, coll_Count)
+VTABLE_END
+static const ClassInfo enum_values_class = { "ConverterEnumValues", enum_values_vtbl, 3, coll_destroy, { NULL } };
+
+/* ---- ConverterProperty ---- */
+
+static void property_destroy(Object *o)
+{
+	VariantClear(&((Property *)o)->value);
+}
+
+static HRESULT prop_GetValue(Property *p, VARIANT *v)
+{
+	if (!v)
+		return E_POINTER;
+	memset(v, 0, sizeof *v);
+	return VariantCopy(v, &p->value);
+}
+
+static HRESULT prop_SetValue(Property *p, VARIANT v)
+{
+	return prop_set(p, &v);
+}
+
+static HRESULT prop_GetName(Property *p, BSTR *v)
+{
+	return out_bstr(p->def->name, v);
+}
+
+static HRESULT prop_GetFullName(Property *p, BSTR *v)
+{
+	char *s = str_printf("%s.%s", p->conv ? p->conv->name : "", p->def->name);
+	HRESULT hr = out_bstr(s, v);
+	free(s);
+	return hr;
+}
+
+static HRESULT prop_GetType(Property *p, int32_t *v)
+{
+	if (!v)
+		return E_POINTER;
+	*v = p->def->type;
+	return S_OK;
+}
+
+static HRESULT prop_GetEnumValues(Property *p, void **v)
+{
+	char names[8][32];
+	Collection *c;
+	int n = enum_names(p->def, names);
+	if (!v)
+		return E_POINTER;
+	if (p->def->type != PT_ENUM) {
+		*v = NULL;
+		return S_OK;
+	}
+	c = obj_new(sizeof(Collection), &enum_values_class);
+	c->name_of = enum_value_name;
+	for (int i = 0; i < n; i++) {
+		EnumValue *e = obj_new_owned(sizeof(EnumValue), &enum_value_class, &c->base);
+		e->value = i;
+		e->name = str_dup(names[i]);
+		coll_add(c, &e->base);
+	}
+	*v = c;
+	return S_OK;
+}
+
+static HRESULT prop_GetCount(Property *p, int32_t *v)
+{
+	if (!v)
+		return E_POINTER;
+	*v = 0;   /* the properties here are leaves */
+	return S_OK;
+}
+
+static HRESULT prop_GetItem(Property *p, VARIANT index, void **v)
+{
+	return IPRO_E_NOT_FOUND;
+}
+
+static HRESULT prop_flag(Property *p, VARIANT_BOOL *v)
+{
+	if (!v)
+		return E_POINTER;
+	*v = VARIANT_TRUE;
+	return S_OK;
+}
+
+static HRESULT prop_GetCategory(Property *p, int32_t *v)
+{
+	if (!v)
+		return E_POINTER;
+	*v = 0;
+	return S_OK;
+}
+
+static HRESULT prop_NewEnum(Property *p, void **v)
+{
+	Collection none = { .count = 0 };
+	return coll_NewEnum(&none, v);
+}
+
+VTABLE(property_vtbl, 13)
+	SLOT(0, prop_NewEnum) SLOT(1, prop_GetValue) SLOT(2, prop_SetValue) SLOT(3, prop_GetName)
+	SLOT(4, prop_GetFullName) SLOT(5, prop_GetName) SLOT(6, prop_GetType) SLOT(7, prop_GetEnumValues)
+	SLOT(8, prop_GetItem) SLOT(9, prop_GetCount) SLOT(10, prop_flag) SLOT(11, prop_flag) SLOT(12, prop_GetCategory)
+VTABLE_END
+static const ClassInfo property_class = { "ConverterProperty", property_vtbl, 13, property_destroy, { NULL } };
+
+/* ---- Converter ---- */
+
+static void converter_destroy(Object *o)
+{
+	Converter *c = (Converter *)o;
+	for (int i = 0; i < c->c.count; i++)
+		((Property *)c->c.items[i])->conv = NULL;
+	free(c->name);
+	coll_destroy(o);
+}
+
+static const char *property_name(Object *o)
+{
+	return ((Property *)o)->def->name;
+}
+
+/* owned by the engine, or a root of its own when engine is NULL */
+static Converter *converter_new(Object *engine, int kind, const char *name, Converter *from)
+{
+	Converter *c = engine ? obj_new_owned(sizeof(Converter), &converter_class, engine)
+		: obj_new(sizeof(Converter), &converter_class);
+	c->kind = kind;
+	c->name = str_dup(name);
+	c->c.engine = engine;
+	c->c.name_of = property_name;
+	for (const PropDef *d = kinds[kind].props; d->name; d++) {
+		Property *p = obj_new_owned(sizeof(Property), &property_class, &c->c.base);
+		p->conv = c;
+		p->def = d;
+		if (from)
+			VariantCopy(&p->value, &((Property *)from->c.items[d - kinds[kind].props])->value);
+		else
+			prop_default(p);
+		coll_add(&c->c, &p->base);
+	}
+	if (from) {
+		c->parent = from;
+		c->file_option = from->file_option, c->level = from->level;
+	}
+	return c;
+}
+
+/* a property by its full name ("Text.PageBreak") or its own name */
+static Property *converter_prop(Converter *c, BSTR full)
+{
+	char *s = str_of(full), *dot = strrchr(s, '.');
+	Property *found = NULL;
+	if (!dot || (strncmp(s, c->name, dot - s) == 0 && strlen(c->name) == (size_t)(dot - s)))
+		for (int i = 0; i < c->c.count && !found; i++)
+			if (strcmp(((Property *)c->c.items[i])->def->name, dot ? dot + 1 : s) == 0)
+				found = (Property *)c->c.items[i];
+	free(s);
+	return found;
+}
+
+static HRESULT conv_GetProperty(Converter *c, BSTR full, VARIANT *v)
+{
+	Property *p = converter_prop(c, full);
+	return p ? prop_GetValue(p, v) : IPRO_E_NOT_FOUND;
+}
+
+static HRESULT conv_SetProperty(Converter *c, BSTR full, VARIANT v)
+{
+	Property *p = converter_prop(c, full);
+	return p ? prop_set(p, &v) : IPRO_E_NOT_FOUND;
+}
+
+static HRESULT conv_GetName(Converter *c, BSTR *v)
+{
+	return out_bstr(c->name, v);
+}
+
+static HRESULT conv_GetDisplayName(Converter *c, BSTR *v)
+{
+	return out_bstr(kinds[c->kind].display, v);
+}
+
+static HRESULT conv_GetExtension(Converter *c, BSTR *v)
+{
+	return out_bstr(kinds[c->kind].ext, v);
+}
+
+static HRESULT conv_SetDefaults(Converter *c)
+{
+	for (int i = 0; i < c->c.count; i++)
+		prop_default((Property *)c->c.items[i]);
+	c->file_option = CONV_FILEOPTIONS_1FILE;
+	c->level = CONV_FORMATLEVEL_DONTCARE;
+	return S_OK;
+}
+
+/* settings files: one "Converter.Property=value" line a property */
+static void conv_write(Converter *c, FILE *f)
+{
+	for (int i = 0; i < c->c.count; i++) {
+		Property *p = (Property *)c->c.items[i];
+		char *s = variant_str(&p->value);
+		int32_t n = 0;
+		variant_int(&p->value, &n);
+		if (s)
+			fprintf(f, "%s.%s=%s\n", c->name, p->def->name, s);
+		else
+			fprintf(f, "%s.%s=%d\n", c->name, p->def->name, n);
+		free(s);
+	}
+}
+
+static void conv_line(Converter *c, char *line)
+{
+	char *eq = strchr(line, '=');
+	BSTR full;
+	Property *p;
+	VARIANT v;
+	if (!eq)
+		return;
+	*eq = 0;
+	line[strcspn(line, "\n")] = 0;
+	eq[1 + strcspn(eq + 1, "\n")] = 0;
+	full = bstr(line);
+	if ((p = converter_prop(c, full)) && strchr(line, '.')) {
+		if (p->def->type == PT_STRING)
+			variant_set_str(&v, eq + 1);
+		else
+			variant_set_int(&v, atoi(eq + 1));
+		prop_set(p, &v);
+		VariantClear(&v);
+	}
+	SysFreeString(full);
+	*eq = '=';
+}
+
+static HRESULT settings_file(const char *file, int write, Converter **list, int n)
+{
+	char line[4096];
+	FILE *f = fopen(file, write ? "w" : "r");
+	if (!f)
+		return IPRO_E_FILE;
+	if (write)
+		fputs("[IproPlus Converter Settings]\n", f);
+	else if (!fgets(line, sizeof line, f) || strcmp(line, "[IproPlus Converter Settings]\n") != 0) {
+		fclose(f);
+		return IPRO_E_FILE_FORMAT;
+	}
+	for (int i = 0; write && i < n; i++)
+		conv_write(list[i], f);
+	while (!write && fgets(line, sizeof line, f))
+		for (int i = 0; i < n; i++)
+			conv_line(list[i], line);
+	return fclose(f) == 0 ? S_OK : IPRO_E_FILE;
+}
+
+static HRESULT conv_settings(Converter *c, BSTR file, int write)
+{
+	char *name = str_of(file);
+	HRESULT hr = settings_file(name, write, &c, 1);
+	free(name);
+	return hr;
+}
+
+static HRESULT conv_LoadSettings(Converter *c, BSTR file)
+{
+	return conv_settings(c, file, 0);
+}
+
+static HRESULT conv_SaveSettings(Converter *c, BSTR file)
+{
+	return conv_settings(c, file, 1);
+}
+
+static HRESULT conv_GetCloned(Converter *c, VARIANT_BOOL *v)
+{
+	if (!v)
+		return E_POINTER;
+	*v = c->parent ? VARIANT_TRUE : VARIANT_FALSE;
+	return S_OK;
+}
+
+static HRESULT conv_GetParent(Converter *c, void **v)
+{
+	return obj_out(c->parent ? &c->parent->c.base : NULL, v);
+}
+
+#define CONV_INT(n, f) \
+static HRESULT conv_Get##n(Converter *c, int32_t *v) { if (!v) return E_POINTER; *v = c->f; return S_OK; } \
+static HRESULT conv_Set##n(Converter *c, int32_t v) { c->f = v; return S_OK; }
+CONV_INT(FileOption, file_option)
+CONV_INT(FormattingLevel, level)
+
+VTABLE(converter_vtbl, 23)
+	SLOT(0, coll_NewEnum) SLOT(1, conv_GetProperty) SLOT(2, conv_SetProperty) SLOT(3, conv_GetName)
+	SLOT(4, conv_GetDisplayName) SLOT(5, coll_GetEngine) SLOT(6, conv_SetDefaults) SLOT(7, conv_LoadSettings)
+	SLOT(8, conv_SaveSettings) SLOT(9, conv_GetCloned) SLOT(10, conv_GetParent) SLOT(11, conv_GetFileOption)
+	SLOT(12, conv_SetFileOption) SLOT(13, conv_GetFormattingLevel) SLOT(14, conv_SetFormattingLevel)
+	SLOT(15, coll_ItemByVariant) SLOT(16, coll_Count) SLOT(17, conv_GetExtension)
+VTABLE_END
+static const ClassInfo converter_class = { "Converter", converter_vtbl, 23, converter_destroy, { NULL } };
+
+/* ---- Converters ---- */
+
+static const char *converter_name(Object *o)
+{
+	return ((Converter *)o)->name;
+}
+
+static HRESULT convs_SetDefaults(Collection *cs)
+{
+	for (int i = 0; i < cs->count; i++)
+		conv_SetDefaults((Converter *)cs->items[i]);
+	return S_OK;
+}
+
+static HRESULT convs_settings(Collection *cs, BSTR file, int write)
+{
+	char *name = str_of(file);
+	HRESULT hr = settings_file(name, write, (Converter **)cs->items, cs->count);
+	free(name);
+	return hr;
+}
+
+static HRESULT convs_LoadSettings(Collection *cs, BSTR file)
+{
+	return convs_settings(cs, file, 0);
+}
+
+static HRESULT convs_SaveSettings(Collection *cs, BSTR file)
+{
+	return convs_settings(cs, file, 1);
+}
+
+static HRESULT convs_CloneConverter(Collection *cs, Converter *src, BSTR name, void **v)
+{
+	char *s = str_of(name);
+	Converter *c;
+	VARIANT key;
+	HRESULT hr = S_OK;
+	variant_set_str(&key, s);
+	if (!src || src->c.base.cls != &converter_class || !*s)
+		hr = IPRO_E_PARAMETER;
+	else if (coll_find(cs, &key, NULL) >= 0)
+		hr = IPRO_E_EXISTS;
+	VariantClear(&key);
+	if (hr < 0) {
+		free(s);
+		return hr;
+	}
+	c = converter_new(cs->engine, src->kind, s, src);
+	free(s);
+	coll_add(cs, &c->c.base);
+	FIRE(cs, &IID_IConvertersEvents, 0, HRESULT (*)(void *, BSTR), name);
+	return obj_out(&c->c.base, v);
+}
+
+static HRESULT convs_RemoveClonedConverter(Collection *cs, VARIANT item)
+{
+	int i = coll_find(cs, &item, &converter_class);
+	BSTR name;
+	if (i < 0)
+		return IPRO_E_NOT_FOUND;
+	if (!((Converter *)cs->items[i])->parent)
+		return IPRO_E_READONLY;
+	name = bstr(((Converter *)cs->items[i])->name);
+	coll_remove_at(cs, i);
+	FIRE(cs, &IID_IConvertersEvents, 1, HRESULT (*)(void *, BSTR), name);
+	SysFreeString(name);
+	return S_OK;
+}
+
+VTABLE(converters_vtbl, 9)
+	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByVariant) SLOT(2, coll_Count) SLOT(3, coll_GetEngine)
+	SLOT(4, convs_SetDefaults) SLOT(5, convs_LoadSettings) SLOT(6, convs_SaveSettings)
+	SLOT(7, convs_RemoveClonedConverter) SLOT(8, convs_CloneConverter)
+VTABLE_END
+static const ClassInfo converters_class = { "Converters", converters_vtbl, 9, coll_destroy,
+	{ &IID_IConvertersEvents } };
+
+Object *converters_new(Object *engine)
+{
+	Collection *cs = obj_new_owned(sizeof(Collection), &converters_class, engine);
+	cs->engine = engine;
+	cs->name_of = converter_name;
+	for (size_t k = 0; k < sizeof kinds / sizeof kinds[0]; k++)
+		coll_add(cs, &converter_new(engine, (int)k, kinds[k].name, NULL)->c.base);
+	return &cs->base;
+}
+
+/* ---- ConvertResults ---- */
+
+static void append(char **out, size_t *len, const char *s)
+{
+	size_t n = strlen(s);
+	*out = realloc(*out, *len + n + 1);
+	memcpy(*out + *len, s, n + 1);
+	*len += n;
+}
+
+static void append_html(char **out, size_t *len, const char *s)
+{
+	for (; *s; s++) {
+		char c[2] = { *s, 0 };
+		append(out, len, *s == '<' ? "&lt;" : *s == '>' ? "&gt;" : *s == '&' ? "&amp;" : *s == '\n' ? "<br>\n" : c);
+	}
+}
+
+/* the text of the pages in the converter's format */
+static char *render(Converter *c, Document *d, Page **pages, int n)
+{
+	char *out = NULL, *title;
+	size_t len = 0;
+	int page_break = prop_int(c, "PageBreak");
+	append(&out, &len, "");
+	if (c->kind == 1) {
+		title = prop_str(c, "Title");
+		append(&out, &len, "<!DOCTYPE html>\n<html>\n<head>\n<meta charset=\"utf-8\">\n<title>");
+		append_html(&out, &len, title);
+		append(&out, &len, "</title>\n</head>\n<body>\n");
+		free(title);
+	}
+	for (int i = 0; i < n; i++) {
+		char *text = page_text(pages[i]);
+		if (c->kind == 1) {
+			if (i > 0 && page_break)
+				append(&out, &len, "<hr>\n");
+			for (char *para = text, *end; *para; para = end ? end + 2 : para + strlen(para)) {
+				size_t k;
+				char *piece;
+				end = strstr(para, "\n\n");
+				k = end ? (size_t)(end - para) : strlen(para);
+				while (k && para[k - 1] == '\n')
+					k--;
+				piece = strndup(para, k);
+				append(&out, &len, "<p>");
+				append_html(&out, &len, piece);
+				append(&out, &len, "</p>\n");
+				free(piece);
+			}
+		} else {
+			if (i > 0)
+				append(&out, &len, page_break ? "\f" : "\n");
+			append(&out, &len, text);
+		}
+		free(text);
+	}
+	if (c->kind == 1)
+		append(&out, &len, "</body>\n</html>\n");
+	(void)d;
+	return out;
+}
+
+static HRESULT write_text(Converter *c, const char *file, const char *text)
+{
+	static const char *encodings[] = { "UTF-8", "UTF-16LE", "ISO-8859-1" };
+	int32_t enc = c->kind == 0 ? prop_int(c, "Encoding") : 0, crlf = c->kind == 0 && prop_int(c, "LineEnding") == 1;
+	char *lines = NULL, *conv, *in, *out;
+	size_t len = 0, inleft, outleft, size;
+	FILE *f;
+	iconv_t cd;
+	append(&lines, &len, "");
+	for (const char *s = text; *s; s++) {
+		char ch[2] = { *s, 0 };
+		append(&lines, &len, *s == '\n' && crlf ? "\r\n" : ch);
+	}
+	size = outleft = 4 * len + 4;
+	conv = out = malloc(size);
+	in = lines, inleft = len;
+	cd = iconv_open(encodings[enc], "UTF-8");
+	if (cd == (iconv_t)-1 || iconv(cd, &in, &inleft, &out, &outleft) == (size_t)-1) {
+		if (cd != (iconv_t)-1)
+			iconv_close(cd);
+		free(lines);
+		free(conv);
+		return IPRO_E_PARAMETER;   /* text the encoding can't hold */
+	}
+	iconv_close(cd);
+	f = fopen(file, "wb");
+	if (f) {
+		fwrite(conv, 1, size - outleft, f);
+		fclose(f);
+	}
+	free(lines);
+	free(conv);
+	return f ? S_OK : IPRO_E_FILE;
+}
+
+HRESULT convert_results(Document *d, Page *only, const char *file, Object *converter, const VARIANT *pages)
+{
+	Converter *c = (Converter *)converter;
+	Page **list;
+	int *idx = NULL, n;
+	HRESULT hr = S_OK;
+	char *text;
+	if (!c)
+		c = converter_new(NULL, 0, kinds[0].name, NULL);   /* the inner converter: plain text as it comes */
+	else if (c->c.base.cls != &converter_class)
+		return IPRO_E_PARAMETER;
+	else
+		obj_AddRef(&c->c.base);
+	n = only ? 1 : pages_of(d, pages, &idx);
+	if (!file || !*file || n <= 0) {
+		free(idx);
+		obj_Release(&c->c.base);
+		return IPRO_E_PARAMETER;
+	}
+	list = malloc(n * sizeof(Page *));
+	for (int i = 0; i < n; i++)
+		list[i] = only ? only : doc_page(d, idx[i]);
+	if (c->file_option == 1 && n > 1) {   /* CONV_FILEOPTIONS_1FILEPERPAGE: name_001.ext, name_002.ext, ... */
+		const char *dot = strrchr(file, '.');
+		for (int i = 0; hr >= 0 && i < n; i++) {
+			char *each = str_printf("%.*s_%03d%s", dot ? (int)(dot - file) : (int)strlen(file), file, i + 1,
+				dot ? dot : "");
+			text = render(c, d, &list[i], 1);
+			hr = write_text(c, each, text);
+			free(text);
+			free(each);
+		}
+	} else {
+		text = render(c, d, list, n);
+		hr = write_text(c, file, text);
+		free(text);
+	}
+	free(list);
+	free(idx);
+	obj_Release(&c->c.base);
+	return hr;
+}

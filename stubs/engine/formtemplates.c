@@ -1,0 +1,721 @@
+/* Stand-in for the native IproPlus engine: FormTemplateLibraries, FormTemplateLibrary, FormTemplate,
+ * MatchingFormTemplates and MatchingFormTemplate (job IP-14), and the page comparison of match.h.
+ * A template keeps its page's image size, recognised words and user zones; a library is saved as text:
+ *   FormTemplateLibrary\t<name>
+ *   template\t<name>\t<folder>\t<page>\t<width>\t<height>\t<words>
+ *   zone\t<type>\t<left>\t<top>\t<right>\t<bottom>         (the zones of the template above) */
+#include <ctype.h>
+#include <stdlib.h>
+#include <string.h>
+#include "match.h"
+
+static const IID IID_IFormTemplateLibrariesEvents =
+	{ 0xE76E885A, 0x8C6A, 0x48E7, { 0x97, 0x9C, 0xF1, 0xD2, 0xD1, 0x55, 0x27, 0x76 } };
+static const IID IID_IFormTemplateLibraryEvents =
+	{ 0xAD8218A0, 0x5723, 0x45C0, { 0xBB, 0xF7, 0xB1, 0x6C, 0x51, 0xA4, 0xC9, 0xFD } };
+
+/* ---- comparing pages ---- */
+
+static int cmp_str(const void *a, const void *b)
+{
+	return strcmp(*(char **)a, *(char **)b);
+}
+
+void sig_of_text(PageSig *s, int32_t width, int32_t height, const char *text)
+{
+	char *buf = str_dup(text), *w;
+	int n = 0;
+	memset(s, 0, sizeof *s);
+	s->width = width;
+	s->height = height;
+	for (char *c = buf; *c; c++)
+		*c = isalnum((unsigned char)*c) || (*c & 0x80) ? tolower((unsigned char)*c) : ' ';
+	for (w = strtok(buf, " "); w; w = strtok(NULL, " ")) {
+		s->words = realloc(s->words, (n + 1) * sizeof(char *));
+		s->words[n++] = str_dup(w);
+	}
+	if (n)
+		qsort(s->words, n, sizeof(char *), cmp_str);
+	for (int i = 0; i < n; i++)
+		if (s->nwords && strcmp(s->words[s->nwords - 1], s->words[i]) == 0)
+			free(s->words[i]);
+		else
+			s->words[s->nwords++] = s->words[i];
+	free(buf);
+}
+
+void sig_of_page(PageSig *s, Page *p)
+{
+	char *text = p->recognized ? page_text(p) : NULL;
+	sig_of_text(s, pixGetWidth(p->pix), pixGetHeight(p->pix), text);
+	free(text);
+}
+
+void sig_free(PageSig *s)
+{
+	for (int i = 0; i < s->nwords; i++)
+		free(s->words[i]);
+	free(s->words);
+	memset(s, 0, sizeof *s);
+}
+
+static double ratio(int32_t a, int32_t b)
+{
+	return a < b ? (double)a / b : (double)b / a;
+}
+
+/* size: 100 for the same image size, less by the ratios of the sides; words: the share of the two pages'
+ * distinct words that both have. Both count half when both are known. */
+int32_t sig_compare(const PageSig *a, const PageSig *b)
+{
+	int shared = 0, i = 0, k = 0, sized = a->width > 0 && b->width > 0, worded = a->nwords || b->nwords;
+	double size = sized ? 100 * ratio(a->width, b->width) * ratio(a->height, b->height) : 0, words;
+	while (i < a->nwords && k < b->nwords) {
+		int c = strcmp(a->words[i], b->words[k]);
+		shared += c == 0;
+		i += c <= 0;
+		k += c >= 0;
+	}
+	words = worded ? 100.0 * shared / (a->nwords + b->nwords - shared) : 0;
+	return (int32_t)(sized && worded ? (size + words) / 2 : sized ? size : words);
+}
+
+void sig_write(FILE *f, const PageSig *s)
+{
+	fprintf(f, "%d\t%d\t", s->width, s->height);
+	for (int i = 0; i < s->nwords; i++)
+		fprintf(f, "%s%s", i ? " " : "", s->words[i]);
+}
+
+int sig_read(PageSig *s, const char *line)
+{
+	int32_t w, h;
+	int n = 0;
+	if (sscanf(line, "%d\t%d\t%n", &w, &h, &n) < 2 || !n)
+		return 0;
+	sig_of_text(s, w, h, line + n);
+	return 1;
+}
+
+/* ---- FormTemplate ---- */
+
+typedef struct { int32_t type; IPRORECT r; } TemplateZone;
+
+typedef struct Library Library;
+
+typedef struct {
+	Object base;
+	Library *library;             /* NULL once removed */
+	intptr_t unique_id;
+	int32_t page;
+	char *name, *folder;
+	PageSig sig;
+	TemplateZone *zones;
+	int nzones;
+} FormTemplate;
+
+struct Library {
+	Collection c;                 /* of FormTemplate */
+	Collection *libraries;        /* NULL outside FormTemplateLibraries */
+	intptr_t unique_id;
+	VARIANT_BOOL editable, dirty;
+	char *name;
+};
+
+typedef HRESULT (*TemplateEventFn)(void *, FormTemplate *, intptr_t);
+typedef HRESULT (*TemplateStrEventFn)(void *, FormTemplate *, intptr_t, BSTR);
+
+static void template_destroy(Object *o)
+{
+	FormTemplate *t = (FormTemplate *)o;
+	free(t->name);
+	free(t->folder);
+	sig_free(&t->sig);
+	free(t->zones);
+}
+
+static void fire_str(FormTemplate *t, int slot, const char *s)
+{
+	BSTR b = bstr(s);
+	if (t->library)
+		FIRE(t->library, &IID_IFormTemplateLibraryEvents, slot, TemplateStrEventFn, t, t->unique_id, b);
+	SysFreeString(b);
+}
+
+static HRESULT template_GetEngine(FormTemplate *t, void **out)
+{
+	return obj_out(obj_root(&t->base), out);
+}
+
+static HRESULT template_GetUniqueID(FormTemplate *t, intptr_t *out)
+{
+	*out = t->unique_id;
+	return S_OK;
+}
+
+static HRESULT template_GetEditable(FormTemplate *t, VARIANT_BOOL *out)
+{
+	*out = t->library ? t->library->editable : VARIANT_FALSE;
+	return S_OK;
+}
+
+static HRESULT template_GetName(FormTemplate *t, BSTR *out)
+{
+	return out_bstr(t->name, out);
+}
+
+static HRESULT template_SetName(FormTemplate *t, BSTR value)
+{
+	free(t->name);
+	t->name = str_of(value);
+	if (t->library)
+		t->library->dirty = VARIANT_TRUE;
+	fire_str(t, 2, t->name);
+	return S_OK;
+}
+
+static HRESULT template_GetFolder(FormTemplate *t, BSTR *out)
+{
+	return out_bstr(t->folder, out);
+}
+
+static HRESULT template_SetFolder(FormTemplate *t, BSTR value)
+{
+	free(t->folder);
+	t->folder = str_of(value);
+	if (t->library)
+		t->library->dirty = VARIANT_TRUE;
+	fire_str(t, 3, t->folder);
+	return S_OK;
+}
+
+static HRESULT template_GetPage(FormTemplate *t, int32_t *out)
+{
+	*out = t->page;
+	return S_OK;
+}
+
+static HRESULT template_SetPage(FormTemplate *t, int32_t value)
+{
+	t->page = value;
+	if (t->library) {
+		t->library->dirty = VARIANT_TRUE;
+		FIRE(t->library, &IID_IFormTemplateLibraryEvents, 4, HRESULT (*)(void *, FormTemplate *, intptr_t, int32_t),
+			t, t->unique_id, value);
+	}
+	return S_OK;
+}
+
+static HRESULT template_GetLibrary(FormTemplate *t, void **out)
+{
+	return obj_out(&t->library->c.base, out);
+}
+
+/* applying a template gives the page the template's user zones */
+static HRESULT template_apply(FormTemplate *t, Page *p)
+{
+	if (!p)
+		return E_POINTER;
+	for (int i = 0; i < t->nzones; i++)
+		zone_new(p, ZONE_USER, t->zones[i].type, t->zones[i].r);
+	return S_OK;
+}
+
+static HRESULT template_Apply(FormTemplate *t, Page *p)
+{
+	return template_apply(t, p);
+}
+
+static void template_write(FILE *f, FormTemplate *t)
+{
+	fprintf(f, "template\t%s\t%s\t%d\t", t->name, t->folder, t->page);
+	sig_write(f, &t->sig);
+	fputc('\n', f);
+	for (int i = 0; i < t->nzones; i++)
+		fprintf(f, "zone\t%d\t%d\t%d\t%d\t%d\n", t->zones[i].type, t->zones[i].r.left, t->zones[i].r.top,
+			t->zones[i].r.right, t->zones[i].r.bottom);
+}
+
+static HRESULT template_Save(FormTemplate *t, BSTR file, Object *embedding)
+{
+	char *name = str_of(file);
+	FILE *f = embedding ? NULL : fopen(name, "w");
+	free(name);
+	if (embedding)
+		return E_NOTIMPL;
+	if (!f)
+		return IPRO_E_FILE;
+	fprintf(f, "FormTemplateLibrary\t%s\n", t->name);
+	template_write(f, t);
+	fclose(f);
+	return S_OK;
+}
+
+VTABLE(template_vtbl, 15)
+	SLOT(0, template_GetEngine) SLOT(1, template_GetUniqueID) SLOT(2, template_GetEditable)
+	SLOT(3, template_GetName) SLOT(4, template_SetName) SLOT(5, template_GetFolder) SLOT(6, template_SetFolder)
+	SLOT(7, template_GetPage) SLOT(8, template_SetPage) SLOT(9, template_GetLibrary) SLOT(11, template_Apply)
+	SLOT(12, template_Save)
+VTABLE_END
+static const ClassInfo template_class = { "FormTemplate", template_vtbl, 15, template_destroy, { NULL } };
+
+static FormTemplate *template_new(Library *lib, const char *name, const char *folder)
+{
+	FormTemplate *t = obj_new_owned(sizeof(FormTemplate), &template_class, &lib->c.base);
+	t->unique_id = next_unique_id();
+	t->name = str_dup(name);
+	t->folder = str_dup(folder);
+	return t;
+}
+
+static void library_add(Library *lib, FormTemplate *t)
+{
+	t->library = lib;
+	coll_add(&lib->c, &t->base);
+	lib->dirty = VARIANT_TRUE;
+	FIRE(lib, &IID_IFormTemplateLibraryEvents, 0, TemplateEventFn, t, t->unique_id);
+}
+
+/* the templates of a library file, added to lib; the first one read in *first */
+static HRESULT library_read(Library *lib, const char *file, FormTemplate **first)
+{
+	FILE *f = fopen(file, "r");
+	char line[65536], *s[4];
+	FormTemplate *t = NULL;
+	TemplateZone z;
+	if (first)
+		*first = NULL;
+	if (!f)
+		return IPRO_E_FILE;
+	if (!fgets(line, sizeof line, f) || strncmp(line, "FormTemplateLibrary\t", 20) != 0) {
+		fclose(f);
+		return IPRO_E_FILE_FORMAT;
+	}
+	line[strcspn(line, "\n")] = 0;
+	if (!lib->name)
+		lib->name = str_dup(line + 20);
+	while (fgets(line, sizeof line, f)) {
+		line[strcspn(line, "\n")] = 0;
+		if (strncmp(line, "template\t", 9) == 0) {
+			s[0] = line + 9;
+			for (int i = 1; i < 4; i++)
+				if ((s[i] = strchr(s[i - 1], '\t')))
+					*s[i]++ = 0;
+				else
+					s[i] = "";
+			t = template_new(lib, s[0], s[1]);
+			t->page = atoi(s[2]);
+			sig_read(&t->sig, s[3]);
+			library_add(lib, t);
+			if (first && !*first)
+				*first = t;
+		} else if (t && sscanf(line, "zone\t%d\t%d\t%d\t%d\t%d", &z.type, &z.r.left, &z.r.top, &z.r.right,
+				&z.r.bottom) == 5) {
+			t->zones = realloc(t->zones, (t->nzones + 1) * sizeof z);
+			t->zones[t->nzones++] = z;
+		}
+	}
+	fclose(f);
+	return S_OK;
+}
+
+/* ---- MatchingFormTemplate(s) ---- */
+
+typedef struct {
+	Object base;
+	FormTemplate *t;
+	int32_t confidence;
+} Match;
+
+typedef struct {
+	Collection c;                 /* of Match, best first */
+	Library *library;
+	char *info;
+} Matches;
+
+static HRESULT match_GetEngine(Match *m, void **out)
+{
+	return obj_out(obj_root(&m->base), out);
+}
+
+static HRESULT match_GetUniqueID(Match *m, intptr_t *out)
+{
+	*out = m->t->unique_id;
+	return S_OK;
+}
+
+static HRESULT match_GetName(Match *m, BSTR *out)
+{
+	return out_bstr(m->t->name, out);
+}
+
+static HRESULT match_GetFolder(Match *m, BSTR *out)
+{
+	return out_bstr(m->t->folder, out);
+}
+
+static HRESULT match_GetPage(Match *m, int32_t *out)
+{
+	*out = m->t->page;
+	return S_OK;
+}
+
+static HRESULT match_GetPages(Match *m, int32_t *out)
+{
+	int n = 0;
+	Library *lib = m->t->library;
+	for (int i = 0; lib && i < lib->c.count; i++)
+		n += strcmp(((FormTemplate *)lib->c.items[i])->name, m->t->name) == 0;
+	*out = n;
+	return S_OK;
+}
+
+static HRESULT match_GetConfidence(Match *m, int32_t *out)
+{
+	*out = m->confidence;
+	return S_OK;
+}
+
+static HRESULT match_GetLibrary(Match *m, void **out)
+{
+	return obj_out(&m->t->library->c.base, out);
+}
+
+static HRESULT match_Apply(Match *m, Page *p)
+{
+	return template_apply(m->t, p);
+}
+
+VTABLE(match_vtbl, 9)
+	SLOT(0, match_GetEngine) SLOT(1, match_GetUniqueID) SLOT(2, match_GetName) SLOT(3, match_GetFolder)
+	SLOT(4, match_GetPage) SLOT(5, match_GetPages) SLOT(6, match_GetConfidence) SLOT(7, match_GetLibrary)
+	SLOT(8, match_Apply)
+VTABLE_END
+static const ClassInfo match_class = { "MatchingFormTemplate", match_vtbl, 9, NULL, { NULL } };
+
+static void matches_destroy(Object *o)
+{
+	coll_destroy(o);
+	free(((Matches *)o)->info);
+}
+
+static HRESULT matches_GetLibrary(Matches *m, void **out)
+{
+	return obj_out(&m->library->c.base, out);
+}
+
+static HRESULT matches_GetInfo(Matches *m, BSTR *out)
+{
+	return out_bstr(m->info, out);
+}
+
+static HRESULT matches_GetBestMatch(Matches *m, void **out)
+{
+	return obj_out(m->c.count ? m->c.items[0] : NULL, out);
+}
+
+static HRESULT matches_ItemByUniqueID(Matches *m, intptr_t id, void **out)
+{
+	for (int i = 0; i < m->c.count; i++)
+		if (((Match *)m->c.items[i])->t->unique_id == id)
+			return obj_out(m->c.items[i], out);
+	*out = NULL;
+	return IPRO_E_NOT_FOUND;
+}
+
+VTABLE(matches_vtbl, 8)
+	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, coll_GetEngine)
+	SLOT(4, matches_GetLibrary) SLOT(5, matches_GetInfo) SLOT(6, matches_GetBestMatch)
+	SLOT(7, matches_ItemByUniqueID)
+VTABLE_END
+static const ClassInfo matches_class = { "MatchingFormTemplates", matches_vtbl, 8, matches_destroy, { NULL } };
+
+/* a folder or name argument: empty or "0" (the wrapper's default) matches every template */
+static int selects(const char *filter, const char *value)
+{
+	return !*filter || strcmp(filter, "0") == 0 || strcmp(filter, value) == 0;
+}
+
+static Matches *library_match(Library *lib, Page *p, const char *folder, const char *name, int32_t first,
+		int32_t last)
+{
+	Matches *m = obj_new_owned(sizeof(Matches), &matches_class, &lib->c.base);
+	PageSig sig;
+	m->library = lib;
+	m->c.engine = lib->c.engine;
+	sig_of_page(&sig, p);
+	for (int i = 0; i < lib->c.count; i++) {
+		FormTemplate *t = (FormTemplate *)lib->c.items[i];
+		Match *x;
+		int at = 0;
+		if (!selects(folder, t->folder) || !selects(name, t->name) || (first >= 0 && t->page < first)
+				|| (last >= 0 && t->page > last))
+			continue;
+		x = obj_new_owned(sizeof(Match), &match_class, &lib->c.base);
+		x->t = t;
+		x->confidence = sig_compare(&sig, &t->sig);
+		while (at < m->c.count && ((Match *)m->c.items[at])->confidence >= x->confidence)
+			at++;
+		coll_insert(&m->c, at, &x->base);
+	}
+	m->info = m->c.count ? str_printf("%d of %d templates compared, best %s (%d)", m->c.count, lib->c.count,
+		((Match *)m->c.items[0])->t->name, ((Match *)m->c.items[0])->confidence)
+		: str_printf("none of %d templates compared", lib->c.count);
+	sig_free(&sig);
+	return m;
+}
+
+/* ---- FormTemplateLibrary ---- */
+
+typedef HRESULT (*LibraryEventFn)(void *, Library *, intptr_t);
+
+static void library_destroy(Object *o)
+{
+	coll_destroy(o);
+	free(((Library *)o)->name);
+}
+
+static const char *template_name(Object *o)
+{
+	return ((FormTemplate *)o)->name;
+}
+
+static HRESULT library_GetUniqueID(Library *lib, intptr_t *out)
+{
+	*out = lib->unique_id;
+	return S_OK;
+}
+
+static HRESULT library_GetEditable(Library *lib, VARIANT_BOOL *out)
+{
+	*out = lib->editable;
+	return S_OK;
+}
+
+static HRESULT library_GetDirty(Library *lib, VARIANT_BOOL *out)
+{
+	*out = lib->dirty;
+	return S_OK;
+}
+
+static HRESULT library_GetName(Library *lib, BSTR *out)
+{
+	return out_bstr(lib->name, out);
+}
+
+static HRESULT library_SetName(Library *lib, BSTR value)
+{
+	free(lib->name);
+	lib->name = str_of(value);
+	lib->dirty = VARIANT_TRUE;
+	if (lib->libraries)
+		FIRE(lib->libraries, &IID_IFormTemplateLibrariesEvents, 2, HRESULT (*)(void *, Library *, intptr_t, BSTR),
+			lib, lib->unique_id, value);
+	return S_OK;
+}
+
+static HRESULT library_Save(Library *lib, BSTR file, Object *embedding, Object *settings)
+{
+	char *name = str_of(file);
+	FILE *f = embedding ? NULL : fopen(name, "w");
+	free(name);
+	if (embedding)
+		return E_NOTIMPL;
+	if (!f)
+		return IPRO_E_FILE;
+	fprintf(f, "FormTemplateLibrary\t%s\n", lib->name);
+	for (int i = 0; i < lib->c.count; i++)
+		template_write(f, (FormTemplate *)lib->c.items[i]);
+	fclose(f);
+	lib->dirty = VARIANT_FALSE;
+	return S_OK;
+}
+
+/* a template of a page (its size, words and user zones), or the templates of a template file (the first out) */
+static HRESULT library_Add(Library *lib, VARIANT what, BSTR folder, void **out)
+{
+	Page *p = (what.vt == VT_DISPATCH || what.vt == VT_UNKNOWN) && what.punkVal
+		&& strcmp(((Object *)what.punkVal)->cls->name, "Page") == 0 ? what.punkVal : NULL;
+	char *file = variant_str(&what), *dir = str_of(folder), *name;
+	FormTemplate *t = NULL;
+	HRESULT hr = S_OK;
+	*out = NULL;
+	if (!lib->editable)
+		hr = IPRO_E_READONLY;
+	else if (file)
+		hr = library_read(lib, file, &t);
+	else if (!p)
+		hr = IPRO_E_PARAMETER;
+	else {
+		name = p->origin ? str_printf("%s %d", strrchr(p->origin, '/') ? strrchr(p->origin, '/') + 1 : p->origin,
+			p->origin_page + 1) : str_printf("Form %d", lib->c.count + 1);
+		t = template_new(lib, name, selects(dir, "") ? "" : dir);
+		sig_of_page(&t->sig, p);
+		for (int i = 0; i < p->user_zones->count; i++) {
+			Zone *z = (Zone *)p->user_zones->items[i];
+			t->zones = realloc(t->zones, (t->nzones + 1) * sizeof(TemplateZone));
+			t->zones[t->nzones].type = z->type;
+			t->zones[t->nzones++].r = zone_bounds(z);
+		}
+		library_add(lib, t);
+		free(name);
+	}
+	free(file);
+	free(dir);
+	return t ? obj_out(&t->base, out) : hr < 0 ? hr : IPRO_E_FILE_FORMAT;
+}
+
+static HRESULT library_Remove(Library *lib, VARIANT which)
+{
+	int i = coll_find(&lib->c, &which, &template_class);
+	FormTemplate *t;
+	if (i < 0)
+		return IPRO_E_NOT_FOUND;
+	if (!lib->editable)
+		return IPRO_E_READONLY;
+	t = (FormTemplate *)lib->c.items[i];
+	FIRE(lib, &IID_IFormTemplateLibraryEvents, 1, TemplateEventFn, t, t->unique_id);
+	t->library = NULL;
+	coll_remove_at(&lib->c, i);
+	lib->dirty = VARIANT_TRUE;
+	return S_OK;
+}
+
+static HRESULT library_ItemByUniqueID(Library *lib, intptr_t id, void **out)
+{
+	for (int i = 0; i < lib->c.count; i++)
+		if (((FormTemplate *)lib->c.items[i])->unique_id == id)
+			return obj_out(lib->c.items[i], out);
+	*out = NULL;
+	return IPRO_E_NOT_FOUND;
+}
+
+static HRESULT library_Match(Library *lib, Page *p, BSTR folder, BSTR name, int32_t first, int32_t last,
+		void **out)
+{
+	char *f = str_of(folder), *n = str_of(name);
+	*out = p ? library_match(lib, p, f, n, first, last) : NULL;
+	free(f);
+	free(n);
+	return p ? obj_out(*out, out) : E_POINTER;
+}
+
+VTABLE(library_vtbl, 14)
+	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, coll_GetEngine)
+	SLOT(4, library_GetUniqueID) SLOT(5, library_GetEditable) SLOT(6, library_GetDirty) SLOT(7, library_GetName)
+	SLOT(8, library_SetName) SLOT(9, library_Save) SLOT(10, library_Add) SLOT(11, library_Remove)
+	SLOT(12, library_ItemByUniqueID) SLOT(13, library_Match)
+VTABLE_END
+static const ClassInfo library_class = { "FormTemplateLibrary", library_vtbl, 14, library_destroy,
+	{ &IID_IFormTemplateLibraryEvents } };
+
+static Library *library_new(Object *engine, const char *name, VARIANT_BOOL editable)
+{
+	Library *lib = obj_new_owned(sizeof(Library), &library_class, engine);
+	lib->c.engine = engine;
+	lib->c.name_of = template_name;
+	lib->unique_id = next_unique_id();
+	lib->editable = editable;
+	lib->name = name ? str_dup(name) : NULL;
+	return lib;
+}
+
+/* Document.ApplyFormTemplate: the best matching template of the library file applied to the page */
+HRESULT page_apply_form_template(Page *p, const char *name, VARIANT_BOOL embedded)
+{
+	Library *lib;
+	Matches *m;
+	HRESULT hr;
+	if (embedded)
+		return E_NOTIMPL;
+	lib = library_new(&p->base, NULL, VARIANT_FALSE);  /* goes with the page */
+	lib->c.engine = NULL;
+	if ((hr = library_read(lib, name, NULL)) < 0)
+		return hr;
+	m = library_match(lib, p, "", "", -1, -1);
+	return m->c.count ? template_apply(((Match *)m->c.items[0])->t, p) : IPRO_E_NOT_FOUND;
+}
+
+/* ---- FormTemplateLibraries ---- */
+
+static HRESULT libraries_add(Collection *c, Library *lib, void **out)
+{
+	lib->libraries = c;
+	coll_add(c, &lib->c.base);
+	FIRE(c, &IID_IFormTemplateLibrariesEvents, 0, LibraryEventFn, lib, lib->unique_id);
+	return obj_out(&lib->c.base, out);
+}
+
+static HRESULT libraries_Add(Collection *c, BSTR name, void **out)
+{
+	char *s = str_of(name);
+	Library *lib = library_new(c->engine, s, VARIANT_TRUE);
+	free(s);
+	return libraries_add(c, lib, out);
+}
+
+static HRESULT libraries_remove(Collection *c, int i)
+{
+	Library *lib = (Library *)c->items[i];
+	FIRE(c, &IID_IFormTemplateLibrariesEvents, 1, LibraryEventFn, lib, lib->unique_id);
+	lib->libraries = NULL;
+	coll_remove_at(c, i);
+	return S_OK;
+}
+
+static HRESULT libraries_Remove(Collection *c, VARIANT which)
+{
+	int i = coll_find(c, &which, &library_class);
+	return i < 0 ? IPRO_E_NOT_FOUND : libraries_remove(c, i);
+}
+
+static HRESULT libraries_RemoveAll(Collection *c)
+{
+	while (c->count)
+		libraries_remove(c, c->count - 1);
+	return S_OK;
+}
+
+static HRESULT libraries_Open(Collection *c, BSTR file, Object *embedding, Object *settings, VARIANT_BOOL editable,
+		void **out)
+{
+	char *name = str_of(file);
+	Library *lib = library_new(c->engine, NULL, editable ? VARIANT_TRUE : VARIANT_FALSE);
+	HRESULT hr = embedding ? E_NOTIMPL : library_read(lib, name, NULL);
+	free(name);
+	*out = NULL;
+	if (hr < 0)
+		return hr;
+	lib->dirty = VARIANT_FALSE;
+	return libraries_add(c, lib, out);
+}
+
+static HRESULT libraries_ItemByUniqueID(Collection *c, intptr_t id, void **out)
+{
+	for (int i = 0; i < c->count; i++)
+		if (((Library *)c->items[i])->unique_id == id)
+			return obj_out(c->items[i], out);
+	*out = NULL;
+	return IPRO_E_NOT_FOUND;
+}
+
+static const char *library_name(Object *o)
+{
+	return ((Library *)o)->name;
+}
+
+VTABLE(libraries_vtbl, 9)
+	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, coll_GetEngine)
+	SLOT(4, libraries_Add) SLOT(5, libraries_Remove) SLOT(6, libraries_RemoveAll) SLOT(7, libraries_Open)
+	SLOT(8, libraries_ItemByUniqueID)
+VTABLE_END
+static const ClassInfo libraries_class = { "FormTemplateLibraries", libraries_vtbl, 9, coll_destroy,
+	{ &IID_IFormTemplateLibrariesEvents } };
+
+Object *form_template_libraries_new(Object *engine)
+{
+	Collection *c = obj_new_owned(sizeof(Collection), &libraries_class, engine);
+	c->engine = engine;
+	c->name_of = library_name;
+	return &c->base;
+}

@@ -1,0 +1,89 @@
+/* Stand-in for the native IproPlus engine: ModuleInfos/ModuleInfo (job IP-2). The modules are the parts of
+ * this library; Init loads them, each changing state (not loaded -> loading -> loaded) with OnModuleStateChange. */
+#define _GNU_SOURCE
+#include <stdlib.h>
+#include <dlfcn.h>
+#include "ip.h"
+
+static const IID IID_IEngineEvents =
+	{ 0x520B9CA7, 0x784E, 0x483A, { 0xA9, 0x84, 0x52, 0x8E, 0x2B, 0x11, 0x3A, 0xC4 } };
+
+typedef struct {
+	Object base;
+	int32_t id, status;
+	const char *name;
+	Engine *engine;
+} ModuleInfo;
+
+static const struct { int32_t id; const char *name; } modules[] = {
+	{ INFO_KERNEL, "Kernel" }, { INFO_IMGACCESS, "Image access" }, { INFO_OCR, "OCR" },
+	{ INFO_BARCODE, "Barcode" }, { INFO_CONVERTERS, "Converters" },
+};
+
+static HRESULT module_GetID(ModuleInfo *m, int32_t *out)
+{
+	*out = m->id;
+	return S_OK;
+}
+
+static HRESULT module_GetInitCode(ModuleInfo *m, int32_t *out)
+{
+	*out = m->status;
+	return S_OK;
+}
+
+static HRESULT module_GetVersion(ModuleInfo *m, int32_t *out)
+{
+	*out = ENGINE_VERSION;
+	return S_OK;
+}
+
+static HRESULT module_GetEngine(ModuleInfo *m, void **out)
+{
+	return obj_out(&m->engine->base, out);
+}
+
+VTABLE(module_vtbl, 4)
+	SLOT(0, module_GetID) SLOT(1, module_GetInitCode) SLOT(2, module_GetVersion) SLOT(3, module_GetEngine)
+VTABLE_END
+static const ClassInfo module_class = { "ModuleInfo", module_vtbl, 4, NULL, { NULL } };
+
+VTABLE(modules_vtbl, 4)
+	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, coll_GetEngine)
+VTABLE_END
+static const ClassInfo modules_class = { "ModuleInfos", modules_vtbl, 4, coll_destroy, { NULL } };
+
+Object *module_infos_new(Engine *e)
+{
+	Collection *c = obj_new_owned(sizeof(Collection), &modules_class, &e->base);
+	c->engine = &e->base;
+	for (size_t i = 0; i < sizeof modules / sizeof modules[0]; i++) {
+		ModuleInfo *m = obj_new_owned(sizeof(ModuleInfo), &module_class, &e->base);
+		m->id = modules[i].id;
+		m->name = modules[i].name;
+		m->status = MS_NOT_LOADED;
+		m->engine = e;
+		coll_add(c, &m->base);
+	}
+	return &c->base;
+}
+
+static void set_status(ModuleInfo *m, const char *path, int32_t status)
+{
+	BSTR p = bstr(path), n = bstr(m->name);
+	m->status = status;
+	FIRE(m->engine, &IID_IEngineEvents, 0, HRESULT (*)(void *, BSTR, BSTR, int32_t), p, n, status);
+	SysFreeString(p);
+	SysFreeString(n);
+}
+
+void module_infos_load(Object *modules, Engine *e)
+{
+	Collection *c = (Collection *)modules;
+	Dl_info info = { 0 };
+	dladdr((void *)module_infos_load, &info);
+	for (int i = 0; i < c->count; i++) {
+		set_status((ModuleInfo *)c->items[i], info.dli_fname, MS_LOADING);
+		set_status((ModuleInfo *)c->items[i], info.dli_fname, MS_LOADED);
+	}
+}
