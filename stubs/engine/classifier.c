@@ -26,7 +26,6 @@ typedef struct {
 	Object base;
 	DcClass *cls;                 /* NULL once removed */
 	intptr_t unique_id;
-	VARIANT_BOOL hidden;
 	char *path;
 	int32_t page;
 	PageSig sig;
@@ -37,7 +36,6 @@ struct DcClass {
 	Collection c;                 /* of DcDocument */
 	Project *project;             /* NULL once removed */
 	intptr_t unique_id;
-	VARIANT_BOOL hidden;
 	char *name;
 	Attrs attrs;
 	LangValues ngrams;
@@ -49,7 +47,7 @@ struct Project {
 	intptr_t unique_id;
 	VARIANT_BOOL trained, confident;
 	char *name;
-	int32_t threshold, type;
+	int32_t threshold;
 	LangValues metawords, stopwords;
 	char **warnings;
 	int nwarnings;
@@ -197,27 +195,9 @@ static HRESULT document_GetUniqueID(DcDocument *d, intptr_t *out)
 	return S_OK;
 }
 
-static HRESULT document_GetHidden(DcDocument *d, VARIANT_BOOL *out)
-{
-	*out = d->hidden;
-	return S_OK;
-}
-
-static HRESULT document_SetHidden(DcDocument *d, VARIANT_BOOL value)
-{
-	d->hidden = value ? VARIANT_TRUE : VARIANT_FALSE;
-	return S_OK;
-}
-
 static HRESULT document_GetAttributes(DcDocument *d, SAFEARRAY **out)
 {
 	return out_attrs(&d->attrs, out);
-}
-
-static HRESULT document_GetEditable(DcDocument *d, VARIANT_BOOL *out)
-{
-	*out = VARIANT_TRUE;
-	return S_OK;
 }
 
 static HRESULT document_GetAttribute(DcDocument *d, BSTR key, BSTR *out)
@@ -236,26 +216,10 @@ static HRESULT document_GetOriginalPath(DcDocument *d, BSTR *path, int32_t *page
 	return out_bstr(d->path, path);
 }
 
-static void class_add(DcClass *c, DcDocument *d);
-static void class_remove(DcClass *c, int i);
-static const ClassInfo class_class;
-
-static HRESULT document_SetClass(DcDocument *d, DcClass *to)
-{
-	if (!to || to->c.base.cls != &class_class || !d->cls)
-		return E_INVALIDARG;
-	obj_AddRef(&d->base);
-	class_remove(d->cls, coll_index_of(&d->cls->c, &d->base));
-	class_add(to, d);
-	obj_Release(&d->base);
-	return S_OK;
-}
-
 VTABLE(document_vtbl, 14)
 	SLOT(0, document_GetEngine) SLOT(1, document_GetProject) SLOT(2, document_GetClass)
-	SLOT(3, document_GetUniqueID) SLOT(4, document_GetHidden) SLOT(5, document_SetHidden)
-	SLOT(6, document_GetAttributes) SLOT(7, document_GetEditable) SLOT(10, document_GetAttribute)
-	SLOT(11, document_SetAttribute) SLOT(12, document_GetOriginalPath) SLOT(13, document_SetClass)
+	SLOT(3, document_GetUniqueID) SLOT(6, document_GetAttributes) SLOT(10, document_GetAttribute)
+	SLOT(11, document_SetAttribute) SLOT(12, document_GetOriginalPath)
 VTABLE_END
 static const ClassInfo document_class = { "DocumentClassifierDocument", document_vtbl, 14, document_destroy, { NULL } };
 
@@ -294,12 +258,6 @@ static HRESULT class_GetProject(DcClass *c, void **out)
 	return obj_out((Object *)c->project, out);
 }
 
-static HRESULT class_GetEditable(DcClass *c, VARIANT_BOOL *out)
-{
-	*out = VARIANT_TRUE;
-	return S_OK;
-}
-
 static HRESULT class_GetUniqueID(DcClass *c, intptr_t *out)
 {
 	*out = c->unique_id;
@@ -318,18 +276,6 @@ static HRESULT class_SetName(DcClass *c, BSTR value)
 	if (c->project)
 		FIRE(c->project, &IID_IDocumentClassifierProjectEvents, 2, HRESULT (*)(void *, Object *, intptr_t, BSTR),
 			&c->c.base, c->unique_id, value);
-	return S_OK;
-}
-
-static HRESULT class_GetHidden(DcClass *c, VARIANT_BOOL *out)
-{
-	*out = c->hidden;
-	return S_OK;
-}
-
-static HRESULT class_SetHidden(DcClass *c, VARIANT_BOOL value)
-{
-	c->hidden = value ? VARIANT_TRUE : VARIANT_FALSE;
 	return S_OK;
 }
 
@@ -394,28 +340,12 @@ static HRESULT class_AddPage(DcClass *c, Page *p, void **out)
 	return p ? class_add_page(c, p, out) : E_POINTER;
 }
 
-/* a page of an image file, recognised for its words */
-static HRESULT class_AddFile(DcClass *c, BSTR file, int32_t page, void **out)
-{
-	char *name = str_of(file);
-	PIX *pix = page ? pixReadTiff(name, page) : pixRead(name);
-	Page *p = pix ? page_new(pix, name, page) : NULL;
-	HRESULT hr = p ? page_recognize(p) : IPRO_E_FILE;
-	*out = NULL;
-	if (hr >= 0)
-		hr = class_add_page(c, p, out);
-	if (p)
-		obj_Release(&p->base);
-	free(name);
-	return hr;
-}
-
 VTABLE(class_vtbl, 22)
 	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, coll_GetEngine)
-	SLOT(4, class_GetProject) SLOT(5, class_GetEditable) SLOT(6, class_GetUniqueID) SLOT(7, class_GetName)
-	SLOT(8, class_SetName) SLOT(9, class_GetHidden) SLOT(10, class_SetHidden) SLOT(11, class_GetAttributes)
+	SLOT(4, class_GetProject) SLOT(6, class_GetUniqueID) SLOT(7, class_GetName)
+	SLOT(8, class_SetName) SLOT(11, class_GetAttributes)
 	SLOT(13, class_GetNGrams) SLOT(14, class_SetNGrams) SLOT(15, class_GetAttribute)
-	SLOT(16, class_SetAttribute) SLOT(17, class_Remove) SLOT(18, class_ItemByUniqueID) SLOT(19, class_AddFile)
+	SLOT(16, class_SetAttribute) SLOT(17, class_Remove) SLOT(18, class_ItemByUniqueID)
 	SLOT(21, class_AddPage)
 VTABLE_END
 static const ClassInfo class_class = { "DocumentClassifierClass", class_vtbl, 22, class_destroy,
@@ -450,12 +380,6 @@ static HRESULT project_GetItem(Project *p, VARIANT which, void **out)
 static HRESULT project_GetUniqueID(Project *p, intptr_t *out)
 {
 	*out = p->unique_id;
-	return S_OK;
-}
-
-static HRESULT project_GetEditable(Project *p, VARIANT_BOOL *out)
-{
-	*out = VARIANT_TRUE;
 	return S_OK;
 }
 
@@ -497,18 +421,6 @@ static HRESULT project_SetConfidenceThreshold(Project *p, int32_t value)
 	if (value < 0 || value > 100)
 		return IPRO_E_PARAMETER;
 	p->threshold = value;
-	return S_OK;
-}
-
-static HRESULT project_GetType(Project *p, int32_t *out)
-{
-	*out = p->type;
-	return S_OK;
-}
-
-static HRESULT project_SetType(Project *p, int32_t value)
-{
-	p->type = value;
 	return S_OK;
 }
 
@@ -568,19 +480,14 @@ static HRESULT project_ItemByUniqueID(Project *p, intptr_t id, void **out)
 	return IPRO_E_NOT_FOUND;
 }
 
-/* what keeps the project from classifying: classes without a visible document, fewer than two classes */
+/* what keeps the project from classifying: classes without documents, fewer than two classes with them */
 static int project_check(Project *p, char ***info, int *ready)
 {
 	int n = 0, usable = 0;
 	*info = NULL;
 	for (int i = 0; i < p->c.count; i++) {
 		DcClass *c = (DcClass *)p->c.items[i];
-		int docs = 0;
-		for (int k = 0; k < c->c.count; k++)
-			docs += !((DcDocument *)c->c.items[k])->hidden;
-		if (c->hidden)
-			continue;
-		if (docs)
+		if (c->c.count)
 			usable++;
 		else {
 			*info = realloc(*info, (n + 1) * sizeof(char *));
@@ -655,7 +562,7 @@ static HRESULT classification(Project *p, DcClass **predicted, int32_t *confiden
 	return S_OK;
 }
 
-/* each visible class scores its best visible document; the classes best first, the best one predicted and
+/* each class scores its best document; the classes best first, the best one predicted and
  * confident when it reaches the threshold; ClassificationReady when asynchronous */
 static HRESULT classify(Project *p, PageSig *sig, VARIANT_BOOL async, DcClass **predicted, int32_t *confidence,
 		SAFEARRAY **result, VARIANT_BOOL *confident)
@@ -674,11 +581,10 @@ static HRESULT classify(Project *p, PageSig *sig, VARIANT_BOOL async, DcClass **
 		int32_t best = -1;
 		int at = n;
 		for (int k = 0; k < c->c.count; k++) {
-			DcDocument *d = (DcDocument *)c->c.items[k];
-			int32_t s = d->hidden ? -1 : sig_compare(sig, &d->sig);
+			int32_t s = sig_compare(sig, &((DcDocument *)c->c.items[k])->sig);
 			best = s > best ? s : best;
 		}
-		if (c->hidden || best < 0)
+		if (best < 0)
 			continue;
 		while (at > 0 && score[at - 1] < best) {
 			order[at] = order[at - 1];
@@ -746,9 +652,9 @@ static HRESULT project_WaitForClassification(Project *p, DcClass **predicted, in
 
 VTABLE(project_vtbl, 43)
 	SLOT(0, coll_NewEnum) SLOT(1, project_GetItem) SLOT(2, coll_Count) SLOT(3, coll_GetEngine)
-	SLOT(4, project_GetUniqueID) SLOT(5, project_GetEditable) SLOT(7, project_GetName) SLOT(8, project_SetName)
+	SLOT(4, project_GetUniqueID) SLOT(7, project_GetName) SLOT(8, project_SetName)
 	SLOT(9, project_GetTrained) SLOT(10, project_GetWarnings) SLOT(11, project_GetConfidenceThreshold)
-	SLOT(12, project_SetConfidenceThreshold) SLOT(18, project_GetType) SLOT(19, project_SetType)
+	SLOT(12, project_SetConfidenceThreshold)
 	SLOT(20, project_GetMetaWords) SLOT(21, project_SetMetaWords) SLOT(23, project_GetStopWords)
 	SLOT(24, project_SetStopWords) SLOT(27, project_Add) SLOT(28, project_Remove)
 	SLOT(29, project_ItemByUniqueID) SLOT(30, project_Check) SLOT(32, project_Train)

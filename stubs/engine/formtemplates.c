@@ -236,26 +236,10 @@ static void template_write(FILE *f, FormTemplate *t)
 			t->zones[i].r.right, t->zones[i].r.bottom);
 }
 
-static HRESULT template_Save(FormTemplate *t, BSTR file, Object *embedding)
-{
-	char *name = str_of(file);
-	FILE *f = embedding ? NULL : fopen(name, "w");
-	free(name);
-	if (embedding)
-		return E_NOTIMPL;
-	if (!f)
-		return IPRO_E_FILE;
-	fprintf(f, "FormTemplateLibrary\t%s\n", t->name);
-	template_write(f, t);
-	fclose(f);
-	return S_OK;
-}
-
 VTABLE(template_vtbl, 15)
 	SLOT(0, template_GetEngine) SLOT(1, template_GetUniqueID) SLOT(2, template_GetEditable)
 	SLOT(3, template_GetName) SLOT(4, template_SetName) SLOT(5, template_GetFolder) SLOT(6, template_SetFolder)
 	SLOT(7, template_GetPage) SLOT(8, template_SetPage) SLOT(9, template_GetLibrary) SLOT(11, template_Apply)
-	SLOT(12, template_Save)
 VTABLE_END
 static const ClassInfo template_class = { "FormTemplate", template_vtbl, 15, template_destroy, { NULL } };
 
@@ -276,15 +260,13 @@ static void library_add(Library *lib, FormTemplate *t)
 	FIRE(lib, &IID_IFormTemplateLibraryEvents, 0, TemplateEventFn, t, t->unique_id);
 }
 
-/* the templates of a library file, added to lib; the first one read in *first */
-static HRESULT library_read(Library *lib, const char *file, FormTemplate **first)
+/* the templates of a library file, added to lib */
+static HRESULT library_read(Library *lib, const char *file)
 {
 	FILE *f = fopen(file, "r");
 	char line[65536], *s[4];
 	FormTemplate *t = NULL;
 	TemplateZone z;
-	if (first)
-		*first = NULL;
 	if (!f)
 		return IPRO_E_FILE;
 	if (!fgets(line, sizeof line, f) || strncmp(line, "FormTemplateLibrary\t", 20) != 0) {
@@ -307,8 +289,6 @@ static HRESULT library_read(Library *lib, const char *file, FormTemplate **first
 			t->page = atoi(s[2]);
 			sig_read(&t->sig, s[3]);
 			library_add(lib, t);
-			if (first && !*first)
-				*first = t;
 		} else if (t && sscanf(line, "zone\t%d\t%d\t%d\t%d\t%d", &z.type, &z.r.left, &z.r.top, &z.r.right,
 				&z.r.bottom) == 5) {
 			t->zones = realloc(t->zones, (t->nzones + 1) * sizeof z);
@@ -531,19 +511,17 @@ static HRESULT library_Save(Library *lib, BSTR file, Object *embedding, Object *
 	return S_OK;
 }
 
-/* a template of a page (its size, words and user zones), or the templates of a template file (the first out) */
+/* a template of a page: its size, words and user zones */
 static HRESULT library_Add(Library *lib, VARIANT what, BSTR folder, void **out)
 {
 	Page *p = (what.vt == VT_DISPATCH || what.vt == VT_UNKNOWN) && what.punkVal
 		&& strcmp(((Object *)what.punkVal)->cls->name, "Page") == 0 ? what.punkVal : NULL;
-	char *file = variant_str(&what), *dir = str_of(folder), *name;
+	char *dir = str_of(folder), *name;
 	FormTemplate *t = NULL;
 	HRESULT hr = S_OK;
 	*out = NULL;
 	if (!lib->editable)
 		hr = IPRO_E_READONLY;
-	else if (file)
-		hr = library_read(lib, file, &t);
 	else if (!p)
 		hr = IPRO_E_PARAMETER;
 	else {
@@ -560,9 +538,8 @@ static HRESULT library_Add(Library *lib, VARIANT what, BSTR folder, void **out)
 		library_add(lib, t);
 		free(name);
 	}
-	free(file);
 	free(dir);
-	return t ? obj_out(&t->base, out) : hr < 0 ? hr : IPRO_E_FILE_FORMAT;
+	return t ? obj_out(&t->base, out) : hr;
 }
 
 static HRESULT library_Remove(Library *lib, VARIANT which)
@@ -630,7 +607,7 @@ HRESULT page_apply_form_template(Page *p, const char *name, VARIANT_BOOL embedde
 		return E_NOTIMPL;
 	lib = library_new(&p->base, NULL, VARIANT_FALSE);  /* goes with the page */
 	lib->c.engine = NULL;
-	if ((hr = library_read(lib, name, NULL)) < 0)
+	if ((hr = library_read(lib, name)) < 0)
 		return hr;
 	m = library_match(lib, p, "", "", -1, -1);
 	return m->c.count ? template_apply(((Match *)m->c.items[0])->t, p) : IPRO_E_NOT_FOUND;
@@ -681,7 +658,7 @@ static HRESULT libraries_Open(Collection *c, BSTR file, Object *embedding, Objec
 {
 	char *name = str_of(file);
 	Library *lib = library_new(c->engine, NULL, editable ? VARIANT_TRUE : VARIANT_FALSE);
-	HRESULT hr = embedding ? E_NOTIMPL : library_read(lib, name, NULL);
+	HRESULT hr = embedding ? E_NOTIMPL : library_read(lib, name);
 	free(name);
 	*out = NULL;
 	if (hr < 0)

@@ -1,8 +1,6 @@
 /* Stand-in for the native IproPlus engine: Scanners and Scanner (job IP-13). The engine has one device, a
  * flatbed whose scan is a blank page of the configured paper size and resolution; sizes are in 1/1000 inch. */
-#include <stdio.h>
 #include <stdlib.h>
-#include <string.h>
 #include "page.h"
 
 static const IID IID_IScannersEvents = { 0x343DE685, 0x5EE5, 0x4BFD, { 0x91, 0x00, 0x02, 0x59, 0x61, 0x22, 0xD1, 0x70 } };
@@ -20,7 +18,7 @@ typedef struct {
 	Object base;
 	Object *engine, *scanners;
 	VARIANT_BOOL initialized, scanning, selected;
-	int32_t paper_source, resolution, width, height;
+	int32_t resolution, width, height;
 } Scanner;
 
 typedef HRESULT (*ScannerEventFn)(void *, Scanner *, int32_t);
@@ -52,20 +50,6 @@ static HRESULT scanner_GetInitialized(Scanner *s, VARIANT_BOOL *out)
 static HRESULT scanner_GetScanning(Scanner *s, VARIANT_BOOL *out)
 {
 	*out = s->scanning;
-	return S_OK;
-}
-
-static HRESULT scanner_GetPaperSource(Scanner *s, int32_t *out)
-{
-	*out = s->paper_source;
-	return S_OK;
-}
-
-static HRESULT scanner_SetPaperSource(Scanner *s, int32_t value)
-{
-	if (value != PS_FLATBED)
-		return IPRO_E_PARAMETER;
-	s->paper_source = value;
 	return S_OK;
 }
 
@@ -174,7 +158,6 @@ static HRESULT scanner_ScanPages(Scanner *s, BSTR file, int32_t format, VARIANT_
 
 VTABLE(scanner_vtbl, 69)
 	SLOT(0, scanner_GetName) SLOT(2, scanner_GetInitialized) SLOT(3, scanner_GetScanning)
-	SLOT(6, scanner_GetPaperSource) SLOT(7, scanner_SetPaperSource)
 	SLOT(15, scanner_GetResolution) SLOT(16, scanner_SetResolution) SLOT(36, scanner_GetEngine)
 	SLOT(37, scanner_Init) SLOT(51, scanner_SetPaperSize) SLOT(52, scanner_GetPaperSize)
 	SLOT(50, scanner_IsPaperSizeSupported) SLOT(58, scanner_ScanPages) SLOT(61, scanner_GetStandardPaperSize)
@@ -238,7 +221,6 @@ Object *scanners_new(Object *engine)
 	c->name_of = scanner_name;
 	s->engine = engine;
 	s->scanners = &c->base;
-	s->paper_source = PS_FLATBED;
 	s->resolution = 300;
 	paper_size(PP_A4, &s->width, &s->height);
 	coll_add(c, &s->base);

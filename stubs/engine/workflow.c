@@ -19,19 +19,14 @@ static const IID IID_IWFStepProgressEvents =
 /* the Document slots the steps use (the order of the Document wrapper's vtable) */
 #define DOC_LOAD_IMAGE 92
 
-static const struct { const char *clsid, *name; int32_t type; } step_kinds[] = {
-	{ "{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F01}", "Load", WFSTEP_LOAD },
-	{ "{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F02}", "Recognize", WFSTEP_OCR },
-	{ "{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F03}", "Export", WFSTEP_EXPORT },
-};
-#define NKINDS ((int)(sizeof step_kinds / sizeof step_kinds[0]))
-
-typedef struct { char *name; VARIANT v; } Param;
-typedef struct { Param *items; int count; } Params;
+/* the steps the engine has, by WFSTEP_TYPE: load, recognise, export */
+static const char *const step_clsids[] = { "{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F01}",
+	"{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F02}", "{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F03}" };
+#define NKINDS ((int)(sizeof step_clsids / sizeof step_clsids[0]))
 
 typedef struct {
 	Object base;
-	int kind;                     /* index in step_kinds */
+	int32_t type;                 /* WFSTEP_TYPE */
 } Step;
 
 enum { OBJ_INPUT, OBJ_OUTPUT };
@@ -57,7 +52,6 @@ typedef struct {
 	char *friendly, *file;
 	int32_t origin;
 	Collection *steps, *objects, *tags;
-	Params meta, params;
 	int32_t *page_ids, *page_steps;  /* the pages the last run processed, and the last step on each */
 	int npages;
 } Desc;
@@ -76,52 +70,8 @@ struct Handler {
 	Desc *desc;
 	Object *progress;
 	ProcInfo *proc;
-	Params temp;
 	VARIANT_BOOL running;
 };
-
-/* ---- parameters ---- */
-
-static Param *param_find(Params *l, const char *name)
-{
-	for (int i = 0; i < l->count; i++)
-		if (strcmp(l->items[i].name, name) == 0)
-			return &l->items[i];
-	return NULL;
-}
-
-static HRESULT param_set(Params *l, BSTR name, const VARIANT *v)
-{
-	char *s = str_of(name);
-	Param *p = param_find(l, s);
-	if (!p) {
-		l->items = realloc(l->items, (l->count + 1) * sizeof(Param));
-		p = &l->items[l->count++];
-		memset(p, 0, sizeof *p);
-		p->name = s;
-	} else
-		free(s);
-	return VariantCopy(&p->v, v);
-}
-
-static HRESULT param_get(Params *l, BSTR name, VARIANT *out)
-{
-	char *s = str_of(name);
-	Param *p = param_find(l, s);
-	free(s);
-	memset(out, 0, sizeof *out);
-	return p ? VariantCopy(out, &p->v) : IPRO_E_NOT_FOUND;
-}
-
-static void params_clear(Params *l)
-{
-	for (int i = 0; i < l->count; i++) {
-		free(l->items[i].name);
-		VariantClear(&l->items[i].v);
-	}
-	free(l->items);
-	memset(l, 0, sizeof *l);
-}
 
 /* ---- WFStep, WFObject, WFSteps, WFObjects, WFInfoTag(s) ---- */
 
@@ -211,16 +161,14 @@ static void desc_destroy(Object *o)
 	Desc *d = (Desc *)o;
 	free(d->friendly);
 	free(d->file);
-	params_clear(&d->meta);
-	params_clear(&d->params);
 	free(d->page_ids);
 	free(d->page_steps);
 }
 
-static Step *step_new(Desc *d, int kind)
+static Step *step_new(Desc *d, int32_t type)
 {
 	Step *s = obj_new_owned(sizeof(Step), &step_class, &d->base);
-	s->kind = kind;
+	s->type = type;
 	coll_add(d->steps, &s->base);
 	return s;
 }
@@ -235,10 +183,10 @@ static WFObject *object_new(Desc *d, int kind, const char *file, const char *con
 	return w;
 }
 
-static int step_kind(const char *clsid)
+static int step_type(const char *clsid)
 {
 	for (int i = 0; i < NKINDS; i++)
-		if (strcmp(step_kinds[i].clsid, clsid) == 0)
+		if (strcmp(step_clsids[i], clsid) == 0)
 			return i;
 	return -1;
 }
@@ -288,21 +236,6 @@ static HRESULT desc_PageInWF(Desc *d, int32_t index, VARIANT_BOOL *out)
 	return S_OK;
 }
 
-static HRESULT desc_SetMetaData(Desc *d, BSTR name, VARIANT v)
-{
-	return param_set(&d->meta, name, &v);
-}
-
-static HRESULT desc_GetMetaData(Desc *d, BSTR name, VARIANT *out)
-{
-	return param_get(&d->meta, name, out);
-}
-
-static HRESULT desc_QueryWFParam(Desc *d, BSTR name, VARIANT *out)
-{
-	return param_get(&d->params, name, out);
-}
-
 static HRESULT desc_QueryStepInfo(Desc *d, int32_t index, VARIANT_BOOL *interactive, BSTR *iid, int32_t *type)
 {
 	Step *s;
@@ -311,8 +244,8 @@ static HRESULT desc_QueryStepInfo(Desc *d, int32_t index, VARIANT_BOOL *interact
 		return IPRO_E_NOT_FOUND;
 	s = (Step *)d->steps->items[index];
 	*interactive = VARIANT_FALSE;
-	*type = step_kinds[s->kind].type;
-	return out_bstr(step_kinds[s->kind].clsid, iid);
+	*type = s->type;
+	return out_bstr(step_clsids[s->type], iid);
 }
 
 static HRESULT desc_QueryInfoTagsSeverity(Desc *d, int32_t *out)
@@ -343,17 +276,17 @@ static HRESULT desc_GetAvailableWFStepCLSIDs(Desc *d, SAFEARRAY **out)
 {
 	*out = SafeArrayCreateVector(VT_BSTR, 0, NKINDS);
 	for (int i = 0; i < NKINDS; i++)
-		((BSTR *)(*out)->pvData)[i] = bstr(step_kinds[i].clsid);
+		((BSTR *)(*out)->pvData)[i] = bstr(step_clsids[i]);
 	return S_OK;
 }
 
 static HRESULT desc_AddWFStep(Desc *d, BSTR clsid, void **out)
 {
 	char *s = str_of(clsid);
-	int kind = step_kind(s);
+	int type = step_type(s);
 	free(s);
 	*out = NULL;
-	return kind < 0 ? IPRO_E_PARAMETER : obj_out(&step_new(d, kind)->base, out);
+	return type < 0 ? IPRO_E_PARAMETER : obj_out(&step_new(d, type)->base, out);
 }
 
 static HRESULT desc_save(Desc *d, const char *file)
@@ -363,7 +296,7 @@ static HRESULT desc_save(Desc *d, const char *file)
 		return IPRO_E_FILE;
 	fprintf(f, "Workflow\t%s\n", d->friendly);
 	for (int i = 0; i < d->steps->count; i++)
-		fprintf(f, "step\t%s\n", step_kinds[((Step *)d->steps->items[i])->kind].clsid);
+		fprintf(f, "step\t%s\n", step_clsids[((Step *)d->steps->items[i])->type]);
 	for (int i = 0; i < d->objects->count; i++) {
 		WFObject *w = (WFObject *)d->objects->items[i];
 		if (w->kind == OBJ_INPUT) {
@@ -393,8 +326,8 @@ static HRESULT desc_Save(Desc *d, BSTR file, BSTR friendly)
 
 VTABLE(desc_vtbl, 23)
 	SLOT(0, desc_GetFriendlyName) SLOT(1, desc_SetFriendlyName) SLOT(2, desc_GetFileName) SLOT(3, desc_GetOrigin)
-	SLOT(4, desc_GetStepCount) SLOT(5, desc_PageInWF) SLOT(7, desc_SetMetaData) SLOT(8, desc_GetMetaData)
-	SLOT(9, desc_QueryWFParam) SLOT(10, desc_QueryStepInfo) SLOT(13, desc_QueryInfoTagsSeverity)
+	SLOT(4, desc_GetStepCount) SLOT(5, desc_PageInWF)
+	SLOT(10, desc_QueryStepInfo) SLOT(13, desc_QueryInfoTagsSeverity)
 	SLOT(15, desc_GetWFSteps) SLOT(16, desc_GetWFObjects) SLOT(17, desc_GetWFInfoTags)
 	SLOT(18, desc_GetAvailableWFStepCLSIDs) SLOT(19, desc_AddWFStep) SLOT(21, desc_Save)
 VTABLE_END
@@ -434,8 +367,8 @@ static HRESULT desc_load(Desc *d, const char *file)
 		*a++ = 0;
 		if ((b = strchr(a, '\t')))
 			*b++ = 0;
-		if (strcmp(line, "step") == 0 && step_kind(a) >= 0)
-			step_new(d, step_kind(a));
+		if (strcmp(line, "step") == 0 && step_type(a) >= 0)
+			step_new(d, step_type(a));
 		else if (strcmp(line, "input") == 0) {
 			WFObject *w = object_new(d, OBJ_INPUT, a, NULL);
 			for (char *s = b ? strtok(b, ",") : NULL; s; s = strtok(NULL, ",")) {
@@ -496,7 +429,7 @@ static HRESULT proc_PageProcType(ProcInfo *p, int32_t index, VARIANT *type, int3
 	memset(type, 0, sizeof *type);
 	*step = hr == S_OK ? desc_page_step(p->h->desc, page->unique_id) : -1;
 	if (*step >= 0)
-		variant_set_int(type, step_kinds[((Step *)p->h->desc->steps->items[*step])->kind].type);
+		variant_set_int(type, ((Step *)p->h->desc->steps->items[*step])->type);
 	return hr;
 }
 
@@ -583,7 +516,7 @@ static HRESULT run_step(Handler *h, int index)
 	Step *s = (Step *)h->desc->steps->items[index];
 	Collection *objects = h->desc->objects;
 	HRESULT hr = S_OK;
-	int32_t type = step_kinds[s->kind].type;
+	int32_t type = s->type;
 	for (int i = 0; hr >= 0 && i < objects->count; i++) {
 		WFObject *w = (WFObject *)objects->items[i];
 		if (type == WFSTEP_LOAD && w->kind == OBJ_INPUT) {
@@ -650,11 +583,6 @@ static void *run(void *arg)
 
 /* ---- WFHandler ---- */
 
-static void handler_destroy(Object *o)
-{
-	params_clear(&((Handler *)o)->temp);
-}
-
 static HRESULT handler_GetRunning(Handler *h, VARIANT_BOOL *out)
 {
 	*out = h->running;
@@ -671,32 +599,6 @@ static HRESULT handler_GetWFProcInfo(Handler *h, void **out)
 	return obj_out(&h->proc->base, out);
 }
 
-static HRESULT handler_SetTempParam(Handler *h, BSTR name, VARIANT v, VARIANT_BOOL force)
-{
-	return param_set(&h->temp, name, &v);
-}
-
-static HRESULT handler_GetTempParam(Handler *h, BSTR name, VARIANT *out)
-{
-	return param_get(&h->temp, name, out);
-}
-
-static HRESULT handler_ClearTempParams(Handler *h)
-{
-	params_clear(&h->temp);
-	return S_OK;
-}
-
-static HRESULT handler_SetWFParam(Handler *h, BSTR name, VARIANT v)
-{
-	return param_set(&h->desc->params, name, &v);
-}
-
-static HRESULT handler_GetWFParam(Handler *h, BSTR name, VARIANT *out)
-{
-	return param_get(&h->desc->params, name, out);
-}
-
 static HRESULT handler_CreateNewWF(Handler *h, void **out)
 {
 	if (h->running)
@@ -711,7 +613,7 @@ static HRESULT handler_CreateWF(Handler *h, int32_t type, BSTR in_iid, BSTR out_
 }
 
 /* with no steps of its own the workflow loads its inputs, recognises and exports to its outputs */
-static HRESULT handler_FinalizeWF(Handler *h, VARIANT_BOOL apply_temp, void **out)
+static HRESULT handler_FinalizeWF(Handler *h, VARIANT_BOOL apply_temp_params, void **out)
 {
 	Desc *d = h->desc;
 	int inputs = 0, outputs = 0;
@@ -719,15 +621,10 @@ static HRESULT handler_FinalizeWF(Handler *h, VARIANT_BOOL apply_temp, void **ou
 		((WFObject *)d->objects->items[i])->kind == OBJ_INPUT ? inputs++ : outputs++;
 	if (!d->steps->count) {
 		if (inputs)
-			step_new(d, 0);
-		step_new(d, 1);
+			step_new(d, WFSTEP_LOAD);
+		step_new(d, WFSTEP_OCR);
 		if (outputs)
-			step_new(d, 2);
-	}
-	for (int i = 0; apply_temp && i < h->temp.count; i++) {
-		BSTR name = bstr(h->temp.items[i].name);
-		param_set(&d->params, name, &h->temp.items[i].v);
-		SysFreeString(name);
+			step_new(d, WFSTEP_EXPORT);
 	}
 	return obj_out(&d->base, out);
 }
@@ -805,12 +702,6 @@ static HRESULT handler_AddWFOutput(Handler *h, BSTR file, BSTR converter)
 	return S_OK;
 }
 
-static HRESULT handler_RemoveAllWFObjects(Handler *h)
-{
-	coll_clear(h->desc->objects);
-	return S_OK;
-}
-
 static HRESULT handler_GetWFProgress(Handler *h, void **out)
 {
 	return obj_out(h->progress, out);
@@ -818,13 +709,12 @@ static HRESULT handler_GetWFProgress(Handler *h, void **out)
 
 VTABLE(handler_vtbl, 29)
 	SLOT(0, handler_GetRunning) SLOT(1, handler_GetWFDescInfo) SLOT(2, handler_GetWFProcInfo)
-	SLOT(5, handler_SetTempParam) SLOT(6, handler_GetTempParam) SLOT(7, handler_ClearTempParams)
-	SLOT(8, handler_SetWFParam) SLOT(9, handler_GetWFParam) SLOT(10, handler_CreateWF) SLOT(11, handler_FinalizeWF)
+	SLOT(10, handler_CreateWF) SLOT(11, handler_FinalizeWF)
 	SLOT(12, handler_LoadWF) SLOT(13, handler_SaveWF) SLOT(14, handler_StartWorkflow) SLOT(20, handler_AddWFInput)
-	SLOT(21, handler_AddWFOutput) SLOT(23, handler_RemoveAllWFObjects) SLOT(24, handler_GetWFProgress)
+	SLOT(21, handler_AddWFOutput) SLOT(24, handler_GetWFProgress)
 	SLOT(27, handler_CreateNewWF)
 VTABLE_END
-static const ClassInfo handler_class = { "WFHandler", handler_vtbl, 29, handler_destroy, { &IID_IWFHandlerEvents } };
+static const ClassInfo handler_class = { "WFHandler", handler_vtbl, 29, NULL, { &IID_IWFHandlerEvents } };
 
 /* Document.WFHandler: the document's one handler (owned by the document), made on first use */
 HRESULT document_wf_handler(Document *doc, void **out)

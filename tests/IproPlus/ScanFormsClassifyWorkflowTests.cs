@@ -170,6 +170,23 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
+        public void IP16_AMissingInputFailsTheWorkflowAtItsLoadStep()
+        {
+            WFHandler handler = doc.WFHandler;
+            var infos = new List<WFSEVERITY>();
+            handler.OnWorkflowInfo += (h, severity, tag) => infos.Add(severity);
+            handler.CreateWF(0, "", "");
+            handler.AddWFInput(Path.Combine(folder, "missing.tif"));
+            handler.FinalizeWF(false, out WFDescInfo description);
+
+            handler.StartWorkflow(true, WFPROCMODE.WFPM_NORMAL, out WFProcInfo process);
+            description.QueryInfoTagsSeverity(out WFSEVERITY worst);
+
+            Assert.Equal((WFEXEC_STATE.WFEXEC_FAILED, WFSEVERITY.WFS_ERROR, 2), (process.WFExecState, worst, description.StepCount));
+            Assert.Equal(new[] { WFSEVERITY.WFS_ERROR }, infos);
+        }
+
+        [Fact]
         public void IP17_EngineAndDocumentCrossInteropBothWays()
         {
             ICustomMarshaler engines = EngineMarshaler.GetInstance(""), documents = DocumentMarshaler.GetInstance("");
