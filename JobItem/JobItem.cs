@@ -66,7 +66,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             XElement result = new XElement("JobResult", new XAttribute("job", jobName));
             if (verbose)
             {
-                result.Add(new XComment("the output on success, otherwise RuntimeError or FatalError elements."));
+                doc.Root.Add(new XComment("JobResult: the output on success, otherwise RuntimeError or FatalError elements."));
             }
             doc.Root.Add(result);
             return result;

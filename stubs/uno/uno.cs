@@ -4,7 +4,6 @@
 // connection, configuration, loading, storing, dispose and terminate happen in Debian's LibreOffice.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -40,15 +39,10 @@ namespace uno
     {
         private readonly Process process;
 
-        internal Bridge(IDictionaryEnumerator bootstrapParameters)
+        internal Bridge()
         {
-            ProcessStartInfo info = new ProcessStartInfo("/usr/bin/python3") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, StandardOutputEncoding = new UTF8Encoding(false) };
-            info.Arguments = "\"" + Path.Combine(Path.GetDirectoryName(typeof(Bridge).Assembly.Location), "uno_bridge.py") + "\"";
-            while (bootstrapParameters.MoveNext())
-            {
-                info.EnvironmentVariables[(string)bootstrapParameters.Key] = (string)bootstrapParameters.Value;
-            }
-            process = Process.Start(info);
+            string script = Path.Combine(Path.GetDirectoryName(typeof(Bridge).Assembly.Location), "uno_bridge.py");
+            process = Process.Start(new ProcessStartInfo("/usr/bin/python3", "\"" + script + "\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, StandardOutputEncoding = new UTF8Encoding(false) });
         }
 
         internal object Call(int id, string method, params object[] args)
@@ -146,10 +140,11 @@ namespace uno.util
 {
     public class Bootstrap
     {
-        // the context of a new UNO runtime (a python3-uno process), bootstrapped with the given variables (URE_BOOTSTRAP …)
+        // the context of a new UNO runtime: a python3-uno process, which bootstraps from Debian's LibreOffice itself,
+        // so the ini file and the variables (URE_BOOTSTRAP) that name the Windows install are not used
         public static XComponentContext defaultBootstrap_InitialComponentContext(string ini_file, IDictionaryEnumerator bootstrap_parameters)
         {
-            return new UnoObject(new Bridge(bootstrap_parameters), 0);
+            return new UnoObject(new Bridge(), 0);
         }
     }
 }

@@ -7,10 +7,8 @@ import xml.etree.ElementTree as ET
 
 protocol = os.fdopen(os.dup(1), 'w', encoding='utf-8')
 os.dup2(2, 1)  # what LibreOffice's libraries print goes to stderr
-putenv, os.putenv = os.putenv, lambda *a: None  # the caller's bootstrap variables (URE_BOOTSTRAP), not uno.py's own
-import uno
+import uno  # bootstraps Debian's UNO runtime (its uno.py names Debian's fundamentalrc)
 from com.sun.star.beans import PropertyValue
-os.putenv = putenv
 
 objects = [uno.getComponentContext()]
 
