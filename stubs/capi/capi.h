@@ -82,6 +82,19 @@ char *capi_read_file(const char *path, size_t *len);
 RECERR capi_settings_load(int sid, const char *file); /* what kRecSettingSave wrote */
 RECERR capi_settings_reset(int sid);                  /* every setting of sid back to its default */
 extern int capi_plus;                                 /* RecInitPlus has run */
+typedef struct setting setting;
+setting *capi_setting(const char *name);             /* by full name, NULL if there is none */
+RECERR kRecInit(const char *company, const char *product);
+RECERR kRecQuit(void);
+RECERR kRecSettingGetHandle(setting *root, const char *name, setting **handle, int *has);
+RECERR kRecSettingSave(int sid, setting *s, const char *file, int all, int append);
+RECERR kRecSettingGetInt(int sid, setting *s, int *v);
+RECERR kRecSettingSetInt(int sid, setting *s, int v);
+RECERR kRecSettingGetIntArray(int sid, setting *s, const int **v);
+RECERR kRecSettingSetIntArray(int sid, setting *s, const int *v);
+RECERR kRecSettingGetString(int sid, setting *s, const char **v);
+RECERR kRecSettingSetString(int sid, setting *s, const char *v);
+RECERR kRecSettingGetUString(int sid, setting *s, const WCHR **v);
 
 
 /* a page (HPAGE): its image file and, once recognised, the words tesseract read on it (pages.c) */

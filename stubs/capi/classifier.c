@@ -24,14 +24,14 @@ static dcproject *find_project(void *h)
 	return p;
 }
 
-static dcclass *find_class(void *h, dcproject **owner)
+static dcclass *find_class(void *h, dcproject **owner) /* owner may be NULL */
 {
 	dcproject *p;
 	int k;
 	for (p = projects; p; p = p->next)
 		for (k = 0; k < p->nclasses; k++)
 			if (p->classes[k] == h)
-				return *owner = p, p->classes[k];
+				return owner ? *owner = p : 0, p->classes[k];
 	return NULL;
 }
 
@@ -146,8 +146,7 @@ CAPI_EXPORT RECERR kRecCreateDCClass(dcproject *h, const WCHR *name, dcclass **c
 
 CAPI_EXPORT RECERR kRecAddDCDocument(dcclass *h, const WCHR *path, int page, dcdoc **d)
 {
-	dcproject *p;
-	dcclass *c = find_class(h, &p);
+	dcclass *c = find_class(h, NULL);
 	*d = NULL;
 	if (c == NULL || path == NULL || page < 0)
 		return API_PARAMETER_ERR;
@@ -168,8 +167,7 @@ static RECERR set_attr16(attrs *a, const WCHR *key, const WCHR *value)
 
 CAPI_EXPORT RECERR kRecSetDCClassAttribute(dcclass *h, const WCHR *key, const WCHR *value)
 {
-	dcproject *p;
-	dcclass *c = find_class(h, &p);
+	dcclass *c = find_class(h, NULL);
 	return c ? set_attr16(&c->a, key, value) : API_PARAMETER_ERR;
 }
 
@@ -181,23 +179,20 @@ CAPI_EXPORT RECERR kRecSetDCDocumentAttribute(dcdoc *h, const WCHR *key, const W
 
 CAPI_EXPORT RECERR kRecGetDCClassFolder(dcclass *h, WCHR **folder)
 {
-	dcproject *p;
-	dcclass *c = find_class(h, &p);
+	dcclass *c = find_class(h, NULL);
 	*folder = c ? answer(c->folder) : NULL;
 	return c ? REC_OK : API_PARAMETER_ERR;
 }
 
 CAPI_EXPORT RECERR kRecGetDCClassAttribute(dcclass *h, const WCHR *key, WCHR **value)
 {
-	dcproject *p;
-	dcclass *c = find_class(h, &p);
+	dcclass *c = find_class(h, NULL);
 	return c ? get_attr(&c->a, key, value) : (*value = NULL, API_PARAMETER_ERR);
 }
 
 CAPI_EXPORT RECERR kRecGetNextDCClassAttribute(dcclass *h, const WCHR *prev, WCHR **key, WCHR **value)
 {
-	dcproject *p;
-	dcclass *c = find_class(h, &p);
+	dcclass *c = find_class(h, NULL);
 	return c ? next_attr(&c->a, prev, key, value) : (*key = *value = NULL, API_PARAMETER_ERR);
 }
 
@@ -223,14 +218,16 @@ CAPI_EXPORT RECERR kRecGetNextDCDocumentAttribute(dcdoc *h, const WCHR *prev, WC
 
 /* ---- warnings: a line a problem found ---- */
 
-static void doc_warnings(dcdoc *d, char **out, size_t *len)
+static void doc_warnings(void *x, char **out, size_t *len)
 {
+	dcdoc *d = x;
 	if (access(d->path, R_OK) != 0)
 		capi_appendf(out, len, "document %s: original file not found\n", d->path);
 }
 
-static void class_warnings(dcclass *c, char **out, size_t *len)
+static void class_warnings(void *x, char **out, size_t *len)
 {
+	dcclass *c = x;
 	int k;
 	if (c->ndocs == 0)
 		capi_appendf(out, len, "class %s: no documents\n", c->name);
@@ -238,8 +235,9 @@ static void class_warnings(dcclass *c, char **out, size_t *len)
 		doc_warnings(c->docs[k], out, len);
 }
 
-static void project_warnings(dcproject *p, char **out, size_t *len)
+static void project_warnings(void *x, char **out, size_t *len)
 {
+	dcproject *p = x;
 	int k;
 	if (p->nclasses < 2)
 		capi_appendf(out, len, "project %s: fewer than two classes\n", p->folder);
@@ -247,8 +245,24 @@ static void project_warnings(dcproject *p, char **out, size_t *len)
 		class_warnings(p->classes[k], out, len);
 }
 
-static RECERR warnings(char *out, WCHR **text)
+/* the classes and their document counts, then the warnings */
+static void project_check(void *x, char **out, size_t *len)
 {
+	dcproject *p = x;
+	int k;
+	for (k = 0; k < p->nclasses; k++)
+		capi_appendf(out, len, "class %s: %d document(s)\n", p->classes[k]->name, p->classes[k]->ndocs);
+	project_warnings(p, out, len);
+}
+
+/* the lines that list writes for a document, class or project x (NULL: not found), as one text */
+static RECERR warnings(void *x, void (*list)(void *, char **, size_t *), WCHR **text)
+{
+	char *out = NULL;
+	size_t len = 0;
+	if (x == NULL)
+		return *text = NULL, API_PARAMETER_ERR;
+	list(x, &out, &len);
 	*text = answer(out ? out : "");
 	free(out);
 	return REC_OK;
@@ -256,52 +270,23 @@ static RECERR warnings(char *out, WCHR **text)
 
 CAPI_EXPORT RECERR kRecGetDCDocumentWarningsW(dcdoc *h, WCHR **text)
 {
-	dcdoc *d = find_doc(h);
-	char *out = NULL;
-	size_t len = 0;
-	if (d == NULL)
-		return *text = NULL, API_PARAMETER_ERR;
-	doc_warnings(d, &out, &len);
-	return warnings(out, text);
+	return warnings(find_doc(h), doc_warnings, text);
 }
 
 CAPI_EXPORT RECERR kRecGetDCClassWarningsW(dcclass *h, WCHR **text)
 {
-	dcproject *p;
-	dcclass *c = find_class(h, &p);
-	char *out = NULL;
-	size_t len = 0;
-	if (c == NULL)
-		return *text = NULL, API_PARAMETER_ERR;
-	class_warnings(c, &out, &len);
-	return warnings(out, text);
+	return warnings(find_class(h, NULL), class_warnings, text);
 }
 
 CAPI_EXPORT RECERR kRecGetDCProjectWarningsW(dcproject *h, WCHR **text)
 {
-	dcproject *p = find_project(h);
-	char *out = NULL;
-	size_t len = 0;
-	if (p == NULL)
-		return *text = NULL, API_PARAMETER_ERR;
-	project_warnings(p, &out, &len);
-	return warnings(out, text);
+	return warnings(find_project(h), project_warnings, text);
 }
 
-/* the classes and their document counts, then the warnings */
 CAPI_EXPORT RECERR kRecCheckDCProject(int sid, dcproject *h, WCHR **info)
 {
-	dcproject *p = find_project(h);
-	char *out = NULL;
-	size_t len = 0;
-	int k;
 	(void)sid;
-	if (p == NULL)
-		return *info = NULL, API_PARAMETER_ERR;
-	for (k = 0; k < p->nclasses; k++)
-		capi_appendf(&out, &len, "class %s: %d document(s)\n", p->classes[k]->name, p->classes[k]->ndocs);
-	project_warnings(p, &out, &len);
-	return warnings(out, info);
+	return warnings(find_project(h), project_check, info);
 }
 
 CAPI_EXPORT RECERR kRecGetDCLogFileName(dcproject *h, const WCHR *file, int page, WCHR **name)
@@ -320,41 +305,44 @@ CAPI_EXPORT RECERR kRecGetDCLogFileName(dcproject *h, const WCHR *file, int page
 
 /* ---- meta and stop words: what was set for the language ---- */
 
-static RECERR set_words(char **slot, const WCHR *words)
+/* where the meta or (stop) the stop words of a language of project h are kept; NULL: no such project or language */
+static char **word_slot(dcproject *h, LANGUAGES lang, int stop)
 {
-	free(*slot);
-	*slot = capi_u8(words);
-	return REC_OK;
+	dcproject *p = find_project(h);
+	return p && (int)lang >= 0 && lang < LANG_SLOTS ? stop ? &p->stop[lang] : &p->meta[lang] : NULL;
+}
+
+static RECERR set_words(char **slot, const WCHR *text)
+{
+	if (slot)
+		free(*slot), *slot = capi_u8(text);
+	return slot ? REC_OK : API_PARAMETER_ERR;
+}
+
+static RECERR get_words(char **slot, WCHR **text)
+{
+	*text = slot ? answer(*slot ? *slot : "") : NULL;
+	return slot ? REC_OK : API_PARAMETER_ERR;
 }
 
 CAPI_EXPORT RECERR kRecSetDCMetaWords(dcproject *h, LANGUAGES lang, const WCHR *xml)
 {
-	dcproject *p = find_project(h);
-	return p && (int)lang >= 0 && lang < LANG_SLOTS ? set_words(&p->meta[lang], xml) : API_PARAMETER_ERR;
+	return set_words(word_slot(h, lang, 0), xml);
 }
 
 CAPI_EXPORT RECERR kRecSetDCStopWords(dcproject *h, LANGUAGES lang, const WCHR *words)
 {
-	dcproject *p = find_project(h);
-	return p && (int)lang >= 0 && lang < LANG_SLOTS ? set_words(&p->stop[lang], words) : API_PARAMETER_ERR;
+	return set_words(word_slot(h, lang, 1), words);
 }
 
 CAPI_EXPORT RECERR kRecGetDCMetaWords(dcproject *h, LANGUAGES lang, WCHR **xml)
 {
-	dcproject *p = find_project(h);
-	if (p == NULL || (int)lang < 0 || lang >= LANG_SLOTS)
-		return *xml = NULL, API_PARAMETER_ERR;
-	*xml = answer(p->meta[lang] ? p->meta[lang] : "");
-	return REC_OK;
+	return get_words(word_slot(h, lang, 0), xml);
 }
 
 CAPI_EXPORT RECERR kRecGetDCStopWords(dcproject *h, LANGUAGES lang, WCHR **words)
 {
-	dcproject *p = find_project(h);
-	if (p == NULL || (int)lang < 0 || lang >= LANG_SLOTS)
-		return *words = NULL, API_PARAMETER_ERR;
-	*words = answer(p->stop[lang] ? p->stop[lang] : "");
-	return REC_OK;
+	return get_words(word_slot(h, lang, 1), words);
 }
 
 /* ---- the words of documents and pages ---- */

@@ -150,7 +150,7 @@ static const struct { const char *id, *name, *iso1, *iso2; int codepage; } langs
 /* ---- settings tree ---- */
 
 typedef struct val { int set; int *i; double *d; char *s; } val;
-typedef struct setting {
+struct setting {
 	char *name, *full;
 	int has, type, flags, n; /* n: elements of an array or bool set, 1 for a scalar */
 	val def, v[MAXSID];
@@ -159,7 +159,7 @@ typedef struct setting {
 	int *eval;
 	WCHR *u16; /* the last UTF-16 answer, alive until the next */
 	struct setting *parent, *child, *next, *origin;
-} setting;
+};
 static setting *roots;
 
 static int kind_of(int type)
@@ -184,9 +184,9 @@ static RECERR check(setting *s, int sid, int kind)
 	return kind && kind_of(s->type) != kind ? STSMN_PARAMETER_ERR : REC_OK;
 }
 #define CHECK(s, sid, kind) do { RECERR e_ = check(s, sid, kind); if (e_ != REC_OK) return e_; } while (0)
-/* a node that may be only the path of settings below it */
+/* a node that may be only the path of settings below it (sid -1: none) */
 #define CHECK_NODE(s, sid) do { if (!engine_ready) return API_INIT_ERR; if ((s) == NULL) return STSMN_NOSETTING_ERR; \
-	if ((sid) < 0 || (sid) >= MAXSID) return STSMN_PARAMETER_ERR; } while (0)
+	if ((sid) != -1 && ((sid) < 0 || (sid) >= MAXSID)) return STSMN_PARAMETER_ERR; } while (0)
 
 static void val_free(val *v)
 {
@@ -461,7 +461,7 @@ static void build_tree(void)
 	}
 }
 
-static setting *setting_named(const char *name)
+setting *capi_setting(const char *name)
 {
 	return lookup(NULL, name);
 }
@@ -626,10 +626,7 @@ CAPI_EXPORT RECERR kRecSettingGetHandle(setting *root, const char *name, setting
 
 CAPI_EXPORT RECERR kRecSettingGetName(setting *s, const char **name)
 {
-	if (!engine_ready)
-		return API_INIT_ERR;
-	if (s == NULL)
-		return STSMN_NOSETTING_ERR;
+	CHECK_NODE(s, -1);
 	*name = s->full;
 	return REC_OK;
 }
@@ -644,10 +641,7 @@ CAPI_EXPORT RECERR kRecSettingGetNextChild(setting *parent, setting *prev, setti
 
 CAPI_EXPORT RECERR kRecSettingHasSetting(setting *s, int *has)
 {
-	if (!engine_ready)
-		return API_INIT_ERR;
-	if (s == NULL)
-		return STSMN_NOSETTING_ERR;
+	CHECK_NODE(s, -1);
 	*has = s->has;
 	return REC_OK;
 }
@@ -748,10 +742,7 @@ CAPI_EXPORT RECERR kRecSettingDelete(setting *s)
 
 CAPI_EXPORT RECERR kRecSettingDeleteSubtree(setting *s)
 {
-	if (!engine_ready)
-		return API_INIT_ERR;
-	if (s == NULL)
-		return STSMN_NOSETTING_ERR;
+	CHECK_NODE(s, -1);
 	unlink_node(s);
 	free_tree(s);
 	return REC_OK;
@@ -841,7 +832,7 @@ RECERR capi_settings_load(int sid, const char *file)
 		if (eq == NULL)
 			continue;
 		*eq = 0;
-		if ((s = setting_named(line)) == NULL || !s->has || parse(s, eq + 1, &v) != 0) {
+		if ((s = capi_setting(line)) == NULL || !s->has || parse(s, eq + 1, &v) != 0) {
 			val_free(&v);
 			rc = STSMN_PARAMETER_ERR;
 			continue;
@@ -888,43 +879,34 @@ CAPI_EXPORT RECERR kRecSettingSetArrayToDefaultAt(int sid, setting *s, int index
 CAPI_EXPORT RECERR kRecSettingCreateInt(setting **out, int type, setting *root, const char *name, int flags, int def,
 					const SEnumTypeElement *e, int ne)
 {
-	setting *s;
 	RECERR rc;
 	if (kind_of(type) != 'i' || (type == kRecSTSEnum && ne < 1))
 		return STSMN_PARAMETER_ERR;
-	if ((rc = create(&s, root, name, type, flags, 1, e, ne)) != REC_OK)
+	if ((rc = create(out, root, name, type, flags, 1, e, ne)) != REC_OK)
 		return rc;
-	s->def.set = 1;
-	s->def.i = malloc(sizeof(int));
-	s->def.i[0] = type == kRecSTSBool ? def != 0 : def;
-	*out = s;
+	(*out)->def.i = malloc(sizeof(int));
+	(*out)->def.i[0] = type == kRecSTSBool ? def != 0 : def;
 	return REC_OK;
 }
 
 CAPI_EXPORT RECERR kRecSettingCreateIntArray(setting **out, int type, setting *root, const char *name, int count, int flags,
 					     const int *def, const SEnumTypeElement *e, int ne)
 {
-	setting *s;
 	RECERR rc;
 	if (kind_of(type) != 'I')
 		return STSMN_PARAMETER_ERR;
-	if ((rc = create(&s, root, name, type, flags, count, e, ne)) != REC_OK)
+	if ((rc = create(out, root, name, type, flags, count, e, ne)) != REC_OK)
 		return rc;
-	s->def.set = 1;
-	s->def.i = memcpy(malloc(count * sizeof(int)), def, count * sizeof(int));
-	*out = s;
+	(*out)->def.i = memcpy(malloc(count * sizeof(int)), def, count * sizeof(int));
 	return REC_OK;
 }
 
 CAPI_EXPORT RECERR kRecSettingCreateDoubleArray(setting **out, setting *root, const char *name, int count, int flags, const double *def)
 {
-	setting *s;
 	RECERR rc;
-	if ((rc = create(&s, root, name, kRecSTSDoubleArray, flags, count, NULL, 0)) != REC_OK)
+	if ((rc = create(out, root, name, kRecSTSDoubleArray, flags, count, NULL, 0)) != REC_OK)
 		return rc;
-	s->def.set = 1;
-	s->def.d = memcpy(malloc(count * sizeof(double)), def, count * sizeof(double));
-	*out = s;
+	(*out)->def.d = memcpy(malloc(count * sizeof(double)), def, count * sizeof(double));
 	return REC_OK;
 }
 
@@ -938,13 +920,10 @@ CAPI_EXPORT RECERR kRecSettingCreateDouble(setting **out, setting *root, const c
 
 CAPI_EXPORT RECERR kRecSettingCreateString(setting **out, setting *root, const char *name, int flags, const char *def)
 {
-	setting *s;
 	RECERR rc;
-	if ((rc = create(&s, root, name, kRecSTSString, flags, 1, NULL, 0)) != REC_OK)
+	if ((rc = create(out, root, name, kRecSTSString, flags, 1, NULL, 0)) != REC_OK)
 		return rc;
-	s->def.set = 1;
-	s->def.s = strdup(def ? def : "");
-	*out = s;
+	(*out)->def.s = strdup(def ? def : "");
 	return REC_OK;
 }
 
@@ -958,18 +937,29 @@ CAPI_EXPORT RECERR kRecSettingCreateUString(setting **out, setting *root, const 
 	return rc;
 }
 
+/* element index of an int or double setting, read (sid -1: the default) into out or written from in */
+static RECERR element(int sid, setting *s, int kind, int index, void *out, const void *in)
+{
+	int d = tolower(kind) == 'd';
+	val *v;
+	char *at;
+	CHECK(s, sid, kind);
+	if (index < 0 || index >= s->n)
+		return STSMN_PARAMETER_ERR;
+	v = in ? own(s, sid) : sid == -1 ? &s->def : cur(s, sid);
+	at = d ? (char *)(v->d + index) : (char *)(v->i + index);
+	memcpy(in ? at : out, in ? in : at, d ? sizeof(double) : sizeof(int));
+	return REC_OK;
+}
+
 CAPI_EXPORT RECERR kRecSettingGetInt(int sid, setting *s, int *v)
 {
-	CHECK(s, sid, 'i');
-	*v = cur(s, sid)->i[0];
-	return REC_OK;
+	return element(sid, s, 'i', 0, v, NULL);
 }
 
 CAPI_EXPORT RECERR kRecSettingGetIntDefault(setting *s, int *v)
 {
-	CHECK(s, -1, 'i');
-	*v = s->def.i[0];
-	return REC_OK;
+	return element(-1, s, 'i', 0, v, NULL);
 }
 
 CAPI_EXPORT RECERR kRecSettingSetInt(int sid, setting *s, int v)
@@ -983,23 +973,17 @@ CAPI_EXPORT RECERR kRecSettingSetInt(int sid, setting *s, int v)
 
 CAPI_EXPORT RECERR kRecSettingGetDouble(int sid, setting *s, double *v)
 {
-	CHECK(s, sid, 'd');
-	*v = cur(s, sid)->d[0];
-	return REC_OK;
+	return element(sid, s, 'd', 0, v, NULL);
 }
 
 CAPI_EXPORT RECERR kRecSettingGetDoubleDefault(setting *s, double *v)
 {
-	CHECK(s, -1, 'd');
-	*v = s->def.d[0];
-	return REC_OK;
+	return element(-1, s, 'd', 0, v, NULL);
 }
 
 CAPI_EXPORT RECERR kRecSettingSetDouble(int sid, setting *s, double v)
 {
-	CHECK(s, sid, 'd');
-	own(s, sid)->d[0] = v;
-	return REC_OK;
+	return element(sid, s, 'd', 0, NULL, &v);
 }
 
 CAPI_EXPORT RECERR kRecSettingGetString(int sid, setting *s, const char **v)
@@ -1112,54 +1096,34 @@ CAPI_EXPORT RECERR kRecSettingSetDoubleArray(int sid, setting *s, const double *
 	return REC_OK;
 }
 
-#define CHECK_INDEX(s, index) do { if ((index) < 0 || (index) >= (s)->n) return STSMN_PARAMETER_ERR; } while (0)
-
 CAPI_EXPORT RECERR kRecSettingGetIntArrayAt(int sid, setting *s, int index, int *v)
 {
-	CHECK(s, sid, 'I');
-	CHECK_INDEX(s, index);
-	*v = cur(s, sid)->i[index];
-	return REC_OK;
+	return element(sid, s, 'I', index, v, NULL);
 }
 
 CAPI_EXPORT RECERR kRecSettingGetIntArrayDefaultAt(setting *s, int index, int *v)
 {
-	CHECK(s, -1, 'I');
-	CHECK_INDEX(s, index);
-	*v = s->def.i[index];
-	return REC_OK;
+	return element(-1, s, 'I', index, v, NULL);
 }
 
 CAPI_EXPORT RECERR kRecSettingSetIntArrayAt(int sid, setting *s, int index, int v)
 {
-	CHECK(s, sid, 'I');
-	CHECK_INDEX(s, index);
-	own(s, sid)->i[index] = v;
-	return REC_OK;
+	return element(sid, s, 'I', index, NULL, &v);
 }
 
 CAPI_EXPORT RECERR kRecSettingGetDoubleArrayAt(int sid, setting *s, int index, double *v)
 {
-	CHECK(s, sid, 'D');
-	CHECK_INDEX(s, index);
-	*v = cur(s, sid)->d[index];
-	return REC_OK;
+	return element(sid, s, 'D', index, v, NULL);
 }
 
 CAPI_EXPORT RECERR kRecSettingGetDoubleArrayDefaultAt(setting *s, int index, double *v)
 {
-	CHECK(s, -1, 'D');
-	CHECK_INDEX(s, index);
-	*v = s->def.d[index];
-	return REC_OK;
+	return element(-1, s, 'D', index, v, NULL);
 }
 
 CAPI_EXPORT RECERR kRecSettingSetDoubleArrayAt(int sid, setting *s, int index, double v)
 {
-	CHECK(s, sid, 'D');
-	CHECK_INDEX(s, index);
-	own(s, sid)->d[index] = v;
-	return REC_OK;
+	return element(sid, s, 'D', index, NULL, &v);
 }
 
 CAPI_EXPORT RECERR kRecSettingGetNumberOfEnumElements(setting *s, int *count)
@@ -1187,7 +1151,7 @@ CAPI_EXPORT RECERR kRecGetLanguages(int sid, LANG_ENA *ena)
 {
 	const int *v;
 	int k;
-	RECERR rc = kRecSettingGetIntArray(sid, setting_named("Kernel.Languages"), &v);
+	RECERR rc = kRecSettingGetIntArray(sid, capi_setting("Kernel.Languages"), &v);
 	if (rc != REC_OK)
 		return rc;
 	for (k = 0; k < LANG_SLOTS; k++)
@@ -1203,7 +1167,7 @@ CAPI_EXPORT RECERR kRecSetLanguages(int sid, const LANG_ENA *ena)
 			return API_PARAMETER_ERR;
 		v[k] = ena[k] == EN;
 	}
-	return kRecSettingSetIntArray(sid, setting_named("Kernel.Languages"), v);
+	return kRecSettingSetIntArray(sid, capi_setting("Kernel.Languages"), v);
 }
 
 CAPI_EXPORT RECERR kRecManageLanguages(int sid, MANAGE_LANG action, LANGUAGES lang)
@@ -1222,12 +1186,12 @@ CAPI_EXPORT RECERR kRecManageLanguages(int sid, MANAGE_LANG action, LANGUAGES la
 
 CAPI_EXPORT RECERR kRecGetSingleLanguageDetection(int sid, int *enabled)
 {
-	return kRecSettingGetInt(sid, setting_named("Kernel.Languages.SingleLanguageDetection"), enabled);
+	return kRecSettingGetInt(sid, capi_setting("Kernel.Languages.SingleLanguageDetection"), enabled);
 }
 
 CAPI_EXPORT RECERR kRecSetSingleLanguageDetection(int sid, int enabled)
 {
-	return kRecSettingSetInt(sid, setting_named("Kernel.Languages.SingleLanguageDetection"), enabled);
+	return kRecSettingSetInt(sid, capi_setting("Kernel.Languages.SingleLanguageDetection"), enabled);
 }
 
 static int find_language(LANGUAGE_CODE coding, const char *name, size_t len, int from)

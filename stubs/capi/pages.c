@@ -1,29 +1,14 @@
 /* Stand-in for the page, page file, image format, table cell, barcode and scanner calls of the OmniPage C API
  * kernel library "kernelapi" (built into libkernelapi.so with kernelapi.c). A page is its image file and the words
  * that Debian's tesseract reads on it (../common/ocr.c); the scanner is a device stand-in whose scan is a blank
- * page of the configured paper size, scan area and resolution. */
+ * BMP page of the configured paper size, scan area and resolution. */
 #include "capi.h"
 #include <stdarg.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 
-RECERR kRecSettingGetHandle(void *root, const char *name, void **handle, int *has);
-RECERR kRecSettingGetInt(int sid, void *s, int *v);
-RECERR kRecSettingGetIntArray(int sid, void *s, const int **v);
-RECERR kRecSettingSetIntArray(int sid, void *s, const int *v);
-RECERR kRecSettingGetString(int sid, void *s, const char **v);
-RECERR kRecSettingSetString(int sid, void *s, const char *v);
-RECERR kRecSettingGetUString(int sid, void *s, const WCHR **v);
-
 static unsigned processed; /* pages recognised since the start */
-
-static void *setting(const char *name)
-{
-	void *h = NULL;
-	kRecSettingGetHandle(NULL, name, &h, NULL);
-	return h;
-}
 
 /* ---- pages ---- */
 
@@ -267,7 +252,7 @@ CAPI_EXPORT RECERR kRecGetAutoBarTypes(int sid, BAR_ENA *ena)
 {
 	const int *v;
 	int k;
-	RECERR rc = kRecSettingGetIntArray(sid, setting("Kernel.Barcode.AutoTypes"), &v);
+	RECERR rc = kRecSettingGetIntArray(sid, capi_setting("Kernel.Barcode.AutoTypes"), &v);
 	for (k = 0; rc == REC_OK && k < BAR_SLOTS; k++)
 		ena[k] = v[k] ? BAR_EN : BAR_DIS;
 	return rc;
@@ -332,7 +317,7 @@ static RECERR select_scanner(int sid, const char *name)
 {
 	if (!scan_ready)
 		return API_INIT_ERR;
-	return name && strcmp(name, scanner_name) == 0 ? kRecSettingSetString(sid, setting("Kernel.Scanner.Selected"), name) : API_PARAMETER_ERR;
+	return name && strcmp(name, scanner_name) == 0 ? kRecSettingSetString(sid, capi_setting("Kernel.Scanner.Selected"), name) : API_PARAMETER_ERR;
 }
 
 CAPI_EXPORT RECERR kRecSetScannerSelected(int sid, const WCHR *name, void *reserved)
@@ -346,14 +331,14 @@ CAPI_EXPORT RECERR kRecSetScannerSelected(int sid, const WCHR *name, void *reser
 
 CAPI_EXPORT RECERR kRecGetScannerSelected(int sid, const WCHR **name)
 {
-	return scan_ready ? kRecSettingGetUString(sid, setting("Kernel.Scanner.Selected"), name) : API_INIT_ERR;
+	return scan_ready ? kRecSettingGetUString(sid, capi_setting("Kernel.Scanner.Selected"), name) : API_INIT_ERR;
 }
 
 /* the scanner in use: the selected one, else the only device */
 CAPI_EXPORT RECERR kRecGetScanner(int sid, const WCHR **name)
 {
 	const char *sel;
-	RECERR rc = scan_ready ? kRecSettingGetString(sid, setting("Kernel.Scanner.Selected"), &sel) : API_INIT_ERR;
+	RECERR rc = scan_ready ? kRecSettingGetString(sid, capi_setting("Kernel.Scanner.Selected"), &sel) : API_INIT_ERR;
 	if (rc == REC_OK && *sel == 0)
 		rc = select_scanner(sid, scanner_name);
 	return rc == REC_OK ? kRecGetScannerSelected(sid, name) : rc;
@@ -424,7 +409,7 @@ CAPI_EXPORT RECERR kRecSetScanPaperSize(int sid, const SIZE *size)
 	int v[2] = { size->cx, size->cy };
 	if (!scan_ready)
 		return API_INIT_ERR;
-	return size->cx <= 0 || size->cy <= 0 ? API_PARAMETER_ERR : kRecSettingSetIntArray(sid, setting("Kernel.Scanner.PaperSize"), v);
+	return size->cx <= 0 || size->cy <= 0 ? API_PARAMETER_ERR : kRecSettingSetIntArray(sid, capi_setting("Kernel.Scanner.PaperSize"), v);
 }
 
 CAPI_EXPORT RECERR kRecSetScanArea(int sid, const RECT *r)
@@ -433,34 +418,23 @@ CAPI_EXPORT RECERR kRecSetScanArea(int sid, const RECT *r)
 	if (!scan_ready)
 		return API_INIT_ERR;
 	return r->left < 0 || r->top < 0 || r->right < r->left || r->bottom < r->top ? API_PARAMETER_ERR
-										   : kRecSettingSetIntArray(sid, setting("Kernel.Scanner.Area"), v);
+										   : kRecSettingSetIntArray(sid, capi_setting("Kernel.Scanner.Area"), v);
 }
 
 static void put16(unsigned char *p, unsigned v) { p[0] = v, p[1] = v >> 8; }
 static void put32(unsigned char *p, unsigned v) { put16(p, v), put16(p + 2, v >> 16); }
 
-/* a white 1-bit image: BMP (palette black, white) or uncompressed TIFF (WhiteIsZero) */
-static RECERR write_blank(const char *file, IMF_FORMAT format, int w, int h, int dpi)
+/* a white 1-bit BMP image (palette black, white) */
+static RECERR write_blank(const char *file, int w, int h, int dpi)
 {
-	int bmp = format == FF_BMP, stride = bmp ? (w + 31) / 32 * 4 : (w + 7) / 8, head = bmp ? 62 : 8 + 2 + 11 * 12 + 4 + 16, k;
+	int stride = (w + 31) / 32 * 4, head = 62;
 	size_t size = head + (size_t)stride * h;
-	unsigned char *b = calloc(1, size), *e;
+	unsigned char *b = calloc(1, size);
 	RECERR rc;
-	static const unsigned short tags[11] = { 256, 257, 258, 259, 262, 273, 278, 279, 282, 283, 296 };
-	if (bmp) {
-		b[0] = 'B', b[1] = 'M', put32(b + 2, size), put32(b + 10, head), put32(b + 14, 40), put32(b + 18, w), put32(b + 22, h);
-		put16(b + 26, 1), put16(b + 28, 1), put32(b + 34, stride * h), put32(b + 38, dpi * 10000 / 254), put32(b + 42, dpi * 10000 / 254);
-		put32(b + 46, 2), put32(b + 58, 0xFFFFFF);
-		memset(b + head, 0xFF, (size_t)stride * h);
-	} else {
-		unsigned vals[11] = { w, h, 1, 1, 0, head, h, stride * h, 8 + 2 + 11 * 12 + 4, 8 + 2 + 11 * 12 + 12, 2 };
-		b[0] = b[1] = 'I', b[2] = 42, put32(b + 4, 8), put16(b + 8, 11);
-		for (k = 0, e = b + 10; k < 11; k++, e += 12) {
-			put16(e, tags[k]), put16(e + 2, k >= 8 && k <= 9 ? 5 : k == 5 || k == 7 || k <= 1 ? 4 : 3), put32(e + 4, 1);
-			put32(e + 8, vals[k]);
-		}
-		put32(b + 8 + 2 + 11 * 12 + 4, dpi), put32(b + 8 + 2 + 11 * 12 + 8, 1), put32(b + 8 + 2 + 11 * 12 + 12, dpi), put32(b + 8 + 2 + 11 * 12 + 16, 1);
-	}
+	b[0] = 'B', b[1] = 'M', put32(b + 2, size), put32(b + 10, head), put32(b + 14, 40), put32(b + 18, w), put32(b + 22, h);
+	put16(b + 26, 1), put16(b + 28, 1), put32(b + 34, stride * h), put32(b + 38, dpi * 10000 / 254), put32(b + 42, dpi * 10000 / 254);
+	put32(b + 46, 2), put32(b + 58, 0xFFFFFF);
+	memset(b + head, 0xFF, (size_t)stride * h);
 	rc = capi_write_file(file, (char *)b, size, 0) == 0 ? REC_OK : API_FILEOPEN_ERR;
 	free(b);
 	return rc;
@@ -476,16 +450,16 @@ CAPI_EXPORT RECERR kRecScanPages(int sid, const WCHR *file, IMF_FORMAT format, O
 	RECERR rc = kRecGetScanner(sid, &name);
 	if (rc != REC_OK)
 		return rc;
-	if (format != FF_BMP && format != FF_TIFNO)
+	if (format != FF_BMP)
 		return API_PARAMETER_ERR;
-	kRecSettingGetInt(sid, setting("Kernel.Scanner.Resolution"), &dpi);
-	kRecSettingGetIntArray(sid, setting("Kernel.Scanner.PaperSize"), &paper);
-	kRecSettingGetIntArray(sid, setting("Kernel.Scanner.Area"), &area);
+	kRecSettingGetInt(sid, capi_setting("Kernel.Scanner.Resolution"), &dpi);
+	kRecSettingGetIntArray(sid, capi_setting("Kernel.Scanner.PaperSize"), &paper);
+	kRecSettingGetIntArray(sid, capi_setting("Kernel.Scanner.Area"), &area);
 	w = area[2] > area[0] ? area[2] - area[0] : paper[0];
 	h = area[3] > area[1] ? area[3] - area[1] : paper[1];
 	if ((f = capi_u8(file)) == NULL)
 		return API_PARAMETER_ERR;
-	rc = write_blank(f, format, (int)((long)w * dpi / 1000), (int)((long)h * dpi / 1000), dpi);
+	rc = write_blank(f, (int)((long)w * dpi / 1000), (int)((long)h * dpi / 1000), dpi);
 	free(f);
 	if (rc == REC_OK && cb)
 		cb(0, 100, context);

@@ -10,21 +10,6 @@
 #include <ctype.h>
 #include <stdio.h>
 
-RECERR kRecInit(const char *company, const char *product);
-RECERR kRecQuit(void);
-RECERR kRecSettingGetHandle(void *root, const char *name, void **handle, int *has);
-RECERR kRecSettingGetInt(int sid, void *s, int *v);
-RECERR kRecSettingSetInt(int sid, void *s, int v);
-RECERR kRecSettingGetString(int sid, void *s, const char **v);
-RECERR kRecSettingSetString(int sid, void *s, const char *v);
-
-static void *setting(const char *name)
-{
-	void *h = NULL;
-	kRecSettingGetHandle(NULL, name, &h, NULL);
-	return h;
-}
-
 /* ---- start and stop ---- */
 
 CAPI_EXPORT RECERR RecInitPlusW(const WCHR *company, const WCHR *product)
@@ -45,8 +30,6 @@ CAPI_EXPORT RECERR RecQuitPlus(void)
 }
 
 /* ---- settings sets ---- */
-
-RECERR kRecSettingSave(int sid, void *s, const char *file, int all, int append);
 
 CAPI_EXPORT RECERR RecSaveSettingsW(int sid, const WCHR *file)
 {
@@ -73,12 +56,12 @@ CAPI_EXPORT RECERR RecSetDefaultSettings(int sid)
 
 CAPI_EXPORT RECERR RecSetOCRThreadCount(int sid, int count)
 {
-	return count < 1 ? API_PARAMETER_ERR : kRecSettingSetInt(sid, setting("APIPlus.OCRThreadCount"), count);
+	return count < 1 ? API_PARAMETER_ERR : kRecSettingSetInt(sid, capi_setting("APIPlus.OCRThreadCount"), count);
 }
 
 CAPI_EXPORT RECERR RecGetOCRThreadCount(int sid, int *count)
 {
-	return kRecSettingGetInt(sid, setting("APIPlus.OCRThreadCount"), count);
+	return kRecSettingGetInt(sid, capi_setting("APIPlus.OCRThreadCount"), count);
 }
 
 /* ---- output converters ---- */
@@ -103,7 +86,7 @@ static int converter(const char *name)
 int capi_converter(int sid, const char **name)
 {
 	const char *v;
-	if (kRecSettingGetString(sid, setting("APIPlus.OutputFormat"), &v) != REC_OK)
+	if (kRecSettingGetString(sid, capi_setting("APIPlus.OutputFormat"), &v) != REC_OK)
 		return -1;
 	if (name)
 		*name = converters[converter(v)].name;
@@ -113,7 +96,7 @@ int capi_converter(int sid, const char **name)
 CAPI_EXPORT RECERR RecSetOutputFormatW(int sid, const WCHR *name)
 {
 	char *n = capi_u8(name);
-	RECERR rc = converter(n) < 0 ? API_PARAMETER_ERR : kRecSettingSetString(sid, setting("APIPlus.OutputFormat"), converters[converter(n)].name);
+	RECERR rc = converter(n) < 0 ? API_PARAMETER_ERR : kRecSettingSetString(sid, capi_setting("APIPlus.OutputFormat"), converters[converter(n)].name);
 	free(n);
 	return capi_ready() ? rc : API_INIT_ERR;
 }
@@ -166,7 +149,7 @@ CAPI_EXPORT RECERR RecGetOutputFormatInfoW(const WCHR *name, OUTPUTCONVERTERINFO
 }
 
 /* the converter's settings: the subtree "Converters.<format>" */
-CAPI_EXPORT RECERR RecGetOutputSettingsHandle(int sid, void **handle)
+CAPI_EXPORT RECERR RecGetOutputSettingsHandle(int sid, setting **handle)
 {
 	const char *name;
 	char path[80];
@@ -178,13 +161,13 @@ CAPI_EXPORT RECERR RecGetOutputSettingsHandle(int sid, void **handle)
 
 CAPI_EXPORT RECERR RecSetOutputLevel(int sid, OUTPUTLEVEL level)
 {
-	return kRecSettingSetInt(sid, setting("APIPlus.OutputLevel"), level);
+	return kRecSettingSetInt(sid, capi_setting("APIPlus.OutputLevel"), level);
 }
 
 CAPI_EXPORT RECERR RecGetOutputLevel(int sid, OUTPUTLEVEL *level)
 {
 	int v;
-	RECERR rc = kRecSettingGetInt(sid, setting("APIPlus.OutputLevel"), &v);
+	RECERR rc = kRecSettingGetInt(sid, capi_setting("APIPlus.OutputLevel"), &v);
 	if (rc == REC_OK)
 		*level = v;
 	return rc;
@@ -312,15 +295,13 @@ CAPI_EXPORT RECERR RecOpenDocW(int sid, const WCHR *file, doc **h)
 CAPI_EXPORT RECERR RecSaveDocW(int sid, doc *h, const WCHR *file)
 {
 	char *f = capi_u8(file);
-	RECERR rc;
 	(void)sid;
 	DOC(h);
 	if (f && *f)
 		free(d->file), d->file = f;
 	else
 		free(f);
-	rc = write_doc(d, d->file);
-	return rc;
+	return write_doc(d, d->file);
 }
 
 CAPI_EXPORT RECERR RecCloseDoc(int sid, doc *h)
@@ -493,6 +474,21 @@ CAPI_EXPORT RECERR RecFormatPageStore(int sid, capi_page *p)
 
 /* ---- image files to a document ---- */
 
+static char **u8_list(const WCHR **list, int *n)
+{
+	char **out = NULL;
+	for (*n = 0; list && list[*n]; (*n)++)
+		out = realloc(out, (*n + 1) * sizeof *out), out[*n] = capi_u8(list[*n]);
+	return out;
+}
+
+static void free_list(char **list, int n)
+{
+	while (n-- > 0)
+		free(list[n]);
+	free(list);
+}
+
 static int *rpp_errors; /* the count of image files of the last RecProcessPagesEx, then each one's result */
 
 RECERR process_pages(int sid, const char *docfile, char **files, int n, ONETOUCH_CB cb, void *context)
@@ -530,15 +526,12 @@ RECERR process_pages(int sid, const char *docfile, char **files, int n, ONETOUCH
 
 CAPI_EXPORT RECERR RecProcessPagesExW(int sid, const WCHR *docfile, const WCHR **images, ONETOUCH_CB cb, void *context)
 {
-	char *d = capi_u8(docfile), **files = NULL;
-	int n = 0, k;
+	char *d = capi_u8(docfile), **files;
+	int n;
 	RECERR rc;
-	for (; images && images[n]; n++)
-		files = realloc(files, (n + 1) * sizeof *files), files[n] = capi_u8(images[n]);
+	files = u8_list(images, &n);
 	rc = process_pages(sid, d, files, n, cb, context);
-	for (k = 0; k < n; k++)
-		free(files[k]);
-	free(files), free(d);
+	free_list(files, n), free(d);
 	return rc;
 }
 
@@ -576,8 +569,8 @@ CAPI_EXPORT RECERR RecConvert2DocW(int sid, doc *h, const WCHR *file)
 	DOC(h);
 	if ((html = capi_converter(sid, &name)) < 0)
 		return STSMN_PARAMETER_ERR;
-	kRecSettingGetInt(sid, setting("Converters.Text.PageBreaks"), &breaks);
-	kRecSettingGetString(sid, setting("Converters.HTML.Title"), &title);
+	kRecSettingGetInt(sid, capi_setting("Converters.Text.PageBreaks"), &breaks);
+	kRecSettingGetString(sid, capi_setting("Converters.HTML.Title"), &title);
 	if (html) {
 		capi_appendf(&out, &len, "<html><head><title>");
 		html_text(&out, &len, title);
@@ -696,8 +689,7 @@ CAPI_EXPORT RECERR RecFindTextFirst(doc *h, int page, int pos, const WCHR **word
 		return API_PARAMETER_ERR;
 	f = calloc(1, sizeof *f);
 	f->d = d, f->flags = flags, f->env = env;
-	for (; words[f->nwords]; f->nwords++)
-		f->words = realloc(f->words, (f->nwords + 1) * sizeof *f->words), f->words[f->nwords] = capi_u8(words[f->nwords]);
+	f->words = u8_list(words, &f->nwords);
 	f->page = page < 0 ? d->npages - 1 : page;
 	if (pos < 0 && f->page >= 0 && f->page < d->npages && capi_page_recognize(d->pages[f->page]) == REC_OK)
 		pos = d->pages[f->page]->nwords - 1;
@@ -713,12 +705,9 @@ CAPI_EXPORT RECERR RecFindTextNext(finder *f, FoundText *ft)
 
 CAPI_EXPORT RECERR RecFindTextClose(finder *f)
 {
-	int k;
 	if (f == NULL)
 		return API_PARAMETER_ERR;
-	for (k = 0; k < f->nwords; k++)
-		free(f->words[k]);
-	free(f->words), free(f);
+	free_list(f->words, f->nwords), free(f);
 	return REC_OK;
 }
 
@@ -830,21 +819,6 @@ static RECERR form_data(capi_page **forms, int nforms, char **inputs, int ninput
 		rc = capi_write_file(outfile, out ? out : "", len, 0) == 0 ? REC_OK : API_FILEOPEN_ERR;
 	free(out);
 	return rc;
-}
-
-static char **u8_list(const WCHR **list, int *n)
-{
-	char **out = NULL;
-	for (*n = 0; list && list[*n]; (*n)++)
-		out = realloc(out, (*n + 1) * sizeof *out), out[*n] = capi_u8(list[*n]);
-	return out;
-}
-
-static void free_list(char **list, int n)
-{
-	while (n-- > 0)
-		free(list[n]);
-	free(list);
 }
 
 /* the sample is one page: the page range may only be empty or "1" */

@@ -137,6 +137,7 @@ namespace Galtarix.OmniPageCSDK.Tests.CAPI
             Run(() =>
             {
                 OutputFormats formats = new SettingCollection().OutputFormats;
+                // RecGetAllOutputFormats takes RecGetNextOutputFormat's APIP_NOMORE_WARN as the end of the list
                 Assert.Equal(new[] { "Text", "HTML" }, formats.Cast<string>());
                 formats.Current = "HTML";
                 formats.OutputLevel = OUTPUTLEVEL.OUTLEVEL_ADVANCED;
@@ -146,18 +147,6 @@ namespace Galtarix.OmniPageCSDK.Tests.CAPI
                 string html = Convert(doc, "HTML");
                 Assert.StartsWith("<html><head><title>Invoice &lt;2041&gt;</title></head><body>\n<p>Invoice 2041 for the office</p>\n<p>Total amount due: 420 EUR</p>", html);
                 RecAPIPlus.RecCloseDoc(0, doc);
-            });
-        }
-
-        [Fact]
-        public void NextOutputFormatEndsWithNoMoreWarning()
-        {
-            Run(() =>
-            {
-                string name;
-                Assert.Equal(RECERR.REC_OK, RecAPIPlus.RecGetFirstOutputFormat(out name));
-                Assert.Equal(RECERR.REC_OK, RecAPIPlus.RecGetNextOutputFormat(out name));
-                Assert.Equal(RECERR.APIP_NOMORE_WARN, RecAPIPlus.RecGetNextOutputFormat(out name));
             });
         }
 
@@ -270,8 +259,10 @@ namespace Galtarix.OmniPageCSDK.Tests.CAPI
         {
             Run(() =>
             {
-                string extensions;
-                CSDKException.Check(RecAPI.kRecGetImgFileExtensions(IMF_FORMAT.FF_JPG, out extensions));
+                // each answer is freed once, by the wrapper with kRecFree: a second free would abort the process
+                string extensions = null;
+                for (int i = 0; i < 1000; i++)
+                    CSDKException.Check(RecAPI.kRecGetImgFileExtensions(IMF_FORMAT.FF_JPG, out extensions));
                 Assert.Equal("jpg;jpeg", extensions);
 
                 IntPtr doc = Document("cells", invoice), page;
@@ -301,21 +292,6 @@ namespace Galtarix.OmniPageCSDK.Tests.CAPI
                 Assert.NotEqual(2000, File.GetLastWriteTime(files[0]).Year);
                 Assert.Equal(2000, File.GetLastWriteTime(files[1]).Year);
                 RecAPI.kRecFreeImg(page);
-            });
-        }
-
-        [Fact]
-        public void EngineStringsAreFreedOnce()
-        {
-            Run(() =>
-            {
-                // each answer is freed by the wrapper with kRecFree; a second free would abort the process
-                string text;
-                for (int i = 0; i < 1000; i++)
-                {
-                    RecAPI.kRecGetImgFileExtensions(IMF_FORMAT.FF_TIFG4, out text);
-                    Assert.Equal("tif;tiff", text);
-                }
             });
         }
     }

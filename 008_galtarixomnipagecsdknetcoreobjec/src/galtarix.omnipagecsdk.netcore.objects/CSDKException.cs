@@ -10,7 +10,7 @@ namespace Galtarix.OmniPageCSDK.Objects
     {
         public RECERR RECERR { get; private set; }
 
-        public CSDKException(RECERR recerr)
+        internal CSDKException(RECERR recerr)
             : base(string.Format("{0} (0x{1:X8})", recerr, (int)recerr))
         {
             RECERR = recerr;

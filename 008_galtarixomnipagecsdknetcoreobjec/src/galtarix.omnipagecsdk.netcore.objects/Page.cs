@@ -3,21 +3,17 @@ using System;
 namespace Galtarix.OmniPageCSDK.Objects
 {
     /// <summary>
-    /// A page of the engine (HPAGE) and the settings it is processed with.
+    /// A page of the engine (HPAGE) opened from a page file. PageCache keeps it: when more pages are loaded than it
+    /// holds, it writes the oldest back to its page file and frees it.
     /// </summary>
-    public class Page
+    internal class Page
     {
         internal IntPtr hpage;
 
-        public SettingCollection Settings { get; internal set; }
+        internal readonly SettingCollection Settings = new SettingCollection();
 
-        /// <summary>
-        /// Opens a page file. PageCache keeps the page: when more pages are loaded than it holds, it writes the
-        /// oldest back to its page file and frees it.
-        /// </summary>
-        internal Page(string pagefile, SettingCollection settings = null)
+        internal Page(string pagefile)
         {
-            Settings = settings ?? new SettingCollection();
             CSDKException.Check(Engine.kRecOpenPageFileX(Settings.settingID, pagefile, out hpage, 0));
             PageCache.Push(this);
         }

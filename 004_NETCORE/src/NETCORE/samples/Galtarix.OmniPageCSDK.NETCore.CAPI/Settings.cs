@@ -6,17 +6,17 @@ namespace Galtarix.OmniPageCSDK.CAPI
     /// <summary>
     /// Handles of the engine's settings roots, looked up again after each RecInitPlus.
     /// </summary>
-    public static class Settings
+    internal static class Settings
     {
         internal static IntPtr Kernel;
         internal static IntPtr APIPlus;
 
-        public static void InitHandles()
+        internal static void InitHandles()
         {
             Kernel = Handle("Kernel");
         }
 
-        public static void InitHandlesPlus()
+        internal static void InitHandlesPlus()
         {
             APIPlus = Handle("APIPlus");
         }
