@@ -25,22 +25,9 @@ typedef struct {
 	Object *document;
 } BarcodeTypes;
 
-static HRESULT bar_GetID(BarcodeType *b, int32_t *out)
-{
-	*out = b->id;
-	return S_OK;
-}
-
-static HRESULT bar_GetName(BarcodeType *b, BSTR *out)
-{
-	return out_bstr(barcode_names[b->id], out);
-}
-
-static HRESULT bar_GetEnabled(BarcodeType *b, VARIANT_BOOL *out)
-{
-	*out = b->enabled ? VARIANT_TRUE : VARIANT_FALSE;
-	return S_OK;
-}
+GET_SLOT(bar, BarcodeType, ID, int32_t, o->id)
+GET_STR_SLOT(bar, BarcodeType, Name, barcode_names[o->id])
+GET_SLOT(bar, BarcodeType, Enabled, VARIANT_BOOL, o->enabled ? VARIANT_TRUE : VARIANT_FALSE)
 
 static HRESULT bar_SetEnabled(BarcodeType *b, VARIANT_BOOL value)
 {
@@ -48,20 +35,9 @@ static HRESULT bar_SetEnabled(BarcodeType *b, VARIANT_BOOL value)
 	return S_OK;
 }
 
-static HRESULT bar_GetEngine(BarcodeType *b, void **out)
-{
-	return obj_out(b->parent->engine, out);
-}
-
-static HRESULT bar_GetDocument(BarcodeType *b, void **out)
-{
-	return obj_out(b->document, out);
-}
-
-static HRESULT bars_GetDocument(BarcodeTypes *c, void **out)
-{
-	return obj_out(c->document, out);
-}
+GET_OBJ_SLOT(bar, BarcodeType, Engine, o->parent->engine)
+GET_OBJ_SLOT(bar, BarcodeType, Document, o->document)
+GET_OBJ_SLOT(bars, BarcodeTypes, Document, o->document)
 
 static HRESULT bars_set_all(BarcodeTypes *c, int enabled)
 {

@@ -174,26 +174,10 @@ static void document_destroy(Object *o)
 	attrs_free(&d->attrs);
 }
 
-static HRESULT document_GetEngine(DcDocument *d, void **out)
-{
-	return obj_out(obj_root(&d->base), out);
-}
-
-static HRESULT document_GetProject(DcDocument *d, void **out)
-{
-	return obj_out(d->cls ? (Object *)d->cls->project : NULL, out);
-}
-
-static HRESULT document_GetClass(DcDocument *d, void **out)
-{
-	return obj_out((Object *)d->cls, out);
-}
-
-static HRESULT document_GetUniqueID(DcDocument *d, intptr_t *out)
-{
-	*out = d->unique_id;
-	return S_OK;
-}
+GET_OBJ_SLOT(document, DcDocument, Engine, obj_root(&o->base))
+GET_OBJ_SLOT(document, DcDocument, Project, o->cls ? (Object *)o->cls->project : NULL)
+GET_OBJ_SLOT(document, DcDocument, Class, (Object *)o->cls)
+GET_SLOT(document, DcDocument, UniqueID, intptr_t, o->unique_id)
 
 static HRESULT document_GetAttributes(DcDocument *d, SAFEARRAY **out)
 {
@@ -253,21 +237,9 @@ static void class_remove(DcClass *c, int i)
 		c->project->trained = VARIANT_FALSE;
 }
 
-static HRESULT class_GetProject(DcClass *c, void **out)
-{
-	return obj_out((Object *)c->project, out);
-}
-
-static HRESULT class_GetUniqueID(DcClass *c, intptr_t *out)
-{
-	*out = c->unique_id;
-	return S_OK;
-}
-
-static HRESULT class_GetName(DcClass *c, BSTR *out)
-{
-	return out_bstr(c->name, out);
-}
+GET_OBJ_SLOT(class, DcClass, Project, (Object *)o->project)
+GET_SLOT(class, DcClass, UniqueID, intptr_t, o->unique_id)
+GET_STR_SLOT(class, DcClass, Name, o->name)
 
 static HRESULT class_SetName(DcClass *c, BSTR value)
 {
@@ -313,14 +285,7 @@ static HRESULT class_Remove(DcClass *c, VARIANT which)
 	return S_OK;
 }
 
-static HRESULT class_ItemByUniqueID(DcClass *c, intptr_t id, void **out)
-{
-	for (int i = 0; i < c->c.count; i++)
-		if (((DcDocument *)c->c.items[i])->unique_id == id)
-			return obj_out(c->c.items[i], out);
-	*out = NULL;
-	return IPRO_E_NOT_FOUND;
-}
+ITEM_BY_UNIQUE_ID(class, DcClass, intptr_t, &o->c, DcDocument, unique_id)
 
 /* a new document of the page: its size and recognised words, where it came from */
 static HRESULT class_add_page(DcClass *c, Page *p, void **out)
@@ -377,16 +342,8 @@ static HRESULT project_GetItem(Project *p, VARIANT which, void **out)
 	return coll_ItemByVariant(&p->c, which, out);
 }
 
-static HRESULT project_GetUniqueID(Project *p, intptr_t *out)
-{
-	*out = p->unique_id;
-	return S_OK;
-}
-
-static HRESULT project_GetName(Project *p, BSTR *out)
-{
-	return out_bstr(p->name, out);
-}
+GET_SLOT(project, Project, UniqueID, intptr_t, o->unique_id)
+GET_STR_SLOT(project, Project, Name, o->name)
 
 static HRESULT project_SetName(Project *p, BSTR value)
 {
@@ -398,11 +355,7 @@ static HRESULT project_SetName(Project *p, BSTR value)
 	return S_OK;
 }
 
-static HRESULT project_GetTrained(Project *p, VARIANT_BOOL *out)
-{
-	*out = p->trained;
-	return S_OK;
-}
+GET_SLOT(project, Project, Trained, VARIANT_BOOL, o->trained)
 
 static HRESULT project_GetWarnings(Project *p, SAFEARRAY **out)
 {
@@ -410,11 +363,7 @@ static HRESULT project_GetWarnings(Project *p, SAFEARRAY **out)
 	return S_OK;
 }
 
-static HRESULT project_GetConfidenceThreshold(Project *p, int32_t *out)
-{
-	*out = p->threshold;
-	return S_OK;
-}
+GET_SLOT(project, Project, ConfidenceThreshold, int32_t, o->threshold)
 
 static HRESULT project_SetConfidenceThreshold(Project *p, int32_t value)
 {
@@ -471,14 +420,7 @@ static HRESULT project_Remove(Project *p, VARIANT which)
 	return S_OK;
 }
 
-static HRESULT project_ItemByUniqueID(Project *p, intptr_t id, void **out)
-{
-	for (int i = 0; i < p->c.count; i++)
-		if (((DcClass *)p->c.items[i])->unique_id == id)
-			return obj_out(p->c.items[i], out);
-	*out = NULL;
-	return IPRO_E_NOT_FOUND;
-}
+ITEM_BY_UNIQUE_ID(project, Project, intptr_t, &o->c, DcClass, unique_id)
 
 /* what keeps the project from classifying: classes without documents, fewer than two classes with them */
 static int project_check(Project *p, char ***info, int *ready)
@@ -707,14 +649,7 @@ static HRESULT projects_RemoveAll(Collection *c)
 	return S_OK;
 }
 
-static HRESULT projects_ItemByUniqueID(Collection *c, intptr_t id, void **out)
-{
-	for (int i = 0; i < c->count; i++)
-		if (((Project *)c->items[i])->unique_id == id)
-			return obj_out(c->items[i], out);
-	*out = NULL;
-	return IPRO_E_NOT_FOUND;
-}
+ITEM_BY_UNIQUE_ID(projects, Collection, intptr_t, o, Project, unique_id)
 
 VTABLE(projects_vtbl, 9)
 	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, coll_GetEngine)

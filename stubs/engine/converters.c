@@ -140,18 +140,8 @@ static HRESULT ev_GetValue(EnumValue *e, VARIANT *v)
 	return S_OK;
 }
 
-static HRESULT ev_GetName(EnumValue *e, BSTR *v)
-{
-	return out_bstr(e->name, v);
-}
-
-static HRESULT ev_GetEnabled(EnumValue *e, VARIANT_BOOL *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = VARIANT_TRUE;
-	return S_OK;
-}
+GET_STR_SLOT(ev, EnumValue, Name, o->name)
+GET_SLOT(ev, EnumValue, Enabled, VARIANT_BOOL, VARIANT_TRUE)
 
 VTABLE(enum_value_vtbl, 4)
 	SLOT(0, ev_GetValue) SLOT(1, ev_GetName) SLOT(2, ev_GetName) SLOT(3, ev_GetEnabled)
@@ -188,10 +178,7 @@ static HRESULT prop_SetValue(Property *p, VARIANT v)
 	return prop_set(p, &v);
 }
 
-static HRESULT prop_GetName(Property *p, BSTR *v)
-{
-	return out_bstr(p->def->name, v);
-}
+GET_STR_SLOT(prop, Property, Name, o->def->name)
 
 static HRESULT prop_GetFullName(Property *p, BSTR *v)
 {
@@ -201,13 +188,7 @@ static HRESULT prop_GetFullName(Property *p, BSTR *v)
 	return hr;
 }
 
-static HRESULT prop_GetType(Property *p, int32_t *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = p->def->type;
-	return S_OK;
-}
+GET_SLOT(prop, Property, Type, int32_t, o->def->type)
 
 static HRESULT prop_GetEnumValues(Property *p, void **v)
 {
@@ -253,13 +234,7 @@ static HRESULT prop_flag(Property *p, VARIANT_BOOL *v)
 	return S_OK;
 }
 
-static HRESULT prop_GetCategory(Property *p, int32_t *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = 0;
-	return S_OK;
-}
+GET_SLOT(prop, Property, Category, int32_t, 0)
 
 static HRESULT prop_NewEnum(Property *p, void **v)
 {
@@ -341,20 +316,9 @@ static HRESULT conv_SetProperty(Converter *c, BSTR full, VARIANT v)
 	return p ? prop_set(p, &v) : IPRO_E_NOT_FOUND;
 }
 
-static HRESULT conv_GetName(Converter *c, BSTR *v)
-{
-	return out_bstr(c->name, v);
-}
-
-static HRESULT conv_GetDisplayName(Converter *c, BSTR *v)
-{
-	return out_bstr(kinds[c->kind].display, v);
-}
-
-static HRESULT conv_GetExtension(Converter *c, BSTR *v)
-{
-	return out_bstr(kinds[c->kind].ext, v);
-}
+GET_STR_SLOT(conv, Converter, Name, o->name)
+GET_STR_SLOT(conv, Converter, DisplayName, kinds[o->kind].display)
+GET_STR_SLOT(conv, Converter, Extension, kinds[o->kind].ext)
 
 static HRESULT conv_SetDefaults(Converter *c)
 {
@@ -405,10 +369,12 @@ static void conv_line(Converter *c, char *line)
 	*eq = '=';
 }
 
-static HRESULT settings_file(const char *file, int write, Converter **list, int n)
+/* Load/SaveSettings of converters: the file is "[IproPlus Converter Settings]" and their property lines */
+static HRESULT settings_file(BSTR file, int write, Converter **list, int n)
 {
-	char line[4096];
-	FILE *f = fopen(file, write ? "w" : "r");
+	char line[4096], *name = str_of(file);
+	FILE *f = fopen(name, write ? "w" : "r");
+	free(name);
 	if (!f)
 		return IPRO_E_FILE;
 	if (write)
@@ -425,42 +391,20 @@ static HRESULT settings_file(const char *file, int write, Converter **list, int 
 	return fclose(f) == 0 ? S_OK : IPRO_E_FILE;
 }
 
-static HRESULT conv_settings(Converter *c, BSTR file, int write)
-{
-	char *name = str_of(file);
-	HRESULT hr = settings_file(name, write, &c, 1);
-	free(name);
-	return hr;
-}
-
 static HRESULT conv_LoadSettings(Converter *c, BSTR file)
 {
-	return conv_settings(c, file, 0);
+	return settings_file(file, 0, &c, 1);
 }
 
 static HRESULT conv_SaveSettings(Converter *c, BSTR file)
 {
-	return conv_settings(c, file, 1);
+	return settings_file(file, 1, &c, 1);
 }
 
-static HRESULT conv_GetCloned(Converter *c, VARIANT_BOOL *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = c->parent ? VARIANT_TRUE : VARIANT_FALSE;
-	return S_OK;
-}
-
-static HRESULT conv_GetParent(Converter *c, void **v)
-{
-	return obj_out(c->parent ? &c->parent->c.base : NULL, v);
-}
-
-#define CONV_INT(n, f) \
-static HRESULT conv_Get##n(Converter *c, int32_t *v) { if (!v) return E_POINTER; *v = c->f; return S_OK; } \
-static HRESULT conv_Set##n(Converter *c, int32_t v) { c->f = v; return S_OK; }
-CONV_INT(FileOption, file_option)
-CONV_INT(FormattingLevel, level)
+GET_SLOT(conv, Converter, Cloned, VARIANT_BOOL, o->parent ? VARIANT_TRUE : VARIANT_FALSE)
+GET_OBJ_SLOT(conv, Converter, Parent, o->parent ? &o->parent->c.base : NULL)
+GET_SET_SLOTS(conv, Converter, FileOption, int32_t, file_option)
+GET_SET_SLOTS(conv, Converter, FormattingLevel, int32_t, level)
 
 VTABLE(converter_vtbl, 23)
 	SLOT(0, coll_NewEnum) SLOT(1, conv_GetProperty) SLOT(2, conv_SetProperty) SLOT(3, conv_GetName)
@@ -485,22 +429,14 @@ static HRESULT convs_SetDefaults(Collection *cs)
 	return S_OK;
 }
 
-static HRESULT convs_settings(Collection *cs, BSTR file, int write)
-{
-	char *name = str_of(file);
-	HRESULT hr = settings_file(name, write, (Converter **)cs->items, cs->count);
-	free(name);
-	return hr;
-}
-
 static HRESULT convs_LoadSettings(Collection *cs, BSTR file)
 {
-	return convs_settings(cs, file, 0);
+	return settings_file(file, 0, (Converter **)cs->items, cs->count);
 }
 
 static HRESULT convs_SaveSettings(Collection *cs, BSTR file)
 {
-	return convs_settings(cs, file, 1);
+	return settings_file(file, 1, (Converter **)cs->items, cs->count);
 }
 
 static HRESULT convs_CloneConverter(Collection *cs, Converter *src, BSTR name, void **v)

@@ -237,13 +237,7 @@ static HRESULT doc_SetWindowHandle(Document *d, void *v)
 	return S_OK;
 }
 
-static HRESULT doc_GetActive(Document *d, VARIANT_BOOL *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = d->active;
-	return S_OK;
-}
+GET_SLOT(doc, Document, Active, VARIANT_BOOL, o->active)
 
 static HRESULT doc_SetActive(Document *d, VARIANT_BOOL v)
 {
@@ -257,10 +251,7 @@ static HRESULT doc_SetActive(Document *d, VARIANT_BOOL v)
 	return S_OK;
 }
 
-static HRESULT doc_GetTitle(Document *d, BSTR *v)
-{
-	return out_bstr(d->title, v);
-}
+GET_STR_SLOT(doc, Document, Title, o->title)
 
 static HRESULT doc_SetTitle(Document *d, BSTR v)
 {
@@ -273,23 +264,9 @@ static HRESULT doc_SetTitle(Document *d, BSTR v)
 	return S_OK;
 }
 
-static HRESULT doc_GetFileName(Document *d, BSTR *v)
-{
-	return out_bstr(d->file_name, v);
-}
-
-static HRESULT doc_GetWorkingFileName(Document *d, BSTR *v)
-{
-	return out_bstr(d->file_name, v);
-}
-
-static HRESULT doc_GetModified(Document *d, VARIANT_BOOL *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = d->modified;
-	return S_OK;
-}
+GET_STR_SLOT(doc, Document, FileName, o->file_name)
+GET_STR_SLOT(doc, Document, WorkingFileName, o->file_name)
+GET_SLOT(doc, Document, Modified, VARIANT_BOOL, o->modified)
 
 static HRESULT doc_ClearModified(Document *d)
 {
@@ -297,18 +274,8 @@ static HRESULT doc_ClearModified(Document *d)
 	return S_OK;
 }
 
-static HRESULT doc_GetUniqueID(Document *d, int32_t *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = d->unique_id;
-	return S_OK;
-}
-
-static HRESULT doc_GetEngine(Document *d, void **v)
-{
-	return obj_out(d->engine, v);
-}
+GET_SLOT(doc, Document, UniqueID, int32_t, o->unique_id)
+GET_OBJ_SLOT(doc, Document, Engine, o->engine)
 
 /* the engine's barcode types, recognition languages, vertical dictionaries and settings, made once a document */
 static HRESULT doc_engine_object(Document *d, Object **slot, Object *(*make)(Object *, Object *), void **v)
@@ -345,10 +312,7 @@ static HRESULT doc_GetWFHandler(Document *d, void **v)
 	return document_wf_handler ? document_wf_handler(d, v) : E_NOTIMPL;
 }
 
-static HRESULT doc_GetPages(Document *d, void **v)
-{
-	return obj_out(d->pages, v);
-}
+GET_OBJ_SLOT(doc, Document, Pages, o->pages)
 
 static HRESULT doc_GetActivePage(Document *d, void **v)
 {
@@ -1196,27 +1160,9 @@ static HRESULT documents_Remove(Documents *ds, VARIANT item)
 	return S_OK;
 }
 
-static HRESULT documents_ItemByUniqueID(Documents *ds, int32_t id, void **out)
-{
-	for (int i = 0; i < ds->c.count; i++)
-		if (((Document *)ds->c.items[i])->unique_id == id)
-			return obj_out(ds->c.items[i], out);
-	return IPRO_E_NOT_FOUND;
-}
+ITEM_BY_UNIQUE_ID(documents, Documents, int32_t, &o->c, Document, unique_id)
 
-static HRESULT documents_GetActiveDocumentMode(Documents *ds, int32_t *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = ds->mode;
-	return S_OK;
-}
-
-static HRESULT documents_SetActiveDocumentMode(Documents *ds, int32_t v)
-{
-	ds->mode = v;
-	return S_OK;
-}
+GET_SET_SLOTS(documents, Documents, ActiveDocumentMode, int32_t, mode)
 
 VTABLE(documents_vtbl, 9)
 	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, documents_Add)

@@ -367,6 +367,45 @@ void variant_set_obj(VARIANT *v, Object *o)
 		obj_AddRef(o);
 }
 
+/* ---- IRecordInfo ---- */
+
+static HRESULT rec_QueryInterface(RecordInfo *r, const IID *iid, void **out)
+{
+	*out = r;
+	return S_OK;
+}
+
+static ULONG rec_AddRef(RecordInfo *r)
+{
+	return 1;
+}
+
+static HRESULT rec_RecordClear(RecordInfo *r, void *rec)
+{
+	return S_OK;
+}
+
+static HRESULT rec_GetGuid(RecordInfo *r, GUID *g)
+{
+	return guid_parse(r->guid, g) ? S_OK : E_FAIL;
+}
+
+static HRESULT rec_GetSize(RecordInfo *r, ULONG *size)
+{
+	*size = r->size;
+	return S_OK;
+}
+
+void *record_info_vtbl[] = { (void *)rec_QueryInterface, (void *)rec_AddRef, (void *)rec_AddRef,
+	(void *)not_implemented, (void *)rec_RecordClear, (void *)not_implemented, (void *)rec_GetGuid,
+	(void *)not_implemented, (void *)rec_GetSize };
+
+SAFEARRAY *record_array(RecordInfo *info, int count)
+{
+	SAFEARRAYBOUND b = { (ULONG)count, 0 };
+	return SafeArrayCreateEx(VT_RECORD, 1, &b, info);
+}
+
 /* ---- collections ---- */
 
 void coll_insert(Collection *c, int at, Object *item)
@@ -469,6 +508,9 @@ HRESULT coll_GetEngine(Collection *c, void **out)
 {
 	return obj_out(c->engine, out);
 }
+
+void *coll_vtbl[3 + 4] = { (void *)obj_QueryInterface, (void *)obj_AddRef, (void *)obj_Release,
+	(void *)coll_NewEnum, (void *)coll_ItemByIndex, (void *)coll_Count, (void *)coll_GetEngine };
 
 /* the enumerator behind every _NewEnum: IEnumVARIANT (Next, Skip, Reset, Clone) over a snapshot of the items */
 typedef struct {

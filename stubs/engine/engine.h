@@ -5,7 +5,8 @@
  *   1. typedef struct { Object base; ...your fields... } Foo;      -- Object must come first
  *   2. write each slot as  static HRESULT foo_Bar(Foo *self, ...)  with the arguments of the wrapper's delegate
  *      (BSTR for strings, VARIANT by value for [In] Variant, VARIANT * for out Variant, int32_t for enums,
- *      VARIANT_BOOL (int16) for bools, void ** for out IntPtr objects: hand them out AddRef'ed).
+ *      VARIANT_BOOL (int16) for bools, void ** for out IntPtr objects: hand them out AddRef'ed);
+ *      a slot that only reads or writes a member: GET_SLOT, SET_SLOT, GET_SET_SLOTS, GET_STR_SLOT, GET_OBJ_SLOT.
  *   3. lay the vtable out in the order the wrapper's constructor calls ReadFunction, counting from 0:
  *          VTABLE(foo_vtbl, 4)
  *              SLOT(0, foo_Get_NewEnum) SLOT(1, foo_GetItem) SLOT(3, foo_GetEngine)   -- slot 2: E_NOTIMPL
@@ -70,6 +71,18 @@ struct Object {
 #define SLOT(i, fn) [3 + (i)] = (void *)(fn),
 #define VTABLE_END };
 
+/* slots that read a value of the object o (expr) or write one of its members */
+#define GET_SLOT(prefix, Type, name, T, expr) static HRESULT prefix##_Get##name(Type *o, T *v) \
+	{ if (!v) return E_POINTER; *v = (expr); return S_OK; }
+#define SET_SLOT(prefix, Type, name, T, member) static HRESULT prefix##_Set##name(Type *o, T v) \
+	{ o->member = v; return S_OK; }
+#define GET_SET_SLOTS(prefix, Type, name, T, member) GET_SLOT(prefix, Type, name, T, o->member) \
+	SET_SLOT(prefix, Type, name, T, member)
+#define GET_STR_SLOT(prefix, Type, name, expr) static HRESULT prefix##_Get##name(Type *o, BSTR *v) \
+	{ return out_bstr(expr, v); }
+#define GET_OBJ_SLOT(prefix, Type, name, expr) static HRESULT prefix##_Get##name(Type *o, void **v) \
+	{ return obj_out(expr, v); }   /* expr: an Object *, handed out AddRef'ed */
+
 HRESULT obj_QueryInterface(Object *o, const IID *iid, void **out);
 ULONG obj_AddRef(Object *o);
 ULONG obj_Release(Object *o);
@@ -103,6 +116,13 @@ void variant_set_obj(VARIANT *v, Object *o);   /* VT_DISPATCH, AddRef'ed */
 char *str_dup(const char *s);
 char *str_printf(const char *fmt, ...);
 
+/* a static IRecordInfo for SAFEARRAY(VT_RECORD): the marshalers ask it for the record's GUID (the C# struct's
+ * [Guid]) and size; RecordClear does nothing (plain records), other slots E_NOTIMPL */
+typedef struct { void **lpVtbl; const char *guid; ULONG size; } RecordInfo;
+extern void *record_info_vtbl[];
+#define RECORD_INFO(guid, type) { record_info_vtbl, guid, sizeof(type) }
+SAFEARRAY *record_array(RecordInfo *info, int count);  /* a vector of count zeroed records */
+
 /* generic collection: a growable array of objects (holding a reference to those of another owner) */
 typedef struct Collection {
 	Object base;
@@ -118,6 +138,12 @@ void coll_clear(Collection *c);
 int coll_index_of(Collection *c, Object *item);
 int coll_find(Collection *c, const VARIANT *v, const ClassInfo *cls); /* index, name or object -> index or -1 */
 void coll_destroy(Object *o);                  /* ClassInfo.destroy for plain collections */
+extern void *coll_vtbl[3 + 4];                 /* a read-only collection's: _NewEnum, Item(index), Count, Engine */
+/* ItemByUniqueID of a collection (coll: its Collection *, from o) of Item objects whose id_of is the id */
+#define ITEM_BY_UNIQUE_ID(prefix, Type, IdT, coll, Item, id_of) \
+static HRESULT prefix##_ItemByUniqueID(Type *o, IdT id, void **v) { Collection *c_ = (coll); \
+	for (int i = 0; i < c_->count; i++) if (((Item *)c_->items[i])->id_of == id) return obj_out(c_->items[i], v); \
+	*v = NULL; return IPRO_E_NOT_FOUND; }
 HRESULT coll_NewEnum(Collection *c, void **out);
 HRESULT coll_Count(Collection *c, int32_t *out);
 HRESULT coll_ItemByIndex(Collection *c, int32_t index, void **out);
@@ -135,8 +161,7 @@ HRESULT coll_GetEngine(Collection *c, void **out);
 typedef struct { HRESULT code; const char *name, *description; } EngineError;
 const EngineError *engine_error(HRESULT code);
 
-/* the Engine object (iproplus_engine.c); prefer obj_root(o): the engine that owns o */
-Object *the_engine(void);  /* the engine made last that is still alive, or NULL */
+/* the Engine object (iproplus_engine.c); obj_root(o) is the engine that owns o */
 int engine_initialized(Object *engine);
 void engine_help(Object *engine, int32_t caller, void *handle, int32_t type, int32_t item); /* raises OnHelp */
 

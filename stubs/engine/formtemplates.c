@@ -134,66 +134,38 @@ static void template_destroy(Object *o)
 	free(t->zones);
 }
 
-static void fire_str(FormTemplate *t, int slot, const char *s)
+/* Name and Folder: the library changes and raises the event of that slot */
+static HRESULT set_str(FormTemplate *t, char **member, BSTR value, int slot)
 {
-	BSTR b = bstr(s);
-	if (t->library)
+	free(*member);
+	*member = str_of(value);
+	if (t->library) {
+		BSTR b = bstr(*member);
+		t->library->dirty = VARIANT_TRUE;
 		FIRE(t->library, &IID_IFormTemplateLibraryEvents, slot, TemplateStrEventFn, t, t->unique_id, b);
-	SysFreeString(b);
-}
-
-static HRESULT template_GetEngine(FormTemplate *t, void **out)
-{
-	return obj_out(obj_root(&t->base), out);
-}
-
-static HRESULT template_GetUniqueID(FormTemplate *t, intptr_t *out)
-{
-	*out = t->unique_id;
+		SysFreeString(b);
+	}
 	return S_OK;
 }
 
-static HRESULT template_GetEditable(FormTemplate *t, VARIANT_BOOL *out)
-{
-	*out = t->library ? t->library->editable : VARIANT_FALSE;
-	return S_OK;
-}
-
-static HRESULT template_GetName(FormTemplate *t, BSTR *out)
-{
-	return out_bstr(t->name, out);
-}
+GET_OBJ_SLOT(template, FormTemplate, Engine, obj_root(&o->base))
+GET_SLOT(template, FormTemplate, UniqueID, intptr_t, o->unique_id)
+GET_SLOT(template, FormTemplate, Editable, VARIANT_BOOL, o->library ? o->library->editable : VARIANT_FALSE)
+GET_STR_SLOT(template, FormTemplate, Name, o->name)
 
 static HRESULT template_SetName(FormTemplate *t, BSTR value)
 {
-	free(t->name);
-	t->name = str_of(value);
-	if (t->library)
-		t->library->dirty = VARIANT_TRUE;
-	fire_str(t, 2, t->name);
-	return S_OK;
+	return set_str(t, &t->name, value, 2);
 }
 
-static HRESULT template_GetFolder(FormTemplate *t, BSTR *out)
-{
-	return out_bstr(t->folder, out);
-}
+GET_STR_SLOT(template, FormTemplate, Folder, o->folder)
 
 static HRESULT template_SetFolder(FormTemplate *t, BSTR value)
 {
-	free(t->folder);
-	t->folder = str_of(value);
-	if (t->library)
-		t->library->dirty = VARIANT_TRUE;
-	fire_str(t, 3, t->folder);
-	return S_OK;
+	return set_str(t, &t->folder, value, 3);
 }
 
-static HRESULT template_GetPage(FormTemplate *t, int32_t *out)
-{
-	*out = t->page;
-	return S_OK;
-}
+GET_SLOT(template, FormTemplate, Page, int32_t, o->page)
 
 static HRESULT template_SetPage(FormTemplate *t, int32_t value)
 {
@@ -206,10 +178,7 @@ static HRESULT template_SetPage(FormTemplate *t, int32_t value)
 	return S_OK;
 }
 
-static HRESULT template_GetLibrary(FormTemplate *t, void **out)
-{
-	return obj_out(&t->library->c.base, out);
-}
+GET_OBJ_SLOT(template, FormTemplate, Library, &o->library->c.base)
 
 /* applying a template gives the page the template's user zones */
 static HRESULT template_apply(FormTemplate *t, Page *p)
@@ -313,32 +282,11 @@ typedef struct {
 	char *info;
 } Matches;
 
-static HRESULT match_GetEngine(Match *m, void **out)
-{
-	return obj_out(obj_root(&m->base), out);
-}
-
-static HRESULT match_GetUniqueID(Match *m, intptr_t *out)
-{
-	*out = m->t->unique_id;
-	return S_OK;
-}
-
-static HRESULT match_GetName(Match *m, BSTR *out)
-{
-	return out_bstr(m->t->name, out);
-}
-
-static HRESULT match_GetFolder(Match *m, BSTR *out)
-{
-	return out_bstr(m->t->folder, out);
-}
-
-static HRESULT match_GetPage(Match *m, int32_t *out)
-{
-	*out = m->t->page;
-	return S_OK;
-}
+GET_OBJ_SLOT(match, Match, Engine, obj_root(&o->base))
+GET_SLOT(match, Match, UniqueID, intptr_t, o->t->unique_id)
+GET_STR_SLOT(match, Match, Name, o->t->name)
+GET_STR_SLOT(match, Match, Folder, o->t->folder)
+GET_SLOT(match, Match, Page, int32_t, o->t->page)
 
 static HRESULT match_GetPages(Match *m, int32_t *out)
 {
@@ -350,16 +298,8 @@ static HRESULT match_GetPages(Match *m, int32_t *out)
 	return S_OK;
 }
 
-static HRESULT match_GetConfidence(Match *m, int32_t *out)
-{
-	*out = m->confidence;
-	return S_OK;
-}
-
-static HRESULT match_GetLibrary(Match *m, void **out)
-{
-	return obj_out(&m->t->library->c.base, out);
-}
+GET_SLOT(match, Match, Confidence, int32_t, o->confidence)
+GET_OBJ_SLOT(match, Match, Library, &o->t->library->c.base)
 
 static HRESULT match_Apply(Match *m, Page *p)
 {
@@ -379,29 +319,11 @@ static void matches_destroy(Object *o)
 	free(((Matches *)o)->info);
 }
 
-static HRESULT matches_GetLibrary(Matches *m, void **out)
-{
-	return obj_out(&m->library->c.base, out);
-}
+GET_OBJ_SLOT(matches, Matches, Library, &o->library->c.base)
+GET_STR_SLOT(matches, Matches, Info, o->info)
+GET_OBJ_SLOT(matches, Matches, BestMatch, o->c.count ? o->c.items[0] : NULL)
 
-static HRESULT matches_GetInfo(Matches *m, BSTR *out)
-{
-	return out_bstr(m->info, out);
-}
-
-static HRESULT matches_GetBestMatch(Matches *m, void **out)
-{
-	return obj_out(m->c.count ? m->c.items[0] : NULL, out);
-}
-
-static HRESULT matches_ItemByUniqueID(Matches *m, intptr_t id, void **out)
-{
-	for (int i = 0; i < m->c.count; i++)
-		if (((Match *)m->c.items[i])->t->unique_id == id)
-			return obj_out(m->c.items[i], out);
-	*out = NULL;
-	return IPRO_E_NOT_FOUND;
-}
+ITEM_BY_UNIQUE_ID(matches, Matches, intptr_t, &o->c, Match, t->unique_id)
 
 VTABLE(matches_vtbl, 8)
 	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, coll_GetEngine)
@@ -460,28 +382,10 @@ static const char *template_name(Object *o)
 	return ((FormTemplate *)o)->name;
 }
 
-static HRESULT library_GetUniqueID(Library *lib, intptr_t *out)
-{
-	*out = lib->unique_id;
-	return S_OK;
-}
-
-static HRESULT library_GetEditable(Library *lib, VARIANT_BOOL *out)
-{
-	*out = lib->editable;
-	return S_OK;
-}
-
-static HRESULT library_GetDirty(Library *lib, VARIANT_BOOL *out)
-{
-	*out = lib->dirty;
-	return S_OK;
-}
-
-static HRESULT library_GetName(Library *lib, BSTR *out)
-{
-	return out_bstr(lib->name, out);
-}
+GET_SLOT(library, Library, UniqueID, intptr_t, o->unique_id)
+GET_SLOT(library, Library, Editable, VARIANT_BOOL, o->editable)
+GET_SLOT(library, Library, Dirty, VARIANT_BOOL, o->dirty)
+GET_STR_SLOT(library, Library, Name, o->name)
 
 static HRESULT library_SetName(Library *lib, BSTR value)
 {
@@ -558,14 +462,7 @@ static HRESULT library_Remove(Library *lib, VARIANT which)
 	return S_OK;
 }
 
-static HRESULT library_ItemByUniqueID(Library *lib, intptr_t id, void **out)
-{
-	for (int i = 0; i < lib->c.count; i++)
-		if (((FormTemplate *)lib->c.items[i])->unique_id == id)
-			return obj_out(lib->c.items[i], out);
-	*out = NULL;
-	return IPRO_E_NOT_FOUND;
-}
+ITEM_BY_UNIQUE_ID(library, Library, intptr_t, &o->c, FormTemplate, unique_id)
 
 static HRESULT library_Match(Library *lib, Page *p, BSTR folder, BSTR name, int32_t first, int32_t last,
 		void **out)
@@ -667,14 +564,7 @@ static HRESULT libraries_Open(Collection *c, BSTR file, Object *embedding, Objec
 	return libraries_add(c, lib, out);
 }
 
-static HRESULT libraries_ItemByUniqueID(Collection *c, intptr_t id, void **out)
-{
-	for (int i = 0; i < c->count; i++)
-		if (((Library *)c->items[i])->unique_id == id)
-			return obj_out(c->items[i], out);
-	*out = NULL;
-	return IPRO_E_NOT_FOUND;
-}
+ITEM_BY_UNIQUE_ID(libraries, Collection, intptr_t, o, Library, unique_id)
 
 static const char *library_name(Object *o)
 {

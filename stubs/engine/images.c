@@ -241,22 +241,12 @@ typedef struct {
 	int32_t width, height, dpix, dpiy, bpp;
 } ImageInfo;
 
-#define INFO_SLOTS(n, f) \
-static HRESULT info_Get##n(ImageInfo *i, int32_t *v) { if (!v) return E_POINTER; *v = i->f; return S_OK; } \
-static HRESULT info_Set##n(ImageInfo *i, int32_t v) { i->f = v; return S_OK; }
-INFO_SLOTS(Width, width)
-INFO_SLOTS(Height, height)
-INFO_SLOTS(DPIX, dpix)
-INFO_SLOTS(DPIY, dpiy)
-INFO_SLOTS(BitsPerPixel, bpp)
-
-static HRESULT info_GetBytesPerLine(ImageInfo *i, int32_t *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = (i->width * i->bpp + 31) / 32 * 4;
-	return S_OK;
-}
+GET_SET_SLOTS(info, ImageInfo, Width, int32_t, width)
+GET_SET_SLOTS(info, ImageInfo, Height, int32_t, height)
+GET_SET_SLOTS(info, ImageInfo, DPIX, int32_t, dpix)
+GET_SET_SLOTS(info, ImageInfo, DPIY, int32_t, dpiy)
+GET_SET_SLOTS(info, ImageInfo, BitsPerPixel, int32_t, bpp)
+GET_SLOT(info, ImageInfo, BytesPerLine, int32_t, (o->width * o->bpp + 31) / 32 * 4)
 
 VTABLE(info_vtbl, 11)
 	SLOT(0, info_GetWidth) SLOT(1, info_SetWidth) SLOT(2, info_GetHeight) SLOT(3, info_SetHeight)
@@ -411,15 +401,8 @@ static HRESULT bitmap_SetName(MemoryBitmap *b, BSTR v)
 	return S_OK;
 }
 
-static HRESULT bitmap_GetName(MemoryBitmap *b, BSTR *v)
-{
-	return out_bstr(b->name, v);
-}
-
-static HRESULT bitmap_GetEngine(MemoryBitmap *b, void **v)
-{
-	return obj_out(b->base.owner, v);
-}
+GET_STR_SLOT(bitmap, MemoryBitmap, Name, o->name)
+GET_OBJ_SLOT(bitmap, MemoryBitmap, Engine, o->base.owner)
 
 static HRESULT bitmap_GetBitmap(MemoryBitmap *b, VARIANT *bytes, void **info, VARIANT *palette)
 {
@@ -440,21 +423,8 @@ static HRESULT bitmap_PutBitmap(MemoryBitmap *b, Object *info, VARIANT bytes, VA
 	return bitmap_put(b, info, &bytes);
 }
 
-static HRESULT bitmap_GetPaletted(MemoryBitmap *b, VARIANT_BOOL *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = VARIANT_FALSE;
-	return S_OK;
-}
-
-static HRESULT bitmap_GetUniqueID(MemoryBitmap *b, int32_t *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = b->unique_id;
-	return S_OK;
-}
+GET_SLOT(bitmap, MemoryBitmap, Paletted, VARIANT_BOOL, VARIANT_FALSE)
+GET_SLOT(bitmap, MemoryBitmap, UniqueID, int32_t, o->unique_id)
 
 VTABLE(bitmap_vtbl, 7)
 	SLOT(0, bitmap_SetName) SLOT(1, bitmap_GetName) SLOT(2, bitmap_GetEngine) SLOT(3, bitmap_GetBitmap)
@@ -519,21 +489,12 @@ typedef struct {
 	VARIANT_BOOL vertical;
 } RemovedLine;
 
-#define LINE_SLOT(n, f) static HRESULT line_Get##n(RemovedLine *l, int32_t *v) \
-{ if (!v) return E_POINTER; *v = l->f; return S_OK; }
-LINE_SLOT(StartX, x0)
-LINE_SLOT(StartY, y0)
-LINE_SLOT(EndX, x1)
-LINE_SLOT(EndY, y1)
-LINE_SLOT(Width, width)
-
-static HRESULT line_GetVertical(RemovedLine *l, VARIANT_BOOL *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = l->vertical;
-	return S_OK;
-}
+GET_SLOT(line, RemovedLine, StartX, int32_t, o->x0)
+GET_SLOT(line, RemovedLine, StartY, int32_t, o->y0)
+GET_SLOT(line, RemovedLine, EndX, int32_t, o->x1)
+GET_SLOT(line, RemovedLine, EndY, int32_t, o->y1)
+GET_SLOT(line, RemovedLine, Width, int32_t, o->width)
+GET_SLOT(line, RemovedLine, Vertical, VARIANT_BOOL, o->vertical)
 
 VTABLE(line_vtbl, 6)
 	SLOT(0, line_GetStartX) SLOT(1, line_GetStartY) SLOT(2, line_GetEndX) SLOT(3, line_GetEndY)
@@ -644,15 +605,8 @@ static HRESULT image_Paletted(Image *i, int32_t which, VARIANT_BOOL *v)
 	return S_OK;
 }
 
-static HRESULT image_GetEngine(Image *i, void **v)
-{
-	return obj_out(page_engine(i->page), v);
-}
-
-static HRESULT image_GetDocument(Image *i, void **v)
-{
-	return obj_out((Object *)i->page->doc, v);
-}
+GET_OBJ_SLOT(image, Image, Engine, page_engine(o->page))
+GET_OBJ_SLOT(image, Image, Document, (Object *)o->page->doc)
 
 static HRESULT image_SetResolution(Image *i, IPROSIZE dpi)
 {
@@ -920,10 +874,7 @@ static HRESULT file_change(ImageFile *f, int32_t page, PIX *(*op)(PIX *, const v
 	return hr;
 }
 
-static HRESULT file_GetFileName(ImageFile *f, BSTR *v)
-{
-	return out_bstr(f->file, v);
-}
+GET_STR_SLOT(file, ImageFile, FileName, o->file)
 
 static HRESULT file_SetName(ImageFile *f, BSTR v)
 {
@@ -932,24 +883,8 @@ static HRESULT file_SetName(ImageFile *f, BSTR v)
 	return S_OK;
 }
 
-static HRESULT file_GetName(ImageFile *f, BSTR *v)
-{
-	return out_bstr(f->name, v);
-}
-
-static HRESULT file_GetAlwaysOpen(ImageFile *f, VARIANT_BOOL *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = f->always_open;
-	return S_OK;
-}
-
-static HRESULT file_SetAlwaysOpen(ImageFile *f, VARIANT_BOOL v)
-{
-	f->always_open = v;
-	return S_OK;
-}
+GET_STR_SLOT(file, ImageFile, Name, o->name)
+GET_SET_SLOTS(file, ImageFile, AlwaysOpen, VARIANT_BOOL, always_open)
 
 static HRESULT file_GetPageCount(ImageFile *f, int32_t *v)
 {
@@ -985,22 +920,14 @@ static HRESULT file_Info(ImageFile *f, int32_t page, void **v)
 	return S_OK;
 }
 
-static HRESULT file_Paletted(ImageFile *f, int32_t page, VARIANT_BOOL *v)
-{
-	PIX *pix = file_page(f, page);
-	if (!v)
-		return E_POINTER;
-	if (!pix)
-		return IPRO_E_PARAMETER;
-	*v = pixGetColormap(pix) ? VARIANT_TRUE : VARIANT_FALSE;
-	pixDestroy(&pix);
-	return S_OK;
-}
+/* a yes or no of one page of the file */
+#define PAGE_FACT(name, expr) static HRESULT file_##name(ImageFile *f, int32_t page, VARIANT_BOOL *v) \
+{ PIX *pix = v ? file_page(f, page) : NULL; if (!v) return E_POINTER; if (!pix) return IPRO_E_PARAMETER; \
+	*v = (expr) ? VARIANT_TRUE : VARIANT_FALSE; pixDestroy(&pix); return S_OK; }
+PAGE_FACT(Paletted, pixGetColormap(pix))
+PAGE_FACT(IsBlank, is_blank(pix))
 
-static HRESULT file_GetEngine(ImageFile *f, void **v)
-{
-	return obj_out(obj_root(&f->base), v);
-}
+GET_OBJ_SLOT(file, ImageFile, Engine, obj_root(&o->base))
 
 /* one page, or each page (-1) in a file that holds them */
 static HRESULT file_SaveAs(ImageFile *f, BSTR file, int32_t format, int32_t page)
@@ -1129,18 +1056,6 @@ static HRESULT file_Pack(ImageFile *f)
 	return hr;
 }
 
-static HRESULT file_IsBlank(ImageFile *f, int32_t page, VARIANT_BOOL *v)
-{
-	PIX *pix = file_page(f, page);
-	if (!v)
-		return E_POINTER;
-	if (!pix)
-		return IPRO_E_PARAMETER;
-	*v = is_blank(pix) ? VARIANT_TRUE : VARIANT_FALSE;
-	pixDestroy(&pix);
-	return S_OK;
-}
-
 static PIX *clear_op(PIX *pix, const void *r)
 {
 	return op_fill(pix, r, 0xffffff);
@@ -1247,13 +1162,7 @@ static HRESULT file_RemoveLines(ImageFile *f, IPRORECT *r, int32_t page, void **
 	return hr;
 }
 
-static HRESULT file_GetUniqueID(ImageFile *f, int32_t *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = f->unique_id;
-	return S_OK;
-}
+GET_SLOT(file, ImageFile, UniqueID, int32_t, o->unique_id)
 
 VTABLE(file_vtbl, 39)
 	SLOT(0, file_GetFileName) SLOT(1, file_SetName) SLOT(2, file_GetName) SLOT(3, file_GetAlwaysOpen)
@@ -1331,12 +1240,9 @@ static HRESULT files_CreateImageFromPage(ImageFiles *fs, BSTR file, int32_t form
 	return hr;
 }
 
-#define SIZE_SLOTS(n, f) \
-static HRESULT files_Set##n(ImageFiles *fs, IPROSIZE v) { fs->f = v; return S_OK; } \
-static HRESULT files_Get##n(ImageFiles *fs, IPROSIZE *v) { if (!v) return E_POINTER; *v = fs->f; return S_OK; }
-SIZE_SLOTS(MaxPix, max_pix)
-SIZE_SLOTS(MaxInch, max_inch)
-SIZE_SLOTS(MinPix, min_pix)
+GET_SET_SLOTS(files, ImageFiles, MaxPix, IPROSIZE, max_pix)
+GET_SET_SLOTS(files, ImageFiles, MaxInch, IPROSIZE, max_inch)
+GET_SET_SLOTS(files, ImageFiles, MinPix, IPROSIZE, min_pix)
 
 VTABLE(files_vtbl, 15)
 	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, coll_GetEngine) SLOT(4, files_Add)

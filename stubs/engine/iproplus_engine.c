@@ -8,11 +8,7 @@
 static const IID IID_IEngineEvents =
 	{ 0x520B9CA7, 0x784E, 0x483A, { 0xA9, 0x84, 0x52, 0x8E, 0x2B, 0x11, 0x3A, 0xC4 } };
 
-static HRESULT engine_GetVersion(Engine *e, int32_t *out)
-{
-	*out = ENGINE_VERSION;
-	return S_OK;
-}
+GET_SLOT(engine, Engine, Version, int32_t, ENGINE_VERSION)
 
 static HRESULT engine_GetSerialNumber(Engine *e, BSTR *out)
 {
@@ -38,10 +34,7 @@ static HRESULT engine_SetProductName(Engine *e, BSTR name)
 	return S_OK;
 }
 
-static HRESULT engine_GetProductName(Engine *e, BSTR *out)
-{
-	return out_bstr(e->product, out);
-}
+GET_STR_SLOT(engine, Engine, ProductName, o->product)
 
 static HRESULT engine_SetTimeOut(Engine *e, int32_t ms)
 {
@@ -71,60 +64,20 @@ static HRESULT child(Engine *e, Object **slot, Object *(*make)(Object *), void *
 	return obj_out(*slot, out);
 }
 
-static HRESULT engine_GetDocuments(Engine *e, void **out)
-{
-	return child(e, &e->documents, documents_new, out);
-}
+#define CHILD_SLOT(name, member, make) static HRESULT engine_Get##name(Engine *e, void **out) \
+	{ return child(e, &e->member, make, out); }
 
-static HRESULT engine_GetModuleInfos(Engine *e, void **out)
-{
-	return obj_out(e->modules, out);
-}
-
-static HRESULT engine_GetUILanguages(Engine *e, void **out)
-{
-	return obj_out(e->ui_languages, out);
-}
-
-static HRESULT engine_GetScanners(Engine *e, void **out)
-{
-	return child(e, &e->scanners, scanners_new, out);
-}
-
-static HRESULT engine_GetConverters(Engine *e, void **out)
-{
-	return child(e, &e->converters, converters_new, out);
-}
-
-static HRESULT engine_GetVerticalDictionaries(Engine *e, void **out)
-{
-	return obj_out(e->vertical_dictionaries, out);
-}
-
-static HRESULT engine_GetRecognitionLanguages(Engine *e, void **out)
-{
-	return obj_out(e->recognition_languages, out);
-}
-
-static HRESULT engine_GetSpellLanguages(Engine *e, void **out)
-{
-	return obj_out(e->spell_languages, out);
-}
-
-static HRESULT engine_GetBarcodeTypes(Engine *e, void **out)
-{
-	return obj_out(e->barcode_types, out);
-}
-
-static HRESULT engine_GetImageFiles(Engine *e, void **out)
-{
-	return child(e, &e->image_files, image_files_new, out);
-}
-
-static HRESULT engine_GetMemoryBitmaps(Engine *e, void **out)
-{
-	return child(e, &e->memory_bitmaps, memory_bitmaps_new, out);
-}
+CHILD_SLOT(Documents, documents, documents_new)
+GET_OBJ_SLOT(engine, Engine, ModuleInfos, o->modules)
+GET_OBJ_SLOT(engine, Engine, UILanguages, o->ui_languages)
+CHILD_SLOT(Scanners, scanners, scanners_new)
+CHILD_SLOT(Converters, converters, converters_new)
+GET_OBJ_SLOT(engine, Engine, VerticalDictionaries, o->vertical_dictionaries)
+GET_OBJ_SLOT(engine, Engine, RecognitionLanguages, o->recognition_languages)
+GET_OBJ_SLOT(engine, Engine, SpellLanguages, o->spell_languages)
+GET_OBJ_SLOT(engine, Engine, BarcodeTypes, o->barcode_types)
+CHILD_SLOT(ImageFiles, image_files, image_files_new)
+CHILD_SLOT(MemoryBitmaps, memory_bitmaps, memory_bitmaps_new)
 
 static HRESULT engine_GetUILang(Engine *e, int32_t *out)
 {
@@ -142,15 +95,8 @@ static HRESULT engine_SetUILang(Engine *e, int32_t lang)
 	return settings_set(e->setting_manager, "Engine.UILang", &v); /* an enum setting: UI languages only */
 }
 
-static HRESULT engine_GetUDManager(Engine *e, void **out)
-{
-	return obj_out(e->ud_manager, out);
-}
-
-static HRESULT engine_GetSettingManager(Engine *e, void **out)
-{
-	return obj_out(e->setting_manager, out);
-}
+GET_OBJ_SLOT(engine, Engine, UDManager, o->ud_manager)
+GET_OBJ_SLOT(engine, Engine, SettingManager, o->setting_manager)
 
 static HRESULT engine_SetDialogFolderPath(Engine *e, int32_t type, BSTR path)
 {
@@ -174,11 +120,7 @@ static HRESULT engine_GetDialogFolderPath(Engine *e, int32_t type, BSTR *out)
 	return out_bstr("", out);
 }
 
-static HRESULT engine_GetProcessID(Engine *e, int32_t *out)
-{
-	*out = (int32_t)getpid();
-	return S_OK;
-}
+GET_SLOT(engine, Engine, ProcessID, int32_t, (int32_t)getpid())
 
 static int licence_given(BSTR s)
 {
@@ -275,25 +217,14 @@ static HRESULT engine_GetEmptyWFInfo(Engine *e, void **out)
 	return obj_out(wf_desc_info_new(&e->base, NULL), out);
 }
 
-static HRESULT engine_GetFormTemplateLibraries(Engine *e, void **out)
-{
-	return child(e, &e->form_template_libraries, form_template_libraries_new, out);
-}
-
-static HRESULT engine_GetDocumentClassifierProjects(Engine *e, void **out)
-{
-	return child(e, &e->document_classifier_projects, document_classifier_projects_new, out);
-}
-
-static Object *last_engine;
+CHILD_SLOT(FormTemplateLibraries, form_template_libraries, form_template_libraries_new)
+CHILD_SLOT(DocumentClassifierProjects, document_classifier_projects, document_classifier_projects_new)
 
 static void engine_destroy(Object *o)
 {
 	Engine *e = (Engine *)o;
 	Object *kept[] = { e->documents, e->image_files, e->memory_bitmaps, e->converters, e->scanners,
 		e->form_template_libraries, e->document_classifier_projects };
-	Object *self = o;
-	__atomic_compare_exchange_n(&last_engine, &self, NULL, 0, __ATOMIC_SEQ_CST, __ATOMIC_SEQ_CST);
 	for (size_t i = 0; i < sizeof kept / sizeof kept[0]; i++)
 		if (kept[i] && obj_root(kept[i]) != o) /* a factory that made a root: drop its first reference */
 			obj_Release(kept[i]);
@@ -332,13 +263,7 @@ Object *engine_new(void)
 	e->vertical_dictionaries = vertical_dictionaries_new(&e->base, NULL);
 	e->barcode_types = barcode_types_new(&e->base, NULL);
 	e->ud_manager = ud_manager_new(e);
-	__atomic_store_n(&last_engine, &e->base, __ATOMIC_SEQ_CST);
 	return &e->base;
-}
-
-Object *the_engine(void)
-{
-	return __atomic_load_n(&last_engine, __ATOMIC_SEQ_CST);
 }
 
 int engine_initialized(Object *engine)

@@ -57,60 +57,16 @@ typedef struct {
 	int32_t language;
 } Language;
 
-static HRESULT lang_GetID(Language *l, int32_t *out)
-{
-	*out = l->info->id;
-	return S_OK;
-}
-
-static HRESULT lang_GetName(Language *l, BSTR *out)
-{
-	return out_bstr(l->info->name, out);
-}
-
-static HRESULT lang_GetName_639_1(Language *l, BSTR *out)
-{
-	return out_bstr(l->info->iso639_1, out);
-}
-
-static HRESULT lang_GetName_639_2B(Language *l, BSTR *out)
-{
-	return out_bstr(l->info->iso639_2b, out);
-}
-
-static HRESULT lang_GetName_639_3(Language *l, BSTR *out)
-{
-	return out_bstr(l->info->iso639_3, out);
-}
-
-static HRESULT lang_GetName_Win(Language *l, BSTR *out)
-{
-	return out_bstr(l->info->win, out);
-}
-
-static HRESULT lang_GetUsableModule(Language *l, int32_t *out)
-{
-	*out = RM_OMNIFONT;
-	return S_OK;
-}
-
-static HRESULT lang_GetLanguageGroup(Language *l, int32_t *out)
-{
-	*out = B_LAT;
-	return S_OK;
-}
-
-static HRESULT lang_GetContinent(Language *l, int32_t *out)
-{
-	*out = C_EUROPE;
-	return S_OK;
-}
-
-static HRESULT lang_GetWinLangID(Language *l, int32_t *out)
-{
-	*out = l->info->win_id;
-	return S_OK;
-}
+GET_SLOT(lang, Language, ID, int32_t, o->info->id)
+GET_STR_SLOT(lang, Language, Name, o->info->name)
+GET_STR_SLOT(lang, Language, Name_639_1, o->info->iso639_1)
+GET_STR_SLOT(lang, Language, Name_639_2B, o->info->iso639_2b)
+GET_STR_SLOT(lang, Language, Name_639_3, o->info->iso639_3)
+GET_STR_SLOT(lang, Language, Name_Win, o->info->win)
+GET_SLOT(lang, Language, UsableModule, int32_t, RM_OMNIFONT)
+GET_SLOT(lang, Language, LanguageGroup, int32_t, B_LAT)
+GET_SLOT(lang, Language, Continent, int32_t, C_EUROPE)
+GET_SLOT(lang, Language, WinLangID, int32_t, o->info->win_id)
 
 static void set_enabled(Language *l, int enabled)
 {
@@ -128,26 +84,10 @@ static HRESULT lang_SetEnabled(Language *l, VARIANT_BOOL value)
 	return S_OK;
 }
 
-static HRESULT lang_GetEnabled(Language *l, VARIANT_BOOL *out)
-{
-	*out = l->enabled ? VARIANT_TRUE : VARIANT_FALSE;
-	return S_OK;
-}
-
-static HRESULT lang_GetEngine(Language *l, void **out)
-{
-	return obj_out(l->parent->c.engine, out);
-}
-
-static HRESULT lang_GetDocument(Language *l, void **out)
-{
-	return obj_out(l->parent->document, out);
-}
-
-static HRESULT langs_GetDocument(LangCollection *c, void **out)
-{
-	return obj_out(c->document, out);
-}
+GET_SLOT(lang, Language, Enabled, VARIANT_BOOL, o->enabled ? VARIANT_TRUE : VARIANT_FALSE)
+GET_OBJ_SLOT(lang, Language, Engine, o->parent->c.engine)
+GET_OBJ_SLOT(lang, Language, Document, o->parent->document)
+GET_OBJ_SLOT(langs, LangCollection, Document, o->document)
 
 static HRESULT langs_EnableAll(LangCollection *c)
 {
@@ -224,10 +164,7 @@ VTABLE(slang_vtbl, 2)
 VTABLE_END
 static const ClassInfo slang_class = { "SpellLanguage", slang_vtbl, 2, NULL, { NULL } };
 
-VTABLE(slangs_vtbl, 4)
-	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, coll_GetEngine)
-VTABLE_END
-static const ClassInfo slangs_class = { "SpellLanguages", slangs_vtbl, 4, coll_destroy, { NULL } };
+static const ClassInfo slangs_class = { "SpellLanguages", coll_vtbl, 4, coll_destroy, { NULL } };
 
 Object *spell_languages_new(Engine *e)
 {
@@ -244,10 +181,7 @@ VTABLE(ulang_vtbl, 4)
 VTABLE_END
 static const ClassInfo ulang_class = { "UILanguage", ulang_vtbl, 4, NULL, { NULL } };
 
-VTABLE(ulangs_vtbl, 4)
-	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, coll_GetEngine)
-VTABLE_END
-static const ClassInfo ulangs_class = { "UILanguages", ulangs_vtbl, 4, coll_destroy, { NULL } };
+static const ClassInfo ulangs_class = { "UILanguages", coll_vtbl, 4, coll_destroy, { NULL } };
 
 Object *ui_languages_new(Engine *e)
 {
@@ -259,22 +193,9 @@ Object *ui_languages_new(Engine *e)
 }
 
 /* VerticalDictionary(ies) */
-static HRESULT vdict_GetLanguage(Language *l, int32_t *out)
-{
-	*out = l->language;
-	return S_OK;
-}
-
-static HRESULT vdict_GetName(Language *l, BSTR *out)
-{
-	return out_bstr(l->name, out);
-}
-
-static HRESULT vdict_GetNameID(Language *l, int32_t *out)
-{
-	*out = l->name_id;
-	return S_OK;
-}
+GET_SLOT(vdict, Language, Language, int32_t, o->language)
+GET_STR_SLOT(vdict, Language, Name, o->name)
+GET_SLOT(vdict, Language, NameID, int32_t, o->name_id)
 
 VTABLE(vdict_vtbl, 7)
 	SLOT(0, vdict_GetLanguage) SLOT(1, vdict_GetName) SLOT(2, lang_SetEnabled) SLOT(3, lang_GetEnabled)

@@ -20,38 +20,17 @@ static const struct { int32_t id; const char *name; } modules[] = {
 	{ INFO_BARCODE, "Barcode" }, { INFO_CONVERTERS, "Converters" },
 };
 
-static HRESULT module_GetID(ModuleInfo *m, int32_t *out)
-{
-	*out = m->id;
-	return S_OK;
-}
-
-static HRESULT module_GetInitCode(ModuleInfo *m, int32_t *out)
-{
-	*out = m->status;
-	return S_OK;
-}
-
-static HRESULT module_GetVersion(ModuleInfo *m, int32_t *out)
-{
-	*out = ENGINE_VERSION;
-	return S_OK;
-}
-
-static HRESULT module_GetEngine(ModuleInfo *m, void **out)
-{
-	return obj_out(&m->engine->base, out);
-}
+GET_SLOT(module, ModuleInfo, ID, int32_t, o->id)
+GET_SLOT(module, ModuleInfo, InitCode, int32_t, o->status)
+GET_SLOT(module, ModuleInfo, Version, int32_t, ENGINE_VERSION)
+GET_OBJ_SLOT(module, ModuleInfo, Engine, &o->engine->base)
 
 VTABLE(module_vtbl, 4)
 	SLOT(0, module_GetID) SLOT(1, module_GetInitCode) SLOT(2, module_GetVersion) SLOT(3, module_GetEngine)
 VTABLE_END
 static const ClassInfo module_class = { "ModuleInfo", module_vtbl, 4, NULL, { NULL } };
 
-VTABLE(modules_vtbl, 4)
-	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, coll_GetEngine)
-VTABLE_END
-static const ClassInfo modules_class = { "ModuleInfos", modules_vtbl, 4, coll_destroy, { NULL } };
+static const ClassInfo modules_class = { "ModuleInfos", coll_vtbl, 4, coll_destroy, { NULL } };
 
 Object *module_infos_new(Engine *e)
 {

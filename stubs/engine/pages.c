@@ -274,14 +274,6 @@ static Page *page_copy(Page *src)
 	return p;
 }
 
-static HRESULT out_short(VARIANT_BOOL v, VARIANT_BOOL *out)
-{
-	if (!out)
-		return E_POINTER;
-	*out = v ? VARIANT_TRUE : VARIANT_FALSE;
-	return S_OK;
-}
-
 static HRESULT out_int(int32_t v, int32_t *out)
 {
 	if (!out)
@@ -290,25 +282,11 @@ static HRESULT out_int(int32_t v, int32_t *out)
 	return S_OK;
 }
 
-static HRESULT page_GetPageNumber(Page *p, int32_t *v)
-{
-	return out_int(page_index(p), v);
-}
-
-static HRESULT page_GetActive(Page *p, VARIANT_BOOL *v)
-{
-	return out_short(p->doc && doc_active_page(p->doc) == page_index(p), v);
-}
-
-static HRESULT page_GetPreprocessed(Page *p, VARIANT_BOOL *v)
-{
-	return out_short(p->preprocessed, v);
-}
-
-static HRESULT page_GetRecognized(Page *p, VARIANT_BOOL *v)
-{
-	return out_short(p->recognized, v);
-}
+GET_SLOT(page, Page, PageNumber, int32_t, page_index(o))
+GET_SLOT(page, Page, Active, VARIANT_BOOL,
+	o->doc && doc_active_page(o->doc) == page_index(o) ? VARIANT_TRUE : VARIANT_FALSE)
+GET_SLOT(page, Page, Preprocessed, VARIANT_BOOL, o->preprocessed ? VARIANT_TRUE : VARIANT_FALSE)
+GET_SLOT(page, Page, Recognized, VARIANT_BOOL, o->recognized ? VARIANT_TRUE : VARIANT_FALSE)
 
 static HRESULT page_GetImage(Page *p, void **v)
 {
@@ -318,20 +296,9 @@ static HRESULT page_GetImage(Page *p, void **v)
 	return S_OK;
 }
 
-static HRESULT page_GetUserZones(Page *p, void **v)
-{
-	return obj_out(&p->user_zones->base, v);
-}
-
-static HRESULT page_GetOCRZones(Page *p, void **v)
-{
-	return obj_out(&p->ocr_zones->base, v);
-}
-
-static HRESULT page_GetBackgroundZones(Page *p, void **v)
-{
-	return obj_out(&p->bg_zones->base, v);
-}
+GET_OBJ_SLOT(page, Page, UserZones, &o->user_zones->base)
+GET_OBJ_SLOT(page, Page, OCRZones, &o->ocr_zones->base)
+GET_OBJ_SLOT(page, Page, BackgroundZones, &o->bg_zones->base)
 
 static HRESULT page_GetStatistics(Page *p, void **v)
 {
@@ -346,74 +313,45 @@ Object *page_engine(Page *p)
 	return p ? doc_engine(p->doc) : NULL;
 }
 
-static HRESULT page_GetEngine(Page *p, void **v)
-{
-	return obj_out(page_engine(p), v);
-}
+GET_OBJ_SLOT(page, Page, Engine, page_engine(o))
+GET_OBJ_SLOT(page, Page, Document, (Object *)o->doc)
+GET_SLOT(page, Page, FrameCount, int32_t, o->frames)
 
-static HRESULT page_GetDocument(Page *p, void **v)
+/* the OCR zone and cell arguments of Characters and CharacterArray: -1 where missing */
+static HRESULT zone_cell(Page *p, VARIANT *zone, VARIANT *cell, int32_t *z, int32_t *c)
 {
-	return obj_out((Object *)p->doc, v);
-}
-
-static HRESULT page_GetFrameCount(Page *p, int32_t *v)
-{
-	return out_int(p->frames, v);
+	*z = *c = -1;
+	if ((zone->vt != VT_ERROR && !variant_int(zone, z)) || (cell->vt != VT_ERROR && !variant_int(cell, c)))
+		return IPRO_E_PARAMETER;
+	return *z >= p->ocr_zones->count ? IPRO_E_NOT_FOUND : S_OK;
 }
 
 static HRESULT page_Characters(Page *p, VARIANT zone, VARIANT cell, void **v)
 {
-	int32_t z = -1, c = -1;
-	if (!v)
-		return E_POINTER;
-	if ((zone.vt != VT_ERROR && !variant_int(&zone, &z)) || (cell.vt != VT_ERROR && !variant_int(&cell, &c)))
-		return IPRO_E_PARAMETER;
-	if (z >= p->ocr_zones->count)
-		return IPRO_E_NOT_FOUND;
-	*v = characters_new(p, z, c);
-	return S_OK;
+	int32_t z, c;
+	HRESULT hr = v ? zone_cell(p, &zone, &cell, &z, &c) : E_POINTER;
+	if (hr >= 0)
+		*v = characters_new(p, z, c);
+	return hr;
 }
 
 SAFEARRAY *character_array(Page *p, int32_t zone, int32_t cell);
 
 static HRESULT page_CharacterArray(Page *p, VARIANT zone, VARIANT cell, SAFEARRAY **v)
 {
-	int32_t z = -1, c = -1;
-	if (!v)
-		return E_POINTER;
-	if ((zone.vt != VT_ERROR && !variant_int(&zone, &z)) || (cell.vt != VT_ERROR && !variant_int(&cell, &c)))
-		return IPRO_E_PARAMETER;
-	if (z >= p->ocr_zones->count)
-		return IPRO_E_NOT_FOUND;
-	*v = character_array(p, z, c);
-	return S_OK;
+	int32_t z, c;
+	HRESULT hr = v ? zone_cell(p, &zone, &cell, &z, &c) : E_POINTER;
+	if (hr >= 0)
+		*v = character_array(p, z, c);
+	return hr;
 }
 
-static HRESULT page_SetSelected(Page *p, VARIANT_BOOL v)
-{
-	int32_t old = page_state(p);
-	p->selected = v ? VARIANT_TRUE : VARIANT_FALSE;
-	page_state_changed(p, old);
-	return S_OK;
-}
-
-static HRESULT page_GetSelected(Page *p, VARIANT_BOOL *v)
-{
-	return out_short(p->selected, v);
-}
-
-static HRESULT page_SetBookmarked(Page *p, VARIANT_BOOL v)
-{
-	int32_t old = page_state(p);
-	p->bookmarked = v ? VARIANT_TRUE : VARIANT_FALSE;
-	page_state_changed(p, old);
-	return S_OK;
-}
-
-static HRESULT page_GetBookmarked(Page *p, VARIANT_BOOL *v)
-{
-	return out_short(p->bookmarked, v);
-}
+/* a flag of PAGESTATE: setting it raises PageStateChanged */
+#define STATE_SLOTS(n, f) GET_SLOT(page, Page, n, VARIANT_BOOL, o->f ? VARIANT_TRUE : VARIANT_FALSE) \
+static HRESULT page_Set##n(Page *p, VARIANT_BOOL v) \
+{ int32_t old = page_state(p); p->f = v ? VARIANT_TRUE : VARIANT_FALSE; page_state_changed(p, old); return S_OK; }
+STATE_SLOTS(Selected, selected)
+STATE_SLOTS(Bookmarked, bookmarked)
 
 static HRESULT page_SetNote(Page *p, BSTR v)
 {
@@ -423,42 +361,13 @@ static HRESULT page_SetNote(Page *p, BSTR v)
 	return S_OK;
 }
 
-static HRESULT page_GetNote(Page *p, BSTR *v)
-{
-	return out_bstr(p->note, v);
-}
-
-static HRESULT page_SetFindAdditionalZones(Page *p, VARIANT_BOOL v)
-{
-	p->find_zones = v;
-	return S_OK;
-}
-
-static HRESULT page_GetFindAdditionalZones(Page *p, VARIANT_BOOL *v)
-{
-	return out_short(p->find_zones, v);
-}
-
-static HRESULT page_SetKeepZoneOrder(Page *p, VARIANT_BOOL v)
-{
-	p->keep_order = v;
-	return S_OK;
-}
-
-static HRESULT page_GetKeepZoneOrder(Page *p, VARIANT_BOOL *v)
-{
-	return out_short(p->keep_order, v);
-}
-
-static HRESULT page_GetState(Page *p, int32_t *v)
-{
-	return out_int(page_state(p), v);
-}
-
-static HRESULT page_GetUniqueID(Page *p, int32_t *v)
-{
-	return out_int(p->unique_id, v);
-}
+GET_STR_SLOT(page, Page, Note, o->note)
+SET_SLOT(page, Page, FindAdditionalZones, VARIANT_BOOL, find_zones)
+GET_SLOT(page, Page, FindAdditionalZones, VARIANT_BOOL, o->find_zones ? VARIANT_TRUE : VARIANT_FALSE)
+SET_SLOT(page, Page, KeepZoneOrder, VARIANT_BOOL, keep_order)
+GET_SLOT(page, Page, KeepZoneOrder, VARIANT_BOOL, o->keep_order ? VARIANT_TRUE : VARIANT_FALSE)
+GET_SLOT(page, Page, State, int32_t, page_state(o))
+GET_SLOT(page, Page, UniqueID, int32_t, o->unique_id)
 
 static PIX *page_pix(Page *p, int32_t which)
 {
@@ -658,23 +567,10 @@ static void pages_destroy(Object *o)
 	coll_destroy(o);
 }
 
-static HRESULT pages_GetEngine(Pages *ps, void **v)
-{
-	return obj_out(doc_engine(ps->doc), v);
-}
+GET_OBJ_SLOT(pages, Pages, Engine, doc_engine(o->doc))
+GET_OBJ_SLOT(pages, Pages, Document, (Object *)o->doc)
 
-static HRESULT pages_GetDocument(Pages *ps, void **v)
-{
-	return obj_out((Object *)ps->doc, v);
-}
-
-static HRESULT pages_ItemByUniqueID(Pages *ps, int32_t id, void **v)
-{
-	for (int i = 0; i < ps->c.count; i++)
-		if (((Page *)ps->c.items[i])->unique_id == id)
-			return obj_out(ps->c.items[i], v);
-	return IPRO_E_NOT_FOUND;
-}
+ITEM_BY_UNIQUE_ID(pages, Pages, int32_t, &o->c, Page, unique_id)
 
 static HRESULT pages_set_active(Pages *ps, int32_t index)
 {
@@ -696,10 +592,7 @@ static HRESULT pages_SetActivePageIndex(Pages *ps, int32_t index)
 	return pages_set_active(ps, index);
 }
 
-static HRESULT pages_GetActivePageIndex(Pages *ps, int32_t *v)
-{
-	return out_int(ps->active < ps->c.count ? ps->active : -1, v);
-}
+GET_SLOT(pages, Pages, ActivePageIndex, int32_t, o->active < o->c.count ? o->active : -1)
 
 static HRESULT pages_SetActivePageID(Pages *ps, int32_t id)
 {
@@ -709,10 +602,8 @@ static HRESULT pages_SetActivePageID(Pages *ps, int32_t id)
 	return IPRO_E_NOT_FOUND;
 }
 
-static HRESULT pages_GetActivePageID(Pages *ps, int32_t *v)
-{
-	return out_int(ps->active < ps->c.count ? ((Page *)ps->c.items[ps->active])->unique_id : 0, v);
-}
+GET_SLOT(pages, Pages, ActivePageID, int32_t,
+	o->active < o->c.count ? ((Page *)o->c.items[o->active])->unique_id : 0)
 
 static HRESULT pages_Remove(Pages *ps, VARIANT item)
 {
@@ -906,15 +797,8 @@ static HRESULT pages_UniqueIDs(Pages *ps, int32_t flags, int32_t mask, SAFEARRAY
 	return v ? S_OK : E_POINTER;
 }
 
-static HRESULT pages_GetCanUndo(Pages *ps, VARIANT_BOOL *v)
-{
-	return out_short(ps->pos > 0, v);
-}
-
-static HRESULT pages_GetCanRedo(Pages *ps, VARIANT_BOOL *v)
-{
-	return out_short(ps->pos < ps->nundo, v);
-}
+GET_SLOT(pages, Pages, CanUndo, VARIANT_BOOL, o->pos > 0 ? VARIANT_TRUE : VARIANT_FALSE)
+GET_SLOT(pages, Pages, CanRedo, VARIANT_BOOL, o->pos < o->nundo ? VARIANT_TRUE : VARIANT_FALSE)
 
 static HRESULT pages_swap(Pages *ps, Undo *u)
 {

@@ -205,40 +205,24 @@ typedef struct {
 	int space;
 } Character;
 
-#define CHAR_INT(n, expr) static HRESULT char_Get##n(Character *c, int32_t *v) \
-{ if (!v) return E_POINTER; *v = (expr); return S_OK; }
-CHAR_INT(left, c->left)
-CHAR_INT(top, c->top)
-CHAR_INT(Width, c->width)
-CHAR_INT(Height, c->height)
-CHAR_INT(Base, c->top + c->height)
-CHAR_INT(Code, c->code)
-CHAR_INT(Confidence, c->conf)
-CHAR_INT(FontSize, c->font_size)
+#define CHAR_INT(n, expr) GET_SLOT(char, Character, n, int32_t, expr)
+CHAR_INT(left, o->left)
+CHAR_INT(top, o->top)
+CHAR_INT(Width, o->width)
+CHAR_INT(Height, o->height)
+CHAR_INT(Base, o->top + o->height)
+CHAR_INT(Code, o->code)
+CHAR_INT(Confidence, o->conf)
+CHAR_INT(FontSize, o->font_size)
 CHAR_INT(Font, 0)
 CHAR_INT(Data, 0)
 CHAR_INT(Language, LANG_ENG)
 CHAR_INT(Language2, LANG_ENG)
 CHAR_INT(ForeColor, 0)
 CHAR_INT(BackColor, 0xFFFFFF)
-
-static HRESULT char_GetCertainWord(Character *c, VARIANT_BOOL *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = c->conf >= 90 ? VARIANT_TRUE : VARIANT_FALSE;
-	return S_OK;
-}
-
-static HRESULT char_GetEngine(Character *c, void **v)
-{
-	return obj_out(page_engine(c->owner->page), v);
-}
-
-static HRESULT char_GetDocument(Character *c, void **v)
-{
-	return obj_out((Object *)c->owner->page->doc, v);
-}
+GET_SLOT(char, Character, CertainWord, VARIANT_BOOL, o->conf >= 90 ? VARIANT_TRUE : VARIANT_FALSE)
+GET_OBJ_SLOT(char, Character, Engine, page_engine(o->owner->page))
+GET_OBJ_SLOT(char, Character, Document, (Object *)o->owner->page->doc)
 
 static HRESULT char_GetGuesses(Character *c, SAFEARRAY **v)
 {
@@ -353,31 +337,10 @@ static void add_character(const IPROCHARACTER *ic, const ocr_word *w, int space,
 	coll_add(&cs->c, &c->base);
 }
 
-static HRESULT characters_GetEngine(Characters *cs, void **v)
-{
-	return obj_out(page_engine(cs->page), v);
-}
-
-static HRESULT characters_GetDocument(Characters *cs, void **v)
-{
-	return obj_out((Object *)cs->page->doc, v);
-}
-
-static HRESULT characters_GetOCRZoneIndex(Characters *cs, int32_t *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = cs->zone;
-	return S_OK;
-}
-
-static HRESULT characters_GetCellNumber(Characters *cs, int32_t *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = cs->cell;
-	return S_OK;
-}
+GET_OBJ_SLOT(characters, Characters, Engine, page_engine(o->page))
+GET_OBJ_SLOT(characters, Characters, Document, (Object *)o->page->doc)
+GET_SLOT(characters, Characters, OCRZoneIndex, int32_t, o->zone)
+GET_SLOT(characters, Characters, CellNumber, int32_t, o->cell)
 
 VTABLE(characters_vtbl, 7)
 	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, characters_GetEngine)
@@ -394,38 +357,8 @@ Object *characters_new(Page *p, int32_t zone, int32_t cell)
 	return &cs->c.base;
 }
 
-/* Page.CharacterArray: a SAFEARRAY(VT_RECORD) of IPROCHARACTER, whose IRecordInfo gives its size and Guid */
-static HRESULT rec_QueryInterface(void *self, const IID *iid, void **out)
-{
-	*out = self;
-	return S_OK;
-}
-
-static ULONG rec_AddRef(void *self)
-{
-	return 1;
-}
-
-static HRESULT rec_RecordClear(void *self, void *rec)
-{
-	return S_OK;
-}
-
-static HRESULT rec_GetGuid(void *self, GUID *g)
-{
-	return guid_parse("5B0D3C2E-7E4A-4C61-9B53-2F0A8E1C6D41", g) ? S_OK : E_FAIL;
-}
-
-static HRESULT rec_GetSize(void *self, ULONG *size)
-{
-	*size = sizeof(IPROCHARACTER);
-	return S_OK;
-}
-
-static void *rec_vtbl[] = { (void *)rec_QueryInterface, (void *)rec_AddRef, (void *)rec_AddRef, (void *)not_implemented,
-	(void *)rec_RecordClear, (void *)not_implemented, (void *)rec_GetGuid, (void *)not_implemented,
-	(void *)rec_GetSize };
-static IUnknown character_record = { rec_vtbl };
+/* Page.CharacterArray: a SAFEARRAY(VT_RECORD) of IPROCHARACTER */
+static RecordInfo character_record = RECORD_INFO("5B0D3C2E-7E4A-4C61-9B53-2F0A8E1C6D41", IPROCHARACTER);
 
 static void count_character(const IPROCHARACTER *c, const ocr_word *w, int space, void *arg)
 {
@@ -441,12 +374,10 @@ static void put_character(const IPROCHARACTER *c, const ocr_word *w, int space, 
 SAFEARRAY *character_array(Page *p, int32_t zone, int32_t cell)
 {
 	int n = 0;
-	SAFEARRAYBOUND b = { 0, 0 };
 	SAFEARRAY *sa;
 	IPROCHARACTER *at;
 	each_char(p, zone, cell, count_character, &n);
-	b.cElements = n;
-	sa = SafeArrayCreateEx(VT_RECORD, 1, &b, &character_record);
+	sa = record_array(&character_record, n);
 	at = sa->pvData;
 	each_char(p, zone, cell, put_character, &at);
 	return sa;
@@ -466,8 +397,7 @@ static void statistics_destroy(Object *o)
 		obj_Release((Object *)((Statistics *)o)->doc);
 }
 
-#define STAT_SLOT(n, i) static HRESULT stat_Get##n(Statistics *s, int32_t *v) \
-{ if (!v) return E_POINTER; *v = s->v[i]; return S_OK; }
+#define STAT_SLOT(n, i) GET_SLOT(stat, Statistics, n, int32_t, o->v[i])
 STAT_SLOT(CharNum, ST_CHARS)
 STAT_SLOT(WordNum, ST_WORDS)
 STAT_SLOT(RejectedCharNum, ST_REJECTED)
@@ -481,15 +411,8 @@ STAT_SLOT(FullRecognitionTime, ST_FULLTIME)
 STAT_SLOT(PreprocTime, ST_PREPTIME)
 STAT_SLOT(DecompTime, ST_DECOMPTIME)
 
-static HRESULT stat_GetEngine(Statistics *s, void **v)
-{
-	return obj_out(doc_engine(s->doc), v);
-}
-
-static HRESULT stat_GetDocument(Statistics *s, void **v)
-{
-	return obj_out((Object *)s->doc, v);
-}
+GET_OBJ_SLOT(stat, Statistics, Engine, doc_engine(o->doc))
+GET_OBJ_SLOT(stat, Statistics, Document, (Object *)o->doc)
 
 VTABLE(statistics_vtbl, 14)
 	SLOT(0, stat_GetCharNum) SLOT(1, stat_GetWordNum) SLOT(2, stat_GetRejectedCharNum) SLOT(3, stat_GetSuspectWordNum)
@@ -530,33 +453,11 @@ static void link_destroy(Object *o)
 	free(l->description);
 }
 
-static HRESULT link_GetName(Link *l, BSTR *v)
-{
-	return out_bstr(l->name, v);
-}
-
-static HRESULT link_GetIID(Link *l, BSTR *v)
-{
-	return out_bstr(l->id, v);
-}
-
-static HRESULT link_GetCapa(Link *l, int32_t *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = l->caps;
-	return S_OK;
-}
-
-static HRESULT link_GetEngine(Link *l, void **v)
-{
-	return obj_out(obj_root(&l->base), v);
-}
-
-static HRESULT link_GetDescription(Link *l, BSTR *v)
-{
-	return out_bstr(l->description, v);
-}
+GET_STR_SLOT(link, Link, Name, o->name)
+GET_STR_SLOT(link, Link, IID, o->id)
+GET_SLOT(link, Link, Capa, int32_t, o->caps)
+GET_OBJ_SLOT(link, Link, Engine, obj_root(&o->base))
+GET_STR_SLOT(link, Link, Description, o->description)
 
 /* slot 4, Image (the application's icon as a COM IStream), stays E_NOTIMPL: the wrapper's delegate returns an
  * `out IStream`, which .NET on Linux refuses to marshal (MarshalDirectiveException) before the call gets here */
@@ -566,10 +467,7 @@ VTABLE(link_vtbl, 6)
 VTABLE_END
 static const ClassInfo link_class = { "Link", link_vtbl, 6, link_destroy, { NULL } };
 
-VTABLE(links_vtbl, 4)
-	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, coll_GetEngine)
-VTABLE_END
-static const ClassInfo links_class = { "Links", links_vtbl, 4, coll_destroy, { NULL } };
+static const ClassInfo links_class = { "Links", coll_vtbl, 4, coll_destroy, { NULL } };
 
 static char *entry_value(char *text, const char *key)
 {

@@ -1,6 +1,7 @@
 /* Stand-in for the native IproPlus engine: Scanners and Scanner (job IP-13). The engine has one device, a
  * flatbed whose scan is a blank page of the configured paper size and resolution; sizes are in 1/1000 inch. */
 #include <stdlib.h>
+#include <string.h>
 #include "page.h"
 
 static const IID IID_IScannersEvents = { 0x343DE685, 0x5EE5, 0x4BFD, { 0x91, 0x00, 0x02, 0x59, 0x61, 0x22, 0xD1, 0x70 } };
@@ -9,10 +10,13 @@ static const IID IID_IScannerEvents = { 0xB7206C11, 0xB524, 0x49EC, { 0xA5, 0x49
 #define SCANNER_NAME "Stand-in flatbed"
 #define E_ABORT ((HRESULT)0x80004004)
 
-static const struct { int32_t pp, width, height; } papers[] = {
+/* the papers it takes, as RSDSUPPORTEDPAPER records */
+typedef struct { int32_t pp, width, height; } SupportedPaper;
+static const SupportedPaper papers[] = {
 	{ PP_A4, 8268, 11693 },
 	{ PP_LETTER, 8500, 11000 },
 };
+static RecordInfo paper_record = RECORD_INFO("E3A7C9B1-4F2D-4A86-B5E0-9C1D6F8A2B37", SupportedPaper);
 
 typedef struct {
 	Object base;
@@ -36,28 +40,10 @@ static HRESULT paper_size(int32_t pp, int32_t *width, int32_t *height)
 
 /* ---- Scanner ---- */
 
-static HRESULT scanner_GetName(Scanner *s, BSTR *out)
-{
-	return out_bstr(SCANNER_NAME, out);
-}
-
-static HRESULT scanner_GetInitialized(Scanner *s, VARIANT_BOOL *out)
-{
-	*out = s->initialized;
-	return S_OK;
-}
-
-static HRESULT scanner_GetScanning(Scanner *s, VARIANT_BOOL *out)
-{
-	*out = s->scanning;
-	return S_OK;
-}
-
-static HRESULT scanner_GetResolution(Scanner *s, int32_t *out)
-{
-	*out = s->resolution;
-	return S_OK;
-}
+GET_STR_SLOT(scanner, Scanner, Name, SCANNER_NAME)
+GET_SLOT(scanner, Scanner, Initialized, VARIANT_BOOL, o->initialized)
+GET_SLOT(scanner, Scanner, Scanning, VARIANT_BOOL, o->scanning)
+GET_SLOT(scanner, Scanner, Resolution, int32_t, o->resolution)
 
 static HRESULT scanner_SetResolution(Scanner *s, int32_t value)
 {
@@ -67,10 +53,7 @@ static HRESULT scanner_SetResolution(Scanner *s, int32_t value)
 	return S_OK;
 }
 
-static HRESULT scanner_GetEngine(Scanner *s, void **out)
-{
-	return obj_out(s->engine, out);
-}
+GET_OBJ_SLOT(scanner, Scanner, Engine, o->engine)
 
 static HRESULT scanner_Init(Scanner *s, VARIANT_BOOL async, BSTR file)
 {
@@ -108,6 +91,14 @@ static HRESULT scanner_GetStandardPaperSize(Scanner *s, int32_t pp, int32_t *wid
 	return paper_size(pp, width, height);
 }
 
+static HRESULT scanner_SupportedPapers(Scanner *s, int32_t source, SAFEARRAY **out)
+{
+	int n = source == PS_FLATBED ? (int)(sizeof papers / sizeof papers[0]) : 0;
+	*out = record_array(&paper_record, n);
+	memcpy((*out)->pvData, papers, n * sizeof papers[0]);
+	return S_OK;
+}
+
 static HRESULT scanner_Select(Scanner *s)
 {
 	s->selected = VARIANT_TRUE;
@@ -115,11 +106,7 @@ static HRESULT scanner_Select(Scanner *s)
 	return S_OK;
 }
 
-static HRESULT scanner_GetSelected(Scanner *s, VARIANT_BOOL *out)
-{
-	*out = s->selected;
-	return S_OK;
-}
+GET_SLOT(scanner, Scanner, Selected, VARIANT_BOOL, o->selected)
 
 /* one scan: progress events (a handler may cancel), then ScanFinished; the blank page, or NULL */
 static PIX *scan(Scanner *s, HRESULT *hr)
@@ -161,7 +148,7 @@ VTABLE(scanner_vtbl, 69)
 	SLOT(15, scanner_GetResolution) SLOT(16, scanner_SetResolution) SLOT(36, scanner_GetEngine)
 	SLOT(37, scanner_Init) SLOT(51, scanner_SetPaperSize) SLOT(52, scanner_GetPaperSize)
 	SLOT(50, scanner_IsPaperSizeSupported) SLOT(58, scanner_ScanPages) SLOT(61, scanner_GetStandardPaperSize)
-	SLOT(65, scanner_Select) SLOT(66, scanner_GetSelected)
+	SLOT(65, scanner_Select) SLOT(66, scanner_GetSelected) SLOT(67, scanner_SupportedPapers)
 VTABLE_END
 static const ClassInfo scanner_class = { "Scanner", scanner_vtbl, 69, NULL, { &IID_IScannerEvents } };
 
@@ -202,6 +189,14 @@ static HRESULT scanners_Selected(Collection *c, void *setting, void **out)
 	return obj_out(NULL, out);
 }
 
+/* the setup wizard the engine shows over hwnd: its page's Help raises the engine's OnHelp, then the wizard ends */
+static HRESULT scanners_ScannerWizard(Collection *c, BSTR application, void *hwnd, VARIANT_BOOL async)
+{
+	engine_help(c->engine, 0, hwnd, 0, 0);
+	FIRE(c, &IID_IScannersEvents, 0, HRESULT (*)(void *, Collection *, int32_t), c, 0);
+	return S_OK;
+}
+
 static const char *scanner_name(Object *o)
 {
 	return SCANNER_NAME;
@@ -209,7 +204,7 @@ static const char *scanner_name(Object *o)
 
 VTABLE(scanners_vtbl, 12)
 	SLOT(0, coll_NewEnum) SLOT(1, scanners_GetItem) SLOT(2, coll_Count) SLOT(5, coll_GetEngine)
-	SLOT(10, scanners_Selected)
+	SLOT(6, scanners_ScannerWizard) SLOT(10, scanners_Selected)
 VTABLE_END
 static const ClassInfo scanners_class = { "Scanners", scanners_vtbl, 12, coll_destroy, { &IID_IScannersEvents } };
 

@@ -599,33 +599,11 @@ static HRESULT load(Node *root, const char *file)
 
 /* ---- SettingNode ---- */
 
-static HRESULT node_GetName(Node *n, BSTR *out)
-{
-	return out_bstr(n->name, out);
-}
-
-static HRESULT node_GetFullName(Node *n, BSTR *out)
-{
-	return out_bstr(n->full, out);
-}
-
-static HRESULT node_GetHasSetting(Node *n, VARIANT_BOOL *out)
-{
-	*out = n->has_setting ? VARIANT_TRUE : VARIANT_FALSE;
-	return S_OK;
-}
-
-static HRESULT node_GetType(Node *n, int32_t *out)
-{
-	*out = n->has_setting ? n->type : STS_NONE;
-	return S_OK;
-}
-
-static HRESULT node_GetArraySize(Node *n, int32_t *out)
-{
-	*out = n->is_array ? n->size : 0;
-	return S_OK;
-}
+GET_STR_SLOT(node, Node, Name, o->name)
+GET_STR_SLOT(node, Node, FullName, o->full)
+GET_SLOT(node, Node, HasSetting, VARIANT_BOOL, o->has_setting ? VARIANT_TRUE : VARIANT_FALSE)
+GET_SLOT(node, Node, Type, int32_t, o->has_setting ? o->type : STS_NONE)
+GET_SLOT(node, Node, ArraySize, int32_t, o->is_array ? o->size : 0)
 
 static HRESULT node_DefaultValue(Node *n, int32_t index, VARIANT *out)
 {
@@ -803,10 +781,7 @@ static HRESULT mgr_CopySetting(Manager *m, BSTR name, Manager *to, VARIANT_BOOL 
 	return S_OK;
 }
 
-static HRESULT mgr_GetDocument(Manager *m, void **out)
-{
-	return obj_out(m->document, out);
-}
+GET_OBJ_SLOT(mgr, Manager, Document, o->document)
 
 VTABLE(manager_vtbl, 17)
 	SLOT(0, coll_NewEnum) SLOT(1, coll_Count) SLOT(2, node_GetItem) SLOT(3, mgr_SetSettingValue)

@@ -54,16 +54,8 @@ static void section_destroy(Object *o)
 
 /* ---- UDItem(s) ---- */
 
-static HRESULT item_GetValue(UDItem *i, BSTR *out)
-{
-	return out_bstr(i->value, out);
-}
-
-static HRESULT item_GetAttribute(UDItem *i, int32_t *out)
-{
-	*out = i->attribute;
-	return S_OK;
-}
+GET_STR_SLOT(item, UDItem, Value, o->value)
+GET_SLOT(item, UDItem, Attribute, int32_t, o->attribute)
 
 VTABLE(item_vtbl, 2)
 	SLOT(0, item_GetValue) SLOT(1, item_GetAttribute)
@@ -100,11 +92,7 @@ static UDItem *add_item(UDItems *c, const char *value, int32_t attribute)
 	return it;
 }
 
-static HRESULT items_GetNewIndex(UDItems *c, int32_t *out)
-{
-	*out = c->new_index;
-	return S_OK;
-}
+GET_SLOT(items, UDItems, NewIndex, int32_t, o->new_index)
 
 static HRESULT items_Add(UDItems *c, BSTR value, int32_t attribute, void **out)
 {
@@ -141,20 +129,9 @@ static const ClassInfo items_class = { "UDItems", items_vtbl, 8, coll_destroy, {
 
 /* ---- UDSection(s) ---- */
 
-static HRESULT section_GetName(UDSection *s, BSTR *out)
-{
-	return out_bstr(s->name, out);
-}
-
-static HRESULT section_GetUDItems(UDSection *s, void **out)
-{
-	return obj_out(&s->items->c.base, out);
-}
-
-static HRESULT section_GetEngine(UDSection *s, void **out)
-{
-	return obj_out(obj_root(&s->base), out);
-}
+GET_STR_SLOT(section, UDSection, Name, o->name)
+GET_OBJ_SLOT(section, UDSection, UDItems, &o->items->c.base)
+GET_OBJ_SLOT(section, UDSection, Engine, obj_root(&o->base))
 
 VTABLE(section_vtbl, 3)
 	SLOT(0, section_GetName) SLOT(1, section_GetUDItems) SLOT(2, section_GetEngine)
@@ -287,32 +264,11 @@ static HRESULT read_file(UDManager *ud, const char *file, int keep, const char *
 
 /* ---- UDManager ---- */
 
-static HRESULT ud_GetUDSections(UDManager *ud, void **out)
-{
-	return obj_out(&ud->sections->c.base, out);
-}
-
-static HRESULT ud_GetIsDirty(UDManager *ud, VARIANT_BOOL *out)
-{
-	*out = ud->dirty ? VARIANT_TRUE : VARIANT_FALSE;
-	return S_OK;
-}
-
-static HRESULT ud_GetName(UDManager *ud, BSTR *out)
-{
-	return out_bstr(ud->name, out);
-}
-
-static HRESULT ud_GetEmbedded(UDManager *ud, VARIANT_BOOL *out)
-{
-	*out = ud->embedded ? VARIANT_TRUE : VARIANT_FALSE;
-	return S_OK;
-}
-
-static HRESULT ud_GetEngine(UDManager *ud, void **out)
-{
-	return obj_out(obj_root(&ud->base), out);
-}
+GET_OBJ_SLOT(ud, UDManager, UDSections, &o->sections->c.base)
+GET_SLOT(ud, UDManager, IsDirty, VARIANT_BOOL, o->dirty ? VARIANT_TRUE : VARIANT_FALSE)
+GET_STR_SLOT(ud, UDManager, Name, o->name)
+GET_SLOT(ud, UDManager, Embedded, VARIANT_BOOL, o->embedded ? VARIANT_TRUE : VARIANT_FALSE)
+GET_OBJ_SLOT(ud, UDManager, Engine, obj_root(&o->base))
 
 static HRESULT ud_Save(UDManager *ud)
 {

@@ -18,6 +18,8 @@ static const IID IID_IWFStepProgressEvents =
 
 /* the Document slots the steps use (the order of the Document wrapper's vtable) */
 #define DOC_LOAD_IMAGE 92
+/* the Engine slot that hands out its Converters */
+#define ENGINE_GET_CONVERTERS 12
 
 /* the steps the engine has, by WFSTEP_TYPE: load, recognise, export */
 static const char *const step_clsids[] = { "{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F01}",
@@ -105,43 +107,13 @@ static void tag_destroy(Object *o)
 	free(((InfoTag *)o)->token);
 }
 
-static HRESULT tag_GetInfoText(InfoTag *t, BSTR *out)
-{
-	return out_bstr(t->text, out);
-}
-
-static HRESULT tag_GetInfoToken(InfoTag *t, BSTR *out)
-{
-	return out_bstr(t->token, out);
-}
-
-static HRESULT tag_GetCode(InfoTag *t, int32_t *out)
-{
-	*out = t->code;
-	return S_OK;
-}
-
-static HRESULT tag_GetSeverity(InfoTag *t, int32_t *out)
-{
-	*out = t->severity;
-	return S_OK;
-}
-
-static HRESULT tag_GetUniqueID(InfoTag *t, int32_t *out)
-{
-	*out = t->unique_id;
-	return S_OK;
-}
-
-static HRESULT tag_GetWFObject(InfoTag *t, void **out)
-{
-	return obj_out(t->object, out);
-}
-
-static HRESULT tag_GetWFStep(InfoTag *t, void **out)
-{
-	return obj_out(t->step, out);
-}
+GET_STR_SLOT(tag, InfoTag, InfoText, o->text)
+GET_STR_SLOT(tag, InfoTag, InfoToken, o->token)
+GET_SLOT(tag, InfoTag, Code, int32_t, o->code)
+GET_SLOT(tag, InfoTag, Severity, int32_t, o->severity)
+GET_SLOT(tag, InfoTag, UniqueID, int32_t, o->unique_id)
+GET_OBJ_SLOT(tag, InfoTag, WFObject, o->object)
+GET_OBJ_SLOT(tag, InfoTag, WFStep, o->step)
 
 VTABLE(tag_vtbl, 7)
 	SLOT(0, tag_GetInfoText) SLOT(1, tag_GetInfoToken) SLOT(2, tag_GetCode) SLOT(3, tag_GetSeverity)
@@ -191,10 +163,7 @@ static int step_type(const char *clsid)
 	return -1;
 }
 
-static HRESULT desc_GetFriendlyName(Desc *d, BSTR *out)
-{
-	return out_bstr(d->friendly, out);
-}
+GET_STR_SLOT(desc, Desc, FriendlyName, o->friendly)
 
 static HRESULT desc_SetFriendlyName(Desc *d, BSTR value)
 {
@@ -203,22 +172,9 @@ static HRESULT desc_SetFriendlyName(Desc *d, BSTR value)
 	return S_OK;
 }
 
-static HRESULT desc_GetFileName(Desc *d, BSTR *out)
-{
-	return out_bstr(d->file, out);
-}
-
-static HRESULT desc_GetOrigin(Desc *d, int32_t *out)
-{
-	*out = d->origin;
-	return S_OK;
-}
-
-static HRESULT desc_GetStepCount(Desc *d, int32_t *out)
-{
-	*out = d->steps->count;
-	return S_OK;
-}
+GET_STR_SLOT(desc, Desc, FileName, o->file)
+GET_SLOT(desc, Desc, Origin, int32_t, o->origin)
+GET_SLOT(desc, Desc, StepCount, int32_t, o->steps->count)
 
 static int desc_page_step(Desc *d, int32_t unique_id)
 {
@@ -257,20 +213,9 @@ static HRESULT desc_QueryInfoTagsSeverity(Desc *d, int32_t *out)
 	return S_OK;
 }
 
-static HRESULT desc_GetWFSteps(Desc *d, void **out)
-{
-	return obj_out(&d->steps->base, out);
-}
-
-static HRESULT desc_GetWFObjects(Desc *d, void **out)
-{
-	return obj_out(&d->objects->base, out);
-}
-
-static HRESULT desc_GetWFInfoTags(Desc *d, void **out)
-{
-	return obj_out(&d->tags->base, out);
-}
+GET_OBJ_SLOT(desc, Desc, WFSteps, &o->steps->base)
+GET_OBJ_SLOT(desc, Desc, WFObjects, &o->objects->base)
+GET_OBJ_SLOT(desc, Desc, WFInfoTags, &o->tags->base)
 
 static HRESULT desc_GetAvailableWFStepCLSIDs(Desc *d, SAFEARRAY **out)
 {
@@ -433,11 +378,7 @@ static HRESULT proc_PageProcType(ProcInfo *p, int32_t index, VARIANT *type, int3
 	return hr;
 }
 
-static HRESULT proc_GetWFExecState(ProcInfo *p, int32_t *out)
-{
-	*out = p->state;
-	return S_OK;
-}
+GET_SLOT(proc, ProcInfo, WFExecState, int32_t, o->state)
 
 VTABLE(proc_vtbl, 9)
 	SLOT(0, proc_PageBusy) SLOT(1, proc_WFStepBusy) SLOT(2, proc_PageProcType) SLOT(4, proc_GetWFExecState)
@@ -496,19 +437,21 @@ static VARIANT run_pages(Handler *h)
 	return v;
 }
 
-/* the engine's converter of that name, AddRef'ed, or NULL */
-static Object *converter_named(const char *name)
+/* the converter of that name in the Converters of the document's engine, AddRef'ed, or NULL */
+static Object *converter_named(Document *doc, const char *name)
 {
-	Collection *all = (Collection *)converters_new(the_engine());
+	Object *engine = doc_engine(doc), *c = NULL;
+	Collection *all;
 	VARIANT v;
 	int i;
+	if (!engine || COM_CALL(engine, 3 + ENGINE_GET_CONVERTERS, HRESULT (*)(void *, void **), (void **)&all) < 0)
+		return NULL;
 	variant_set_str(&v, name);
-	i = coll_find(all, &v, NULL);
+	if ((i = coll_find(all, &v, NULL)) >= 0)
+		obj_out(all->items[i], (void **)&c);
 	VariantClear(&v);
-	if (i >= 0)
-		obj_AddRef(all->items[i]);
 	obj_Release(&all->base);
-	return i >= 0 ? all->items[i] : NULL;
+	return c;
 }
 
 static HRESULT run_step(Handler *h, int index)
@@ -532,7 +475,7 @@ static HRESULT run_step(Handler *h, int index)
 				&s->base, str_printf("%d pages loaded from %s", doc_page_count(h->doc) - before, w->file));
 		} else if (type == WFSTEP_EXPORT && w->kind == OBJ_OUTPUT) {
 			VARIANT pages = run_pages(h);
-			Object *converter = converter_named(w->converter);
+			Object *converter = converter_named(h->doc, w->converter);
 			hr = converter ? convert_results(h->doc, NULL, w->file, converter, &pages) : IPRO_E_NOT_FOUND;
 			if (converter)
 				obj_Release(converter);
@@ -583,21 +526,9 @@ static void *run(void *arg)
 
 /* ---- WFHandler ---- */
 
-static HRESULT handler_GetRunning(Handler *h, VARIANT_BOOL *out)
-{
-	*out = h->running;
-	return S_OK;
-}
-
-static HRESULT handler_GetWFDescInfo(Handler *h, void **out)
-{
-	return obj_out(&h->desc->base, out);
-}
-
-static HRESULT handler_GetWFProcInfo(Handler *h, void **out)
-{
-	return obj_out(&h->proc->base, out);
-}
+GET_SLOT(handler, Handler, Running, VARIANT_BOOL, o->running)
+GET_OBJ_SLOT(handler, Handler, WFDescInfo, &o->desc->base)
+GET_OBJ_SLOT(handler, Handler, WFProcInfo, &o->proc->base)
 
 static HRESULT handler_CreateNewWF(Handler *h, void **out)
 {
@@ -702,10 +633,7 @@ static HRESULT handler_AddWFOutput(Handler *h, BSTR file, BSTR converter)
 	return S_OK;
 }
 
-static HRESULT handler_GetWFProgress(Handler *h, void **out)
-{
-	return obj_out(h->progress, out);
-}
+GET_OBJ_SLOT(handler, Handler, WFProgress, o->progress)
 
 VTABLE(handler_vtbl, 29)
 	SLOT(0, handler_GetRunning) SLOT(1, handler_GetWFDescInfo) SLOT(2, handler_GetWFProcInfo)

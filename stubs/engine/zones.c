@@ -71,23 +71,9 @@ static void zone_changed(Zone *z)
 
 /* ---- the slots the three zone kinds share ---- */
 
-static HRESULT zone_GetEngine(Zone *z, void **v)
-{
-	return obj_out(page_engine(z->page), v);
-}
-
-static HRESULT zone_GetDocument(Zone *z, void **v)
-{
-	return obj_out(z->page ? (Object *)z->page->doc : NULL, v);
-}
-
-static HRESULT zone_GetType(Zone *z, int32_t *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = z->type;
-	return S_OK;
-}
+GET_OBJ_SLOT(zone, Zone, Engine, page_engine(o->page))
+GET_OBJ_SLOT(zone, Zone, Document, o->page ? (Object *)o->page->doc : NULL)
+GET_SLOT(zone, Zone, Type, int32_t, o->type)
 
 static HRESULT zone_SetType(Zone *z, int32_t v)
 {
@@ -98,13 +84,7 @@ static HRESULT zone_SetType(Zone *z, int32_t v)
 	return S_OK;
 }
 
-static HRESULT zone_GetBoundingRect(Zone *z, IPRORECT *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = zone_bounds(z);
-	return S_OK;
-}
+GET_SLOT(zone, Zone, BoundingRect, IPRORECT, zone_bounds(o))
 
 static HRESULT zone_SetBoundingRect(Zone *z, IPRORECT v)
 {
@@ -117,22 +97,10 @@ static HRESULT zone_SetBoundingRect(Zone *z, IPRORECT v)
 	return S_OK;
 }
 
-static HRESULT zone_GetRectCount(Zone *z, int32_t *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = z->nrects;
-	return S_OK;
-}
+GET_SLOT(zone, Zone, RectCount, int32_t, o->nrects)
 
 /* the points: the corners of each rectangle, clockwise from its top left */
-static HRESULT zone_GetPointCount(Zone *z, int32_t *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = 4 * z->nrects;
-	return S_OK;
-}
+GET_SLOT(zone, Zone, PointCount, int32_t, 4 * o->nrects)
 
 static HRESULT zone_Rect(Zone *z, int32_t index, IPRORECT *v)
 {
@@ -157,13 +125,7 @@ static HRESULT zone_Point(Zone *z, int32_t index, IPROPOINT *v)
 	return S_OK;
 }
 
-static HRESULT zone_GetUniqueID(Zone *z, int32_t *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = z->unique_id;
-	return S_OK;
-}
+GET_SLOT(zone, Zone, UniqueID, int32_t, o->unique_id)
 
 #define ZONE_INT(n, f) \
 static HRESULT zone_Get##n(Zone *z, int32_t *v) { if (!v) return E_POINTER; *v = z->f; return S_OK; } \
@@ -201,13 +163,7 @@ static HRESULT zone_GetTableCells(Zone *z, void **v)
 	return obj_out(&z->cells->base, v);
 }
 
-static HRESULT zone_GetSelected(Zone *z, VARIANT_BOOL *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = z->selected;
-	return S_OK;
-}
+GET_SLOT(zone, Zone, Selected, VARIANT_BOOL, o->selected)
 
 static HRESULT zone_SetSelected(Zone *z, VARIANT_BOOL v)
 {
@@ -343,23 +299,10 @@ static void zones_destroy(Object *o)
 	coll_destroy(o);
 }
 
-static HRESULT zones_GetEngine(Zones *zs, void **v)
-{
-	return obj_out(page_engine(zs->page), v);
-}
+GET_OBJ_SLOT(zones, Zones, Engine, page_engine(o->page))
+GET_OBJ_SLOT(zones, Zones, Document, o->page ? (Object *)o->page->doc : NULL)
 
-static HRESULT zones_GetDocument(Zones *zs, void **v)
-{
-	return obj_out(zs->page ? (Object *)zs->page->doc : NULL, v);
-}
-
-static HRESULT zones_ItemByUniqueID(Zones *zs, int32_t id, void **v)
-{
-	for (int i = 0; i < zs->c.count; i++)
-		if (((Zone *)zs->c.items[i])->unique_id == id)
-			return obj_out(zs->c.items[i], v);
-	return IPRO_E_NOT_FOUND;
-}
+ITEM_BY_UNIQUE_ID(zones, Zones, int32_t, &o->c, Zone, unique_id)
 
 static HRESULT zones_Add(Zones *zs, int32_t type, int32_t index, void **v)
 {
@@ -741,11 +684,8 @@ static HRESULT cells_SplitRow(TableCells *t, int32_t row, int32_t position, int3
 	return cells_split(t, row, position, 1);
 }
 
-#define CELLS_INT(n, f) \
-static HRESULT cells_Get##n(TableCells *t, int32_t *v) { if (!v) return E_POINTER; *v = t->f; return S_OK; } \
-static HRESULT cells_Set##n(TableCells *t, int32_t v) { t->f = v; return S_OK; }
-CELLS_INT(TableBorder, table_border)
-CELLS_INT(CellBorder, cell_border)
+GET_SET_SLOTS(cells, TableCells, TableBorder, int32_t, table_border)
+GET_SET_SLOTS(cells, TableCells, CellBorder, int32_t, cell_border)
 
 static HRESULT cells_GetColumnCount(TableCells *t, int32_t *v)
 {
@@ -816,19 +756,7 @@ static HRESULT cell_Rect(TableCell *c, int32_t mapping, IPRORECT *v)
 	return S_OK;
 }
 
-static HRESULT cell_GetType(TableCell *c, int32_t *v)
-{
-	if (!v)
-		return E_POINTER;
-	*v = c->type;
-	return S_OK;
-}
-
-static HRESULT cell_SetType(TableCell *c, int32_t v)
-{
-	c->type = v;
-	return S_OK;
-}
+GET_SET_SLOTS(cell, TableCell, Type, int32_t, type)
 
 VTABLE(cell_vtbl, 5)
 	SLOT(0, cell_GetEngine) SLOT(1, cell_GetDocument) SLOT(2, cell_Rect) SLOT(3, cell_GetType) SLOT(4, cell_SetType)

@@ -36,8 +36,12 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
             engine.SetDefaults();
             Assert.Equal((0, LANGUAGES.LANG_ENG), (engine.TimeOut, engine.UILang));
             engine.LoadSettings(file);
+            IntPtr helpWindow = IntPtr.Zero;
+            engine.OnHelp += (caller, window, type, item) => helpWindow = window;
+            engine.GetScanners(out Scanners scanners);
+            scanners.ScannerWizard("EngineJobTests", engine.WindowHandle);
 
-            Assert.Equal((1500, LANGUAGES.LANG_GER, 42L), (engine.TimeOut, engine.UILang, (long)engine.WindowHandle));
+            Assert.Equal((1500, LANGUAGES.LANG_GER, 42L, 42L), (engine.TimeOut, engine.UILang, (long)engine.WindowHandle, (long)helpWindow));
             Assert.Equal(("EngineJobTests", Environment.ProcessId, 2101), (engine.ProductName, engine.ProcessID, engine.Version));
             Assert.Equal("/data/images", engine.GetDialogFolderPath(DIALOG_FOLDER.DF_IMAGES));
             Assert.True(engine.IsMultiPageFormat(IMF_FORMAT.FF_TIFG4));

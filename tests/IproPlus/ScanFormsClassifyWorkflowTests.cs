@@ -74,6 +74,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
             Assert.Equal((1700, 2200, 200), (info.Width, info.Height, info.DPIX));
             Assert.Equal(1, doc.Pages.Count);
             Assert.Equal(new[] { "init 0", "progress 0", "progress 50", "progress 100", "finished 0" }, events);
+            Assert.Contains(scanner.SupportedPapers(RSDPS.PS_FLATBED), p => p.PaperSize == RSDPP.PP_LETTER && p.Width == width && p.Height == height);
         }
 
         [Fact]

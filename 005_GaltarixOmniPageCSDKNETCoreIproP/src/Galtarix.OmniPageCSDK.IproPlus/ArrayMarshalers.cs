@@ -1,23 +1,23 @@
 namespace Galtarix.OmniPageCSDK.IproPlus
 {
     using System;
+    using System.Linq;
+    using System.Reflection;
     using System.Runtime.InteropServices;
     using Galtarix.OmniPageCSDK.IproPlus.NativeMarshalers;
 
     /// <summary>
     /// Marshals an array of records whose fields hold strings or arrays.
-    /// Native layout: SAFEARRAY(VT_VARIANT), one dimension, lower bound 0, holding each record's fields in declaration order,
-    /// record after record (count × fields elements): strings as VT_BSTR, string arrays as VT_ARRAY|VT_BSTR, ints and enums as VT_I4.
+    /// Native layout: SAFEARRAY(VT_VARIANT), one dimension, lower bound 0, holding each record's public fields in declaration
+    /// order, record after record (count × fields elements): strings as VT_BSTR, string arrays as VT_ARRAY|VT_BSTR, ints and
+    /// enums as VT_I4.
     /// </summary>
     public abstract class VariantRecordArrayMarshaler<T> : ICustomMarshaler
     {
         private static ICustomMarshaler safearray = NativeSafeArrayMarshaler.GetInstance(null);
 
-        internal abstract int FieldCount { get; }
-
-        internal abstract void ToFields(T record, object[] fields, int offset);
-
-        internal abstract T FromFields(object[] fields, int offset);
+        // the record's public fields in declaration order
+        private static FieldInfo[] recordFields = typeof(T).GetFields().OrderBy(f => f.MetadataToken).ToArray();
 
         [System.Security.SecuritySafeCritical]
         public void CleanUpManagedData(object ManagedObj)
@@ -41,9 +41,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             T[] records = ManagedObj as T[];
             if (records == null) return IntPtr.Zero;
-            object[] fields = new object[records.Length * FieldCount];
-            for (int i = 0; i < records.Length; i++)
-                ToFields(records[i], fields, i * FieldCount);
+            object[] fields = new object[records.Length * recordFields.Length];
+            for (int i = 0; i < fields.Length; i++)
+            {
+                object value = recordFields[i % recordFields.Length].GetValue(records[i / recordFields.Length]);
+                fields[i] = value is Enum ? Convert.ToInt32(value) : value;
+            }
             return safearray.MarshalManagedToNative(fields);
         }
 
@@ -55,9 +58,18 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             Array items = (Array)safearray.MarshalNativeToManaged(pNativeData);
             object[] fields = new object[items.Length];
             items.CopyTo(fields, 0);
-            T[] records = new T[fields.Length / FieldCount];
+            T[] records = new T[fields.Length / recordFields.Length];
             for (int i = 0; i < records.Length; i++)
-                records[i] = FromFields(fields, i * FieldCount);
+            {
+                object record = records[i];
+                for (int k = 0; k < recordFields.Length; k++)
+                {
+                    Type type = recordFields[k].FieldType;
+                    object value = fields[i * recordFields.Length + k];
+                    recordFields[k].SetValue(record, type.IsEnum ? Enum.ToObject(type, Convert.ToInt32(value)) : type == typeof(int) ? Convert.ToInt32(value) : value);
+                }
+                records[i] = (T)record;
+            }
             return records;
         }
     }
@@ -68,22 +80,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     public class DOCCLASSIFICATIONINFOArrayMarshaler : VariantRecordArrayMarshaler<DOCCLASSIFICATIONINFO>
     {
         private static DOCCLASSIFICATIONINFOArrayMarshaler marshaler = new DOCCLASSIFICATIONINFOArrayMarshaler();
-
-        internal override int FieldCount => 2;
-
-        internal override void ToFields(DOCCLASSIFICATIONINFO record, object[] fields, int offset)
-        {
-            fields[offset] = record.ClassName;
-            fields[offset + 1] = record.ConfidenceLevel;
-        }
-
-        internal override DOCCLASSIFICATIONINFO FromFields(object[] fields, int offset)
-        {
-            DOCCLASSIFICATIONINFO record;
-            record.ClassName = (string)fields[offset];
-            record.ConfidenceLevel = Convert.ToInt32(fields[offset + 1]);
-            return record;
-        }
 
         public static ICustomMarshaler GetInstance(string cookie)
         {
@@ -98,22 +94,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     {
         private static DCATTRIBUTEArrayMarshaler marshaler = new DCATTRIBUTEArrayMarshaler();
 
-        internal override int FieldCount => 2;
-
-        internal override void ToFields(DCATTRIBUTE record, object[] fields, int offset)
-        {
-            fields[offset] = record.Key;
-            fields[offset + 1] = record.Value;
-        }
-
-        internal override DCATTRIBUTE FromFields(object[] fields, int offset)
-        {
-            DCATTRIBUTE record;
-            record.Key = (string)fields[offset];
-            record.Value = (string)fields[offset + 1];
-            return record;
-        }
-
         public static ICustomMarshaler GetInstance(string cookie)
         {
             return marshaler;
@@ -126,22 +106,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     public class DCMETAWORDArrayMarshaler : VariantRecordArrayMarshaler<DCMETAWORD>
     {
         private static DCMETAWORDArrayMarshaler marshaler = new DCMETAWORDArrayMarshaler();
-
-        internal override int FieldCount => 2;
-
-        internal override void ToFields(DCMETAWORD record, object[] fields, int offset)
-        {
-            fields[offset] = record.Value;
-            fields[offset + 1] = record.Pattern;
-        }
-
-        internal override DCMETAWORD FromFields(object[] fields, int offset)
-        {
-            DCMETAWORD record;
-            record.Value = (string)fields[offset];
-            record.Pattern = (string)fields[offset + 1];
-            return record;
-        }
 
         public static ICustomMarshaler GetInstance(string cookie)
         {
@@ -156,38 +120,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
     public class DCNGRAMArrayMarshaler : VariantRecordArrayMarshaler<DCNGRAM>
     {
         private static DCNGRAMArrayMarshaler marshaler = new DCNGRAMArrayMarshaler();
-
-        internal override int FieldCount => 10;
-
-        internal override void ToFields(DCNGRAM record, object[] fields, int offset)
-        {
-            fields[offset] = record.Words;
-            fields[offset + 1] = record.Value;
-            fields[offset + 2] = (int)record.Weight;
-            fields[offset + 3] = record.left;
-            fields[offset + 4] = record.top;
-            fields[offset + 5] = record.right;
-            fields[offset + 6] = record.bottom;
-            fields[offset + 7] = record.driftCX;
-            fields[offset + 8] = record.driftCY;
-            fields[offset + 9] = record.groupID;
-        }
-
-        internal override DCNGRAM FromFields(object[] fields, int offset)
-        {
-            DCNGRAM record;
-            record.Words = (string[])fields[offset];
-            record.Value = (string)fields[offset + 1];
-            record.Weight = (DCNGRAMWEIGHTS)Convert.ToInt32(fields[offset + 2]);
-            record.left = Convert.ToInt32(fields[offset + 3]);
-            record.top = Convert.ToInt32(fields[offset + 4]);
-            record.right = Convert.ToInt32(fields[offset + 5]);
-            record.bottom = Convert.ToInt32(fields[offset + 6]);
-            record.driftCX = Convert.ToInt32(fields[offset + 7]);
-            record.driftCY = Convert.ToInt32(fields[offset + 8]);
-            record.groupID = Convert.ToInt32(fields[offset + 9]);
-            return record;
-        }
 
         public static ICustomMarshaler GetInstance(string cookie)
         {
