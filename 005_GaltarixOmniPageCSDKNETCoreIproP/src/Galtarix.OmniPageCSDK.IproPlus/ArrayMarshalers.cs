@@ -129,51 +129,13 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 
     /// <summary>
     /// Native layout: SAFEARRAY(VT_RECORD) of IPROCHARACTER (six 4-byte ints: Code, Confidence, left, top, right, bottom),
-    /// one dimension, the record info naming IPROCHARACTER's Guid.
+    /// one dimension, the record info naming IPROCHARACTER's Guid; NativeSafeArrayMarshaler reads and writes it.
     /// </summary>
-    public class IPROCHARACTERArrayMarshaler : ICustomMarshaler
+    public class IPROCHARACTERArrayMarshaler : NativeSafeArrayMarshaler
     {
         private static IPROCHARACTERArrayMarshaler marshaler = new IPROCHARACTERArrayMarshaler();
-        private static ICustomMarshaler safearray = NativeSafeArrayMarshaler.GetInstance(null);
 
-        [System.Security.SecuritySafeCritical]
-        public void CleanUpManagedData(object ManagedObj)
-        {
-        }
-
-        [System.Security.SecuritySafeCritical]
-        public void CleanUpNativeData(IntPtr pNativeData)
-        {
-            if (pNativeData != IntPtr.Zero) safearray.CleanUpNativeData(pNativeData);
-        }
-
-        [System.Security.SecuritySafeCritical]
-        public int GetNativeDataSize()
-        {
-            return (-1);
-        }
-
-        [System.Security.SecuritySafeCritical]
-        public IntPtr MarshalManagedToNative(object ManagedObj)
-        {
-            return ManagedObj == null ? IntPtr.Zero : safearray.MarshalManagedToNative(ManagedObj);
-        }
-
-        [System.Security.SecuritySafeCritical]
-        public object MarshalNativeToManaged(IntPtr pNativeData)
-        {
-            if (pNativeData == IntPtr.Zero) return null;
-            IPROCHARACTER[] characters = new IPROCHARACTER[NativeSafeArrayMarshaler.SafeArrayGetElemcount(pNativeData)];
-            int size = NativeSafeArrayMarshaler.SafeArrayGetElemsize(pNativeData);
-            IntPtr data;
-            Marshal.ThrowExceptionForHR(NativeSafeArrayMarshaler.SafeArrayAccessData(pNativeData, out data));
-            for (int i = 0; i < characters.Length; i++)
-                characters[i] = Marshal.PtrToStructure<IPROCHARACTER>(data + i * size);
-            NativeSafeArrayMarshaler.SafeArrayUnaccessData(pNativeData);
-            return characters;
-        }
-
-        public static ICustomMarshaler GetInstance(string cookie)
+        public static new ICustomMarshaler GetInstance(string cookie)
         {
             return marshaler;
         }
