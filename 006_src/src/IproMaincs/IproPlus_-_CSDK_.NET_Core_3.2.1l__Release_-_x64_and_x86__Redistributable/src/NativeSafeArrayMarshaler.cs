@@ -154,9 +154,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus.NativeMarshalers {
                     elements[i] = vt == VARENUM.VT_RECORD ? Marshal.PtrToStructure(pData + i * size, type) : Marshal.PtrToStructure<Variant>(pData + i * size).ToObject();
                 }
                 // an array of arrays gets the element type that all its items share
-                Type[] types = elements.Where(e => e != null).Select(e => e.GetType()).Distinct().ToArray();
-                if (vt == VARENUM.VT_VARIANT && types.Length == 1) {
-                    type = types[0];
+                if (vt == VARENUM.VT_VARIANT) {
+                    Type[] types = elements.Where(e => e != null).Select(e => e.GetType()).Distinct().ToArray();
+                    if (types.Length == 1) {
+                        type = types[0];
+                    }
                 }
                 global::System.Array res = global::System.Array.CreateInstance(type, bounds);
                 int[] index = new int[bounds.Length];
@@ -175,6 +177,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.NativeMarshalers {
 
         internal partial class RecordInfo {
             private static readonly Dictionary<Type, RecordInfo> records = new Dictionary<Type, RecordInfo>();
+            private static readonly Dictionary<System.Guid, Type> typesByGuid = new Dictionary<System.Guid, Type>();
 
             // one IRecordInfo per record type, kept for as long as native code may hold it
             internal static RecordInfo Of(Type type) {
@@ -187,14 +190,20 @@ namespace Galtarix.OmniPageCSDK.IproPlus.NativeMarshalers {
                 }
             }
 
-            // the record type an IRecordInfo describes, found by its GUID; releases pRecordInfo
+            // the record type an IRecordInfo describes, found by its GUID once; releases pRecordInfo
             internal static Type TypeOf(IntPtr pRecordInfo) {
                 IntPtr pVTable = Marshal.ReadIntPtr(pRecordInfo);
                 System.Guid guid;
                 Marshal.GetDelegateForFunctionPointer<GetGuidDelegate>(Marshal.ReadIntPtr(pVTable, 6 * IntPtr.Size))(pRecordInfo, out guid);
                 Marshal.GetDelegateForFunctionPointer<AddRefReleaseDelegate>(Marshal.ReadIntPtr(pVTable, 2 * IntPtr.Size))(pRecordInfo);
-                return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
-                    .First(t => t.IsValueType && !t.IsPrimitive && t.GUID == guid);
+                lock (typesByGuid) {
+                    Type type;
+                    if (!typesByGuid.TryGetValue(guid, out type)) {
+                        typesByGuid[guid] = type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
+                            .First(t => t.IsValueType && !t.IsPrimitive && t.GUID == guid);
+                    }
+                    return type;
+                }
             }
 
             internal uint Release([In] IntPtr ptr) {
