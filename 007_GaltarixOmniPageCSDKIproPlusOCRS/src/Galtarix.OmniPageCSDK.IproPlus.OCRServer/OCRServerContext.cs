@@ -12,6 +12,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus.OCRServer
         internal static extern int DllGetClassObject([In] ref Guid clsid, [In] ref Guid iid,
 			                      out IntPtr pv);
 
+		// "OCRServer.dll" (on Linux "OCRServer.dll.so") from the folder set through Path, else the default search
+		static OCRServerContext() => NativeLibrary.SetDllImportResolver(typeof(OCRServerContext).Assembly, (name, assembly, search) =>
+			!String.IsNullOrEmpty(dllpath) && (NativeLibrary.TryLoad(System.IO.Path.Combine(dllpath, name), out IntPtr h)
+				|| NativeLibrary.TryLoad(System.IO.Path.Combine(dllpath, name + ".so"), out h)) ? h : IntPtr.Zero);
+
 		public static string Path
 		{
 			get { return dllpath; }
@@ -27,19 +32,18 @@ namespace Galtarix.OmniPageCSDK.IproPlus.OCRServer
                 dllpath = dllpath.Trim();
                 dllpath = dllpath.Trim('\"');
                 dllpath = dllpath.Trim();
-                dllpath = dllpath.ToLower();
 
-                String[] paths = path.Split(';');
+                String[] paths = path.Split(System.IO.Path.PathSeparator);
 
                 foreach (string pathItem in paths)
                 {
-                    string itemPath = pathItem.Trim().Trim('\"').Trim().ToLower();
+                    string itemPath = pathItem.Trim().Trim('\"').Trim();
 
                     if (itemPath == dllpath)
                         return;
                 }
 
-                Environment.SetEnvironmentVariable("PATH", dllpath + ";" + path);
+                Environment.SetEnvironmentVariable("PATH", dllpath + System.IO.Path.PathSeparator + path);
             }
 		}
 
