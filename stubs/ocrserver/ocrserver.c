@@ -307,7 +307,7 @@ static void *run_job(void *arg)
 	Server *s = job->server;
 	char *id = Utf8FromBstr(job->id);
 	xmlNodePtr root = xmlDocGetRootElement(job->doc), item;
-	int n = 0, nerr = 0, i;
+	int n = 0, nerr = 0, started = 0, i;
 	void *sinks[MAX_SINKS];
 	int nsinks = 0;
 
@@ -317,12 +317,14 @@ static void *run_job(void *arg)
 	for (i = 0, item = root->children; item; item = item->next)
 		if (is_job_item(item)) {
 			run_item(job, id, item, &r[i]);
+			started += r[i].start == S_OK;
 			nerr += r[i++].nerr;
 		}
 	if (job->log)
 		log_job(job, id, n, r);
 
-	/* Done(ID, StartError, StartErrors, RuntimeErrors, RuntimeErrorDescriptions, ResponseXMLFiles):
+	/* Done(ID, StartError, StartErrors, RuntimeErrors, RuntimeErrorDescriptions, ResponseXMLFiles): StartError
+	 * is S_OK when an item started, else the first item's start error (E_INVALIDARG for a job without items);
 	 * per item its start error, its HRESULTs, its [message, operation, file] x errors, its response file;
 	 * the runtime arrays are NULL when no item failed */
 	SAFEARRAY *start = int_vector(n, &r[0].start, sizeof *r), *runtime = NULL, *descriptions = NULL;
@@ -355,7 +357,7 @@ static void *run_job(void *arg)
 	pthread_mutex_unlock(&s->lock);
 	for (i = 0; i < nsinks; i++) {
 		COM_CALL(sinks[i], 3, HRESULT (*)(void *, BSTR, LONG, SAFEARRAY *, SAFEARRAY *, SAFEARRAY *, SAFEARRAY *),
-			job->id, S_OK, start, runtime, descriptions, responses);
+			job->id, started ? S_OK : n ? r[0].start : E_INVALIDARG, start, runtime, descriptions, responses);
 		COM_RELEASE(sinks[i]);
 	}
 
