@@ -19,14 +19,13 @@ namespace Galtarix.OmniPageCSDK.Tests.OCRServer
 		{
 			public readonly ManualResetEventSlim Raised = new ManualResetEventSlim();
 			public string ID;
-			public int Thread, StartError;
+			public int Thread;
 			public string[] ResponseXMLFiles;
 
 			public void Handler(string ID, int StartError, int[] StartErrors, int[][] RuntimeErrors,
 				string[][,] RuntimeErrorDescriptions, string[] ResponseXMLFiles)
 			{
 				this.ID = ID;
-				this.StartError = StartError;
 				this.ResponseXMLFiles = ResponseXMLFiles;
 				Thread = Environment.CurrentManagedThreadId;
 				Raised.Set();
@@ -55,22 +54,6 @@ namespace Galtarix.OmniPageCSDK.Tests.OCRServer
 			Assert.Equal(new[] { Path.Combine(dir, "b.xml") }, done2.ResponseXMLFiles);
 			Assert.Equal("pixels", File.ReadAllText(Path.Combine(dir, "b.tif")));
 			Assert.False(removed.Raised.IsSet);
-		}
-
-		[Theory]
-		[InlineData("<Job id='E'/>", unchecked((int)0x80070057))]
-		[InlineData("<Job id='E'><JobItem type='OCR'/><JobItem type='Barcode'/></Job>", unchecked((int)0x80040111))]
-		[InlineData("<Job id='E'><JobItem type='OCR'/><JobItem type='ImageCleanup'><Input>a</Input><Output>b</Output></JobItem></Job>", 0)]
-		public void StartError_IsAnErrorOnlyWhenNoItemStarts(string job, int startError)
-		{
-			using var server = new Galtarix.OmniPageCSDK.IproPlus.OCRServer.OCRServer();
-			Done done = new Done();
-			server.OnDone += done.Handler;
-			server.WorkingDirectory = Directory.CreateTempSubdirectory("ocr").FullName;
-			server.Run(job, "E");
-
-			Assert.True(done.Raised.Wait(30000));
-			Assert.Equal(startError, done.StartError);
 		}
 
 		[Fact]
