@@ -240,10 +240,10 @@ static HRESULT scanner_GetScanArea(Scanner *s, int32_t *left, int32_t *top, int3
 	return S_OK;
 }
 
-/* Preload/Unload/ReloadADF: the device has no ADF */
+/* Preload/Unload/ReloadADF: the device has no ADF, so there is no paper to move */
 static HRESULT scanner_NoADF(Scanner *s)
 {
-	return IPRO_E_NOT_FOUND;
+	return ready(s);
 }
 
 static HRESULT scanner_IsPaperSizeSupported(Scanner *s, int32_t pp, VARIANT_BOOL portrait, int32_t source,
