@@ -132,14 +132,7 @@ static void enum_value_destroy(Object *o)
 	free(((EnumValue *)o)->name);
 }
 
-static HRESULT ev_GetValue(EnumValue *e, VARIANT *v)
-{
-	if (!v)
-		return E_POINTER;
-	variant_set_int(v, e->value);
-	return S_OK;
-}
-
+GET_SLOT(ev, EnumValue, Value, int32_t, o->value)
 GET_STR_SLOT(ev, EnumValue, Name, o->name)
 GET_SLOT(ev, EnumValue, Enabled, VARIANT_BOOL, VARIANT_TRUE)
 

@@ -290,7 +290,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
             document.ConvertResults(page, html);
 
             Assert.Equal(new[] { "Text", "HTML", "Windows text" }, All<Converter>(converters).Select(c => c.Name));
-            Assert.Equal(new[] { "LF", "CRLF" }, All<ConverterEnumValue>(values).Select(v => v.Name));
+            Assert.Equal(new[] { ("LF", 0), ("CRLF", 1) }, All<ConverterEnumValue>(values).Select(v => (v.Name, v.Value)));
             Assert.Equal((1, "Windows text"), ((int)windows["LineEnding"], added.Single()));
             Assert.Equal("Hello from Galtarix\nOmniPage stand-in test\n\nSecond block here\n", File.ReadAllText(plain));
             Assert.Equal(File.ReadAllText(plain).Replace("\n", "\r\n"), File.ReadAllText(crlf));
