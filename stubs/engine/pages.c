@@ -258,7 +258,7 @@ static Page *page_copy(Page *src)
 	for (int k = 0; k < 3; k++) {
 		Collection *from = k == 0 ? src->user_zones : k == 1 ? src->ocr_zones : src->bg_zones;
 		for (int i = 0; i < from->count; i++) {
-			Zone *z = (Zone *)from->items[i], *c = zone_new(p, z->kind, z->type, z->rects[0]);
+			Zone *z = (Zone *)from->items[i], *c = zone_new(p, z->kind, z->type, zone_bounds(z));
 			c->rects = realloc(c->rects, z->nrects * sizeof(IPRORECT));
 			memcpy(c->rects, z->rects, z->nrects * sizeof(IPRORECT));
 			c->nrects = z->nrects;

@@ -85,7 +85,7 @@ static int zones_from_user(Page *p, ocr_word *w, int n)
 	coll_clear(p->ocr_zones);
 	for (int k = 0; k < p->user_zones->count; k++) {
 		Zone *u = (Zone *)p->user_zones->items[k], *z;
-		if (u->type == WT_IGNORE || u->type == WT_GRAPHIC)
+		if (u->type == WT_IGNORE || u->type == WT_GRAPHIC || !u->nrects)
 			continue;
 		z = zone_new(p, ZONE_OCR, u->type, u->rects[0]);
 		z->rects = realloc(z->rects, u->nrects * sizeof(IPRORECT));

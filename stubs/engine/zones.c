@@ -310,6 +310,7 @@ static HRESULT zones_Add(Zones *zs, int32_t type, int32_t index, void **v)
 	if (type < WT_FLOW || type > WT_FORM)
 		return IPRO_E_PARAMETER;
 	z = zone_make(zs->page, ZONE_USER, type, (IPRORECT){ 0, 0, 0, 0 });
+	z->nrects = 0;   /* no rectangle yet: AddRect or BoundingRect gives it its first */
 	z->page = zs->page;
 	coll_insert(&zs->c, index, &z->base);
 	doc_modified(zs->page->doc);

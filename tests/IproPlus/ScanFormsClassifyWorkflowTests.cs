@@ -103,7 +103,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
             Assert.Equal(new[] { "invoice.tif 1", "order.tif 1" }, reopened.Cast<FormTemplate>().Select(t => t.Name));
             Assert.Equal(("invoice.tif 1", "bills"), (best.Name, best.Folder));
             Assert.True(best.Confidence > matches.Cast<MatchingFormTemplate>().Last().Confidence);
-            Assert.Equal(zone.BoundingRect, copy.BoundingRect);
+            Assert.Equal(rect, copy.BoundingRect);
         }
 
         [Fact]
