@@ -625,6 +625,7 @@ static HRESULT pages_MoveAt(Pages *ps, VARIANT from, VARIANT to)
 	doc_modified(ps->doc);
 	FIRE(ps, &IID_IPagesEvents, 6, HRESULT (*)(void *, void *, int32_t, int32_t, int32_t), ps,
 		((Page *)p)->unique_id, i, j);
+	FIRE(ps, &IID_IPagesEvents, 9, HRESULT (*)(void *, void *), ps);
 	return S_OK;
 }
 
@@ -672,9 +673,31 @@ static HRESULT pages_remove_set(Pages *ps, int *idx, int n)
 	return S_OK;
 }
 
+/* moved within the document: PagesMoved (unique IDs, old and new indexes), then PagesReordered */
+static void pages_moved(Pages *ps, Page **list, int *idx, int n)
+{
+	int *ids = malloc((n ? n : 1) * sizeof(int)), *now = malloc((n ? n : 1) * sizeof(int));
+	SAFEARRAY *a, *b, *c;
+	for (int i = 0; i < n; i++)
+		ids[i] = list[i]->unique_id, now[i] = page_index(list[i]);
+	a = int_array(ids, n), b = int_array(idx, n), c = int_array(now, n);
+	if (n) {
+		doc_modified(ps->doc);
+		FIRE(ps, &IID_IPagesEvents, 7, HRESULT (*)(void *, void *, SAFEARRAY *, SAFEARRAY *, SAFEARRAY *), ps, a, b, c);
+		FIRE(ps, &IID_IPagesEvents, 9, HRESULT (*)(void *, void *), ps);
+	}
+	SafeArrayDestroy(a);
+	SafeArrayDestroy(b);
+	SafeArrayDestroy(c);
+	free(ids);
+	free(now);
+	free(idx);
+}
+
 static HRESULT pages_transfer(Pages *ps, int *idx, int n, Document *to, VARIANT at, int move)
 {
 	int32_t pos = -1;
+	int within = move && to == ps->doc;
 	Page **list = malloc((n ? n : 1) * sizeof(Page *));
 	if (!to) {
 		free(idx);
@@ -687,14 +710,22 @@ static HRESULT pages_transfer(Pages *ps, int *idx, int n, Document *to, VARIANT 
 		if (move)
 			obj_AddRef(&list[i]->base);
 	}
-	if (move)
+	for (int i = n - 1; within && i >= 0; i--)
+		coll_remove_at(&ps->c, idx[i]);
+	if (move && !within)
 		pages_remove_set(ps, idx, n);
-	else
+	else if (!move)
 		free(idx);
 	for (int i = 0; i < n; i++) {
-		doc_insert_page(to, pos < 0 ? -1 : pos + i, list[i]);
-		obj_Release(&list[i]->base);
+		if (within)
+			coll_insert(&ps->c, pos < 0 ? -1 : pos + i, &list[i]->base);
+		else
+			doc_insert_page(to, pos < 0 ? -1 : pos + i, list[i]);
 	}
+	if (within)
+		pages_moved(ps, list, idx, n);
+	for (int i = 0; i < n; i++)
+		obj_Release(&list[i]->base);
 	free(list);
 	return S_OK;
 }
