@@ -241,6 +241,7 @@ void page_drop_results(Page *p)
 	p->words = NULL;
 	p->nwords = 0;
 	coll_clear(p->ocr_zones);
+	coll_clear(p->bg_zones);
 	memset(p->stats, 0, sizeof p->stats);
 	p->recognized = VARIANT_FALSE;
 	page_state_changed(p, old);

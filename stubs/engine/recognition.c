@@ -105,6 +105,36 @@ static int zones_from_user(Page *p, ocr_word *w, int n)
 	return kept;
 }
 
+/* the boxes of the image's areas darker than level, after an opening by open (what is thinner goes) and a closing
+ * by close (what is nearer joins), both in 1/100 inch */
+BOXA *page_areas(Page *p, int level, int open, int close)
+{
+	int dpi = pixGetXRes(p->pix) > 0 ? pixGetXRes(p->pix) : 300;
+	PIX *g = pixConvertTo8(p->pix, 0), *bw = g ? pixThresholdToBinary(g, level) : NULL;
+	PIX *o = bw ? pixOpenBrick(NULL, bw, open * dpi / 100 + 1, open * dpi / 100 + 1) : NULL;
+	PIX *c = o ? pixCloseSafeBrick(NULL, o, close * dpi / 100 + 1, close * dpi / 100 + 1) : NULL;
+	BOXA *b = c ? pixConnComp(c, NULL, 8) : boxaCreate(0);
+	pixDestroy(&g);
+	pixDestroy(&bw);
+	pixDestroy(&o);
+	pixDestroy(&c);
+	return b;
+}
+
+/* background zones: the shaded or filled areas, darker than light grey and wider than 1/20 inch (text strokes are
+ * thinner) */
+static void zones_from_background(Page *p)
+{
+	BOXA *b = page_areas(p, 224, 5, 0);
+	coll_clear(p->bg_zones);
+	for (int i = 0; i < boxaGetCount(b); i++) {
+		l_int32 x, y, w, h;
+		boxaGetBoxGeometry(b, i, &x, &y, &w, &h);
+		zone_new(p, ZONE_BACKGROUND, WT_GRAPHIC, (IPRORECT){ x, y, x + w, y + h });
+	}
+	boxaDestroy(&b);
+}
+
 static int utf8_count(const char *s)
 {
 	int n = 0;
@@ -128,6 +158,7 @@ HRESULT page_recognize(Page *p)
 		n = zones_from_user(p, w, n);
 	else
 		zones_from_blocks(p, w, n);
+	zones_from_background(p);
 	p->words = w;
 	p->nwords = n;
 	memset(p->stats, 0, sizeof p->stats);
@@ -164,6 +195,7 @@ HRESULT page_locate_zones(Page *p)
 	if (!p->recognized && (n = run_ocr(p, &w, &ms)) < 0)
 		return E_FAIL;
 	zones_from_blocks(p, w, n);
+	zones_from_background(p);
 	if (w != p->words)
 		free(w);
 	doc_modified(p->doc);
