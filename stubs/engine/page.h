@@ -70,6 +70,7 @@ char *page_temp_image(Page *p);               /* the image written to a malloc'd
 HRESULT page_recognize(Page *p);              /* tesseract: words, OCR zones, statistics */
 HRESULT page_locate_zones(Page *p);           /* OCR zones from the text's blocks */
 HRESULT page_apply_zone_template(Page *p, const char *file);  /* user zones from UserZones.SaveTemplate's file */
+HRESULT page_apply_preprocess_template(Page *p, const char *file);  /* its Image operations (pages.c) */
 BOXA *page_areas(Page *p, int level, int open, int close);  /* the image's areas darker than level (recognition.c) */
 char *page_text(Page *p);                     /* malloc'd UTF-8: lines of words, blocks apart by a blank line */
 void page_drop_results(Page *p);

@@ -418,6 +418,75 @@ static HRESULT page_ImagePreprocess(Page *p)
 	return S_OK;
 }
 
+/* a preprocess template: "[IproPlus Preprocess Template]", then a line an Image operation, in order: "Rotate <IMG_ROTATE>",
+ * "Deskew [<slope>]" (none: the detected one), "Despeckle", "Invert", "Convert2BW <IMG_CONVERSION>" */
+HRESULT page_apply_preprocess_template(Page *p, const char *file)
+{
+	FILE *f = fopen(file, "r");
+	char line[256], op[32];
+	int32_t a = 0, rot, old = page_state(p);
+	HRESULT hr = S_OK;
+	Object *img;
+	if (!f)
+		return IPRO_E_FILE;
+	if (!fgets(line, sizeof line, f) || strcmp(line, "[IproPlus Preprocess Template]\n") != 0) {
+		fclose(f);
+		return IPRO_E_FILE_FORMAT;
+	}
+	img = image_new(p);
+	while (hr >= 0 && fgets(line, sizeof line, f)) {
+		int n = sscanf(line, "%31s %d", op, &a);
+		if (n < 1)
+			continue;
+		if (n == 1 && strcmp(op, "Deskew") == 0)   /* DetectSkew */
+			COM_CALL(img, 3 + 10, HRESULT (*)(void *, int32_t *, int32_t *), &a, &rot);
+		hr = strcmp(op, "Rotate") == 0 && n == 2 ? COM_CALL(img, 3 + 14, HRESULT (*)(void *, int32_t), a)
+			: strcmp(op, "Deskew") == 0 ? COM_CALL(img, 3 + 11, HRESULT (*)(void *, int32_t), a)
+			: strcmp(op, "Despeckle") == 0 ? COM_CALL(img, 3 + 12, HRESULT (*)(void *))
+			: strcmp(op, "Invert") == 0 ? COM_CALL(img, 3 + 13, HRESULT (*)(void *, IPRORECT *), NULL)
+			: strcmp(op, "Convert2BW") == 0 && n == 2
+			? COM_CALL(img, 3 + 15, HRESULT (*)(void *, int32_t, int32_t, int32_t, int32_t), a, 50, 0, 0)
+			: IPRO_E_FILE_FORMAT;
+	}
+	obj_Release(img);
+	fclose(f);
+	if (hr >= 0)
+		p->preprocessed = VARIANT_TRUE;
+	page_state_changed(p, old);
+	return hr;
+}
+
+static HRESULT page_ApplyPreprocessTemplate(Page *p, BSTR name, VARIANT_BOOL embedded)
+{
+	char *s = str_of(name);
+	HRESULT hr = page_apply_preprocess_template(p, s);
+	free(s);
+	return hr;
+}
+
+/* RecommendUserZone: the area of the image at the point: a solid one (what a 1/20 inch opening keeps) is a
+ * graphic, else the marks joined within 1/10 inch are a flow zone */
+static HRESULT page_RecommendUserZone(Page *p, int32_t x, int32_t y, IPRORECT *r, int32_t *type)
+{
+	if (!r || !type)
+		return E_POINTER;
+	for (int k = 0; k < 2; k++) {
+		BOXA *b = page_areas(p, 128, k ? 0 : 5, k ? 10 : 0);
+		for (int i = 0; i < boxaGetCount(b); i++) {
+			l_int32 bx, by, bw, bh;
+			boxaGetBoxGeometry(b, i, &bx, &by, &bw, &bh);
+			if (x >= bx && x < bx + bw && y >= by && y < by + bh) {
+				*r = (IPRORECT){ bx, by, bx + bw, by + bh };
+				*type = k ? WT_FLOW : WT_GRAPHIC;
+				boxaDestroy(&b);
+				return S_OK;
+			}
+		}
+		boxaDestroy(&b);
+	}
+	return IPRO_E_NOT_FOUND;
+}
+
 static HRESULT page_Recognize(Page *p)
 {
 	return page_recognize(p);
@@ -522,6 +591,76 @@ static HRESULT page_MovePage(Page *p, Document *to, VARIANT at)
 	return page_to(p, to, at, 1);
 }
 
+enum { FM_OMNIFONT = 1, FM_DRAFTDOT9 = 2 };  /* FILLINGMETHOD as the engine numbers it (the C# enum names none) */
+
+/* DetectFillingMethod: each zone gets the filling its area shows: dot matrix (FM_DRAFTDOT9) when a 3 pixel closing
+ * joins its marks into less than a quarter as many, else machine print (FM_OMNIFONT) */
+static HRESULT page_DetectFillingMethod(Page *p)
+{
+	PIX *bw = pixConvertTo1(p->pix, 128);
+	for (int k = 0; k < 2; k++)
+		for (int i = 0; i < (k ? p->ocr_zones : p->user_zones)->count; i++) {
+			Zone *z = (Zone *)(k ? p->ocr_zones : p->user_zones)->items[i];
+			IPRORECT r = zone_bounds(z);
+			BOX *b = boxCreate(r.left, r.top, r.right - r.left, r.bottom - r.top);
+			PIX *a = b ? pixClipRectangle(bw, b, NULL) : NULL, *c = a ? pixCloseSafeBrick(NULL, a, 3, 3) : NULL;
+			l_int32 n = 0, m = 0;
+			if (c)
+				pixCountConnComp(a, 8, &n), pixCountConnComp(c, 8, &m);
+			z->filling = m * 4 < n ? FM_DRAFTDOT9 : FM_OMNIFONT;
+			pixDestroy(&c);
+			pixDestroy(&a);
+			boxDestroy(&b);
+		}
+	pixDestroy(&bw);
+	doc_modified(p->doc);
+	return S_OK;
+}
+
+/* DetectDropoutColorWeights: the weights (percent) of the mean colour of the area's coloured pixels (not black,
+ * white or grey); a grey conversion by them turns that colour white. No colour: even weights */
+static HRESULT page_DetectDropoutColorWeights(Page *p, int32_t *wr, int32_t *wg, int32_t *wb, IPRORECT *r,
+					      int32_t which)
+{
+	if (!wr || !wg || !wb)
+		return E_POINTER;
+	PIX *pix = pixConvertTo32(page_pix(p, which));
+	int w = pixGetWidth(pix), h = pixGetHeight(pix);
+	IPRORECT a = r && r->right > r->left && r->bottom > r->top ? *r : (IPRORECT){ 0, 0, w, h };
+	double sum[3] = { 1, 1, 1 }, all;
+	for (int y = a.top > 0 ? a.top : 0; y < a.bottom && y < h; y++)
+		for (int x = a.left > 0 ? a.left : 0; x < a.right && x < w; x++) {
+			l_int32 c[3];
+			pixGetRGBPixel(pix, x, y, &c[0], &c[1], &c[2]);
+			for (int k = 0; abs(c[0] - c[1]) + abs(c[1] - c[2]) + abs(c[2] - c[0]) > 96 && k < 3; k++)
+				sum[k] += c[k];
+		}
+	pixDestroy(&pix);
+	all = sum[0] + sum[1] + sum[2];
+	*wr = (int32_t)(100 * sum[0] / all), *wg = (int32_t)(100 * sum[1] / all), *wb = 100 - *wr - *wg;
+	return S_OK;
+}
+
+/* GetFrameInfo: a frame of the page is the whole of its image */
+static HRESULT page_GetFrameInfo(Page *p, int32_t index, int32_t which, IPRORECT *v)
+{
+	if (!v)
+		return E_POINTER;
+	if (index < 0 || index >= p->frames)
+		return IPRO_E_NOT_FOUND;
+	*v = (IPRORECT){ 0, 0, pixGetWidth(page_pix(p, which)), pixGetHeight(page_pix(p, which)) };
+	return S_OK;
+}
+
+/* ConvertToDirectTXT: format 0, the page's text as the plain text converter writes it */
+static HRESULT page_ConvertToDirectTXT(Page *p, BSTR file, int32_t format)
+{
+	char *name = str_of(file);
+	HRESULT hr = format == 0 ? convert_results(p->doc, p, name, NULL, NULL) : IPRO_E_PARAMETER;
+	free(name);
+	return hr;
+}
+
 static HRESULT page_GetPreprocessInfo(Page *p, int32_t *info)
 {
 	if (!info)
@@ -553,6 +692,8 @@ VTABLE(page_vtbl, 57)
 	SLOT(38, page_MovePage) SLOT(43, page_GetKeepZoneOrder) SLOT(44, page_SetKeepZoneOrder)
 	SLOT(45, page_GetBookmarked) SLOT(46, page_SetBookmarked) SLOT(47, page_GetState) SLOT(48, page_GetUniqueID)
 	SLOT(49, page_GetBackgroundZones) SLOT(51, page_GetPreprocessInfo) SLOT(52, page_GetLanguage)
+	SLOT(23, page_ApplyPreprocessTemplate) SLOT(27, page_RecommendUserZone) SLOT(39, page_DetectFillingMethod)
+	SLOT(40, page_DetectDropoutColorWeights) SLOT(41, page_GetFrameInfo) SLOT(42, page_ConvertToDirectTXT)
 VTABLE_END
 static const ClassInfo page_class = { "Page", page_vtbl, 57, page_destroy, { NULL } };
 
