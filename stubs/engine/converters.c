@@ -6,6 +6,7 @@
 #include <stdlib.h>
 #include <string.h>
 #include "page.h"
+#include "ip.h"
 
 static IID IID_IConvertersEvents;
 
@@ -44,6 +45,7 @@ struct Converter {
 	char *name;
 	Converter *parent;    /* referenced, for clones */
 	int32_t file_option, level;
+	VARIANT children[2];  /* SetChildConverters: the names and the sub-paths (VT_ARRAY | VT_BSTR) */
 };
 
 typedef struct {
@@ -250,6 +252,8 @@ static void converter_destroy(Object *o)
 	for (int i = 0; i < c->c.count; i++)
 		((Property *)c->c.items[i])->conv = NULL;
 	free(c->name);
+	VariantClear(&c->children[0]);
+	VariantClear(&c->children[1]);
 	coll_destroy(o);
 }
 
@@ -276,6 +280,10 @@ static Converter *converter_new(Object *engine, int kind, const char *name, Conv
 		else
 			prop_default(p);
 		coll_add(&c->c, &p->base);
+	}
+	for (int k = 0; k < 2; k++) {
+		c->children[k].vt = VT_ARRAY | VT_BSTR;
+		c->children[k].parray = SafeArrayCreateVector(VT_BSTR, 0, 0);
 	}
 	if (from) {
 		c->parent = from;
@@ -399,12 +407,87 @@ GET_OBJ_SLOT(conv, Converter, Parent, o->parent ? &o->parent->c.base : NULL)
 GET_SET_SLOTS(conv, Converter, FileOption, int32_t, file_option)
 GET_SET_SLOTS(conv, Converter, FormattingLevel, int32_t, level)
 
+/* CopyTo/CopyFrom: the properties as the settings "<converter>.<property>" of a SettingManager (CopyTo adds
+ * those it lacks) */
+static HRESULT conv_CopyTo(Converter *c, Object *mgr)
+{
+	if (!mgr || strcmp(mgr->cls->name, "SettingManager") != 0)
+		return IPRO_E_PARAMETER;
+	for (int i = 0; i < c->c.count; i++) {
+		Property *p = (Property *)c->c.items[i];
+		char *full = str_printf("%s.%s", c->name, p->def->name);
+		BSTR name = bstr(full);
+		void *node = NULL;
+		if (settings_set(mgr, full, &p->value) < 0)
+			COM_CALL(mgr, 3 + 9, HRESULT (*)(void *, BSTR, VARIANT, int32_t, void **), name, p->value,
+				STSFLG_DEFAULT, &node);
+		if (node)
+			COM_RELEASE(node);
+		SysFreeString(name);
+		free(full);
+	}
+	return S_OK;
+}
+
+static HRESULT conv_CopyFrom(Converter *c, Object *mgr)
+{
+	if (!mgr || strcmp(mgr->cls->name, "SettingManager") != 0)
+		return IPRO_E_PARAMETER;
+	for (int i = 0; i < c->c.count; i++) {
+		Property *p = (Property *)c->c.items[i];
+		char *full = str_printf("%s.%s", c->name, p->def->name);
+		VARIANT v = { 0 };
+		if (settings_get(mgr, full, &v) >= 0)
+			prop_set(p, &v);
+		VariantClear(&v);
+		free(full);
+	}
+	return S_OK;
+}
+
+/* CloneAt: a clone of the converter, its settings copied to the SettingManager */
+static HRESULT conv_CloneAt(Converter *c, Object *mgr, void **v)
+{
+	HRESULT hr = conv_CopyTo(c, mgr);
+	return hr < 0 ? hr : obj_out(&converter_new(c->c.engine, c->kind, c->name, c)->c.base, v);
+}
+
+static HRESULT conv_GetChildConverters(Converter *c, SAFEARRAY **names, SAFEARRAY **paths)
+{
+	VARIANT v[2] = { { 0 } };
+	if (!names || !paths)
+		return E_POINTER;
+	VariantCopy(&v[0], &c->children[0]);
+	VariantCopy(&v[1], &c->children[1]);
+	*names = v[0].parray, *paths = v[1].parray;
+	return S_OK;
+}
+
+/* SetChildConverters: as many sub-paths as names, each the name of one of the engine's converters */
+static HRESULT conv_SetChildConverters(Converter *c, SAFEARRAY *names, SAFEARRAY *paths)
+{
+	Collection *all = c->c.engine ? (Collection *)((Engine *)c->c.engine)->converters : NULL;
+	VARTYPE vt[2] = { 0 };
+	if (!names || !paths || SafeArrayGetVartype(names, &vt[0]) < 0 || SafeArrayGetVartype(paths, &vt[1]) < 0
+			|| vt[0] != VT_BSTR || vt[1] != VT_BSTR || names->rgsabound[0].cElements != paths->rgsabound[0].cElements)
+		return IPRO_E_PARAMETER;
+	for (ULONG i = 0; i < names->rgsabound[0].cElements; i++) {
+		VARIANT name = { .vt = VT_BSTR, .bstrVal = ((BSTR *)names->pvData)[i] };
+		if (!all || coll_find(all, &name, NULL) < 0)
+			return IPRO_E_PARAMETER;
+	}
+	VariantCopy(&c->children[0], &(VARIANT){ .vt = VT_ARRAY | VT_BSTR, .parray = names });
+	VariantCopy(&c->children[1], &(VARIANT){ .vt = VT_ARRAY | VT_BSTR, .parray = paths });
+	return S_OK;
+}
+
 VTABLE(converter_vtbl, 23)
 	SLOT(0, coll_NewEnum) SLOT(1, conv_GetProperty) SLOT(2, conv_SetProperty) SLOT(3, conv_GetName)
 	SLOT(4, conv_GetDisplayName) SLOT(5, coll_GetEngine) SLOT(6, conv_SetDefaults) SLOT(7, conv_LoadSettings)
 	SLOT(8, conv_SaveSettings) SLOT(9, conv_GetCloned) SLOT(10, conv_GetParent) SLOT(11, conv_GetFileOption)
 	SLOT(12, conv_SetFileOption) SLOT(13, conv_GetFormattingLevel) SLOT(14, conv_SetFormattingLevel)
-	SLOT(15, coll_ItemByVariant) SLOT(16, coll_Count) SLOT(17, conv_GetExtension)
+	SLOT(15, coll_ItemByVariant) SLOT(16, coll_Count) SLOT(17, conv_GetExtension) SLOT(18, conv_CloneAt)
+	SLOT(19, conv_CopyTo) SLOT(20, conv_CopyFrom) SLOT(21, conv_GetChildConverters) SLOT(22, conv_SetChildConverters)
 VTABLE_END
 static const ClassInfo converter_class = { "Converter", converter_vtbl, 23, converter_destroy, { NULL } };
 
