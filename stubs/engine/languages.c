@@ -3,6 +3,7 @@
  * the LANGUAGES values the wrappers name, with their ISO and Windows codes; enabling one raises LanguageChanged. */
 #include <stdlib.h>
 #include <string.h>
+#include <wchar.h>
 #include "ip.h"
 
 static const IID IID_IRecognitionLanguagesEvents =
@@ -25,6 +26,11 @@ const LanguageInfo languages[] = {
 	{ LANG_ITA, "Italian", "it", "ita", "ita", "Italian (Italy)", 0x0410, 1, 1 },
 };
 const int nlanguages = sizeof languages / sizeof languages[0];
+
+/* the letters each language writes besides ASCII, in the order of languages[] */
+static const wchar_t *letters[] = { L"", L"ÄÖÜäöüß", L"ÀÂÆÇÉÈÊËÎÏÔŒÙÛÜŸàâæçéèêëîïôœùûüÿ", L"ÉËÏÓÖÜéëïóöü", L"ÆØÅæøå",
+	L"ÅÄÖåäö", L"ÅÄÖåäö", L"ÆØÅæøå", L"ÁÐÉÍÓÚÝÞÆÖáðéíóúýþæö", L"ÀÁÂÃÇÉÊÍÓÔÕÚàáâãçéêíóôõú", L"ÁÉÍÑÓÚÜáéíñóúü¡¿",
+	L"ÀÇÈÉÍÏÒÓÚÜàçèéíïòóúü·", L"ÁÉÍÑÓÚáéíñóú", L"ÀÈÉÌÍÒÓÙàèéìíòóù" };
 
 const LanguageInfo *language_info(int32_t id)
 {
@@ -103,6 +109,35 @@ static HRESULT langs_DisableAll(LangCollection *c)
 	return S_OK;
 }
 
+/* SupportedCharacters/EnabledCharacters: for each character, whether a language (an enabled one) writes it */
+static HRESULT langs_characters(LangCollection *c, SAFEARRAY *chars, SAFEARRAY **v, int enabled)
+{
+	ULONG n = chars ? chars->rgsabound[0].cElements : 0;
+	if (!v)
+		return E_POINTER;
+	*v = SafeArrayCreateVector(VT_BOOL, 0, n);
+	for (ULONG i = 0; i < n; i++) {
+		wchar_t ch = ((uint16_t *)chars->pvData)[i];
+		int ok = ch >= 0x20 && ch < 0x7F;
+		for (int k = 0; ch > 0x7F && !ok && k < c->c.count; k++) {
+			Language *l = (Language *)c->c.items[k];
+			ok = (l->enabled || !enabled) && wcschr(letters[l->info - languages], ch);
+		}
+		((VARIANT_BOOL *)(*v)->pvData)[i] = ok ? VARIANT_TRUE : VARIANT_FALSE;
+	}
+	return S_OK;
+}
+
+static HRESULT langs_SupportedCharacters(LangCollection *c, SAFEARRAY *chars, SAFEARRAY **v)
+{
+	return langs_characters(c, chars, v, 0);
+}
+
+static HRESULT langs_EnabledCharacters(LangCollection *c, SAFEARRAY *chars, SAFEARRAY **v)
+{
+	return langs_characters(c, chars, v, 1);
+}
+
 static const char *lang_name_of(Object *o)
 {
 	Language *l = (Language *)o;
@@ -139,6 +174,7 @@ static const ClassInfo rlang_class = { "RecognitionLanguage", rlang_vtbl, 14, NU
 VTABLE(rlangs_vtbl, 9)
 	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, coll_GetEngine)
 	SLOT(4, langs_GetDocument) SLOT(5, langs_DisableAll) SLOT(6, langs_EnableAll)
+	SLOT(7, langs_SupportedCharacters) SLOT(8, langs_EnabledCharacters)
 VTABLE_END
 static const ClassInfo rlangs_class = { "RecognitionLanguages", rlangs_vtbl, 9, coll_destroy,
 	{ &IID_IRecognitionLanguagesEvents } };
