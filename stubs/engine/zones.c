@@ -425,9 +425,29 @@ HRESULT page_apply_zone_template(Page *p, const char *file)
 	return S_OK;
 }
 
+/* RestoreUserZones: the user zones of the document's zone template (Document.ZoneTemplate), if it names one */
+static HRESULT zones_RestoreUserZones(Zones *zs, VARIANT_BOOL *v)
+{
+	BSTR name = NULL;
+	VARIANT_BOOL embedded;
+	HRESULT hr = S_OK;
+	char *s;
+	if (!v)
+		return E_POINTER;
+	*v = VARIANT_FALSE;
+	if (zs->page->doc)
+		COM_CALL(zs->page->doc, 3 + 88, HRESULT (*)(void *, BSTR *, VARIANT_BOOL *), &name, &embedded);
+	s = str_of(name);
+	if (*s && (hr = page_apply_zone_template(zs->page, s)) >= 0)
+		*v = VARIANT_TRUE;
+	free(s);
+	SysFreeString(name);
+	return hr;
+}
+
 VTABLE(user_zones_vtbl, 15)
 	SLOT(0, coll_NewEnum) SLOT(1, coll_ItemByIndex) SLOT(2, coll_Count) SLOT(3, zones_GetEngine)
-	SLOT(4, zones_GetDocument) SLOT(5, zones_SaveTemplate) SLOT(7, zones_Add) SLOT(8, zones_Remove)
+	SLOT(4, zones_GetDocument) SLOT(5, zones_SaveTemplate) SLOT(6, zones_RestoreUserZones) SLOT(7, zones_Add) SLOT(8, zones_Remove)
 	SLOT(9, zones_RemoveAll) SLOT(10, zones_ShiftZones) SLOT(11, zones_ScaleZones) SLOT(12, zones_ItemByUniqueID)
 	SLOT(13, zones_SelectAll) SLOT(14, zones_DeselectAll)
 VTABLE_END
