@@ -591,7 +591,7 @@ static HRESULT page_MovePage(Page *p, Document *to, VARIANT at)
 	return page_to(p, to, at, 1);
 }
 
-enum { FM_OMNIFONT = 1, FM_DRAFTDOT9 = 2 };  /* FILLINGMETHOD as the engine numbers it (the C# enum names none) */
+enum { FM_OMNIFONT = 1, FM_DRAFTDOT9 = 2 };  /* the stand-in's FILLINGMETHOD values (the C# enum names none) */
 
 /* DetectFillingMethod: each zone gets the filling its area shows: dot matrix (FM_DRAFTDOT9) when a 3 pixel closing
  * joins its marks into less than a quarter as many, else machine print (FM_OMNIFONT) */
