@@ -1,8 +1,10 @@
 /* Stand-in for the native IproPlus engine: the Documents collection and the Document object (job IP-7), with the
  * document file that Save writes and Open reads back (its settings, properties, custom data, pages, zones, words). */
+#include <ctype.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <strings.h>
 #include "page.h"
 
 static IID IID_IDocumentsEvents, IID_IDocumentEvents, IID_IDocumentCheckEvents;
@@ -53,6 +55,8 @@ struct Document {
 
 Object *pages_new(Document *d);
 int doc_active_page(Document *d);
+HRESULT document_execute_workflow(Document *d, BSTR file);
+int document_wf_busy(Document *d, int wait);
 
 typedef struct {
 	Collection c;
@@ -825,19 +829,34 @@ static HRESULT doc_read(Document *d, const char *file)
 	return S_OK;
 }
 
+/* FileName and WorkingFileName become file (taken): the Documents' DocumentChanged event when they change */
+static void doc_set_file(Document *d, char *file)
+{
+	char *old = d->file_name;
+	d->file_name = file;
+	if (d->documents && strcmp(old, file)) {
+		BSTR was = bstr(old), now = bstr(file);
+		FIRE(d->documents, &IID_IDocumentsEvents, 8, HRESULT (*)(void *, void *, int32_t, BSTR, BSTR), d,
+			d->unique_id, was, now);
+		SysFreeString(was);
+		SysFreeString(now);
+	}
+	free(old);
+}
+
 static HRESULT doc_Save(Document *d, VARIANT name)
 {
 	char *file = variant_str(&name);
 	HRESULT hr;
-	if (file && *file) {
-		free(d->file_name);
-		d->file_name = file;
-	} else
+	if (!file || !*file) {
 		free(file);
-	if (!*d->file_name)
-		return IPRO_E_PARAMETER;
-	if ((hr = doc_write(d, d->file_name)) < 0)
+		file = str_dup(d->file_name);
+	}
+	if ((hr = *file ? doc_write(d, file) : IPRO_E_PARAMETER) < 0) {
+		free(file);
 		return hr;
+	}
+	doc_set_file(d, file);
 	d->modified = VARIANT_FALSE;
 	FIRE(d, &IID_IDocumentEvents, 1, HRESULT (*)(void *, void *, int32_t), d, d->unique_id);
 	return S_OK;
@@ -851,8 +870,7 @@ static HRESULT doc_Open(Document *d, BSTR name)
 		free(file);
 		return hr;
 	}
-	free(d->file_name);
-	d->file_name = file;
+	doc_set_file(d, file);
 	d->modified = VARIANT_FALSE;
 	FIRE(d, &IID_IDocumentEvents, 0, HRESULT (*)(void *, void *, int32_t), d, d->unique_id);
 	return S_OK;
@@ -892,6 +910,10 @@ static HRESULT doc_EnableUIMode(Document *d, VARIANT_BOOL enable)
 	VARIANT_BOOL stop = VARIANT_FALSE;
 	if (!d->documents)
 		return S_OK;
+	if (enable && document_wf_busy(d, 0)) {  /* UI mode waits for the document's workflow to end or pause */
+		FIRE(d->documents, &IID_IDocumentsEvents, 3, HRESULT (*)(void *, void *, int32_t), d, d->unique_id);
+		document_wf_busy(d, 1);
+	}
 	if (enable)
 		FIRE(d->documents, &IID_IDocumentsEvents, 4, HRESULT (*)(void *, void *, int32_t, VARIANT_BOOL *), d,
 			d->unique_id, &stop);
@@ -979,11 +1001,91 @@ static HRESULT doc_ImagePreprocess(Document *d, VARIANT pages)
 	return doc_each(d, &pages, page_preprocess);
 }
 
+/* a page recognised; with Check on, each word goes to the OnCheck event, whose opinion (CHECKWORDRETURNCODE,
+ * 0 impossible to 4 sure, first from the word's confidence) becomes the word's confidence when it changes */
+HRESULT doc_recognize_page(Document *d, int index)
+{
+	Page *p = doc_page(d, index);
+	HRESULT hr = page_recognize(p);
+	for (int i = 0; hr >= 0 && d->ival[P_Check] && i < p->nwords; i++) {
+		ocr_word *w = &p->words[i];
+		int32_t was = w->conf / 25, opinion = was;
+		BSTR word = bstr(w->text);
+		FIRE(d, &IID_IDocumentCheckEvents, 0, HRESULT (*)(void *, void *, int32_t, int32_t, BSTR, int32_t *), d,
+			index, w->block, word, &opinion);
+		SysFreeString(word);
+		if (opinion != was && opinion >= 0 && opinion <= 4)
+			w->conf = opinion * 25;
+	}
+	return hr;
+}
+
+/* the OnCanContinue event before each page: a handler answering no stops it there */
 static HRESULT doc_Recognize(Document *d, VARIANT pages)
 {
-	HRESULT hr = doc_each(d, &pages, page_recognize);
+	int *idx, n = pages_of(d, &pages, &idx);
+	HRESULT hr = n < 0 ? IPRO_E_PARAMETER : S_OK;
+	VARIANT_BOOL go = VARIANT_TRUE;
+	for (int i = 0; hr >= 0 && i < n; i++) {
+		FIRE(d, &IID_IDocumentEvents, 7, HRESULT (*)(void *, void *, int32_t, VARIANT_BOOL *), d, d->unique_id, &go);
+		if (!go)
+			break;
+		hr = doc_recognize_page(d, idx[i]);
+	}
+	free(idx);
 	FIRE(d, &IID_IDocumentEvents, 4, HRESULT (*)(void *, void *, int32_t), d, d->unique_id);
 	return hr;
+}
+
+/* a preprocess template is a file of document settings (SaveSettings'): loaded, then the pages preprocessed */
+static HRESULT doc_ApplyPreprocessTemplate(Document *d, BSTR name, VARIANT_BOOL embedded, VARIANT pages)
+{
+	HRESULT hr = doc_LoadSettings(d, name);
+	return hr < 0 ? hr : doc_ImagePreprocess(d, pages);
+}
+
+/* a recognised word is the wanted one, punctuation around it left out */
+static int word_is(const char *word, const char *wanted, int matchcase)
+{
+	size_t len;
+	while (ispunct((unsigned char)*word))
+		word++;
+	for (len = strlen(word); len && ispunct((unsigned char)word[len - 1]); len--)
+		;
+	return len == strlen(wanted) && (matchcase ? strncmp(word, wanted, len) : strncasecmp(word, wanted, len)) == 0;
+}
+
+/* the first word of the list (a string or strings) from that page and word on, with WordEnvLen words each side,
+ * as a BSTR (NULL: none); Flags 1: match case */
+static HRESULT doc_GetFindText(Document *d, int32_t page, int32_t pos, VARIANT list, int32_t flags, int32_t env,
+			       BSTR *out)
+{
+	BSTR *wanted = list.vt == VT_BSTR ? &list.bstrVal : list.vt == (VT_ARRAY | VT_BSTR) ? list.parray->pvData : NULL;
+	int nwanted = list.vt == VT_BSTR ? 1 : wanted ? (int)list.parray->rgsabound[0].cElements : 0;
+	*out = NULL;
+	if (!nwanted || page < 0 || page >= doc_page_count(d) || pos < 0 || env < 0)
+		return IPRO_E_PARAMETER;
+	for (; page < doc_page_count(d); page++, pos = 0) {
+		Page *p = doc_page(d, page);
+		for (; pos < p->nwords; pos++)
+			for (int k = 0; k < nwanted; k++) {
+				char *w = str_of(wanted[k]), *text;
+				int hit = word_is(p->words[pos].text, w, flags & 1);
+				free(w);
+				if (!hit)
+					continue;
+				text = str_dup("");
+				for (int j = pos > env ? pos - env : 0; j < p->nwords && j <= pos + env; j++) {
+					char *t = str_printf("%s%s%s", text, *text ? " " : "", p->words[j].text);
+					free(text);
+					text = t;
+				}
+				*out = bstr(text);
+				free(text);
+				return S_OK;
+			}
+	}
+	return S_OK;
 }
 
 static HRESULT doc_LocateZones(Document *d, VARIANT pages)
@@ -1010,7 +1112,7 @@ static HRESULT doc_ProcessPages(Document *d, VARIANT images, BSTR output, Object
 		for (ULONG i = 0; hr >= 0 && i < images.parray->rgsabound[0].cElements; i++)
 			hr = doc_LoadImage(d, ((BSTR *)images.parray->pvData)[i], -1, -1, NULL);
 	for (int i = first; hr >= 0 && i < doc_page_count(d); i++)
-		hr = page_recognize(doc_page(d, i));
+		hr = doc_recognize_page(d, i);
 	if (hr >= 0)
 		hr = doc_ConvertResults(d, output, converter, all);
 	return hr;
@@ -1072,10 +1174,10 @@ static HRESULT doc_ApplyFormTemplate(Document *d, BSTR name, VARIANT_BOOL embedd
 }
 
 VTABLE(document_vtbl, 162)
-	SLOT(0, doc_ApplyFormTemplate) SLOT(2, doc_ApplyZoneTemplate) SLOT(3, doc_CDCount) SLOT(4, doc_CDExport) SLOT(5, doc_CDGetData)
+	SLOT(0, doc_ApplyFormTemplate) SLOT(1, doc_ApplyPreprocessTemplate) SLOT(2, doc_ApplyZoneTemplate) SLOT(3, doc_CDCount) SLOT(4, doc_CDExport) SLOT(5, doc_CDGetData)
 	SLOT(6, doc_CDImport) SLOT(7, doc_CDName) SLOT(8, doc_CDNameEx) SLOT(9, doc_CDRemove) SLOT(10, doc_CDSetData)
 	SLOT(11, doc_CleanBuffers) SLOT(12, doc_ClearModified) SLOT(13, doc_Close) SLOT(14, doc_ConvertResults)
-	SLOT(15, doc_EnableUIMode) SLOT(17, doc_GetActive) SLOT(18, doc_GetActivePage)
+	SLOT(15, doc_EnableUIMode) SLOT(16, document_execute_workflow) SLOT(17, doc_GetActive) SLOT(18, doc_GetActivePage)
 	SLOT(19, doc_GetAutoZoning_Column) SLOT(20, doc_GetAutoZoning_Form) SLOT(21, doc_GetAutoZoning_Graphics)
 	SLOT(22, doc_GetAutoZoning_Table) SLOT(23, doc_GetBarcodeTypes) SLOT(24, doc_GetBinarization) SLOT(25, doc_GetBrightness)
 	SLOT(26, doc_GetBrightnessThreshold) SLOT(27, doc_GetCheck) SLOT(28, doc_GetConversion)
@@ -1083,7 +1185,7 @@ VTABLE(document_vtbl, 162)
 	SLOT(32, doc_GetDefaultRecognitionModule) SLOT(33, doc_GetDeskew) SLOT(34, doc_GetDespeckleMode)
 	SLOT(35, doc_GetDocumentProperty) SLOT(36, doc_GetDownSample) SLOT(37, doc_GetDropoutColorWeights)
 	SLOT(38, doc_GetEngine) SLOT(39, doc_GetFaxCorrection) SLOT(40, doc_GetFileName) SLOT(41, doc_GetFilter)
-	SLOT(42, doc_GetFilterPlus) SLOT(43, doc_GetFindBarZones) SLOT(45, doc_GetHNRBoxHeight)
+	SLOT(42, doc_GetFilterPlus) SLOT(43, doc_GetFindBarZones) SLOT(44, doc_GetFindText) SLOT(45, doc_GetHNRBoxHeight)
 	SLOT(46, doc_GetHNRBoxSpace) SLOT(47, doc_GetHNRBoxWidth) SLOT(48, doc_GetHNRSpaceIncluded)
 	SLOT(49, doc_GetHNRStyle) SLOT(50, doc_GetInversion) SLOT(51, doc_GetKeepOCRImage)
 	SLOT(52, doc_GetKeepOriginalImage) SLOT(53, doc_GetLanguagePlus) SLOT(54, doc_GetLegalPleading)

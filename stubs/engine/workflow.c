@@ -5,10 +5,14 @@
  *   Workflow\t<friendly name>
  *   step\t<step CLSID>
  *   input\t<image file>\t<page indexes, comma separated; empty: all>
- *   output\t<file>\t<converter name> */
+ *   output\t<file>\t<converter name>
+ * Stop and Pause take effect between steps (Stop also between pages): a stopped run ends ready (WFEXEC_READY),
+ * a paused one goes on from its next step at the next StartWorkflow. */
+#include <ctype.h>
 #include <pthread.h>
 #include <stdlib.h>
 #include <string.h>
+#include <unistd.h>
 #include "page.h"
 
 static const IID IID_IWFHandlerEvents = { 0x82B59C18, 0xB198, 0x4A4E, { 0x96, 0x0D, 0x97, 0x8E, 0xE3, 0xD6, 0xDA, 0x25 } };
@@ -21,17 +25,21 @@ static const IID IID_IWFStepProgressEvents =
 /* the Engine slot that hands out its Converters */
 #define ENGINE_GET_CONVERTERS 12
 
-/* the steps the engine has, by WFSTEP_TYPE: load, recognise, export */
-static const char *const step_clsids[] = { "{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F01}",
-	"{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F02}", "{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F03}" };
-#define NKINDS ((int)(sizeof step_clsids / sizeof step_clsids[0]))
+HRESULT doc_recognize_page(Document *d, int index);
+
+/* the steps the engine has, by WFSTEP_TYPE: load, recognise, export; then its objects: input and output files */
+static const char *const clsids[] = { "{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F01}",
+	"{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F02}", "{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F03}",
+	"{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F11}", "{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F12}" };
+#define NKINDS 3
 
 typedef struct {
 	Object base;
 	int32_t type;                 /* WFSTEP_TYPE */
+	int32_t ui;                   /* UIStepIntervention's mode: interactive when not 0 */
 } Step;
 
-enum { OBJ_INPUT, OBJ_OUTPUT };
+enum { OBJ_INPUT, OBJ_OUTPUT, OBJ_PAGE };  /* OBJ_PAGE: a page of the document, by its unique ID in pages[0] */
 
 typedef struct {
 	Object base;
@@ -56,6 +64,7 @@ typedef struct {
 	Collection *steps, *objects, *tags;
 	int32_t *page_ids, *page_steps;  /* the pages the last run processed, and the last step on each */
 	int npages;
+	CDList cd;                    /* meta data (type 0) and workflow parameters (type 1) */
 } Desc;
 
 typedef struct Handler Handler;
@@ -72,7 +81,12 @@ struct Handler {
 	Desc *desc;
 	Object *progress;
 	ProcInfo *proc;
-	VARIANT_BOOL running;
+	VARIANT_BOOL running;         /* from start to end, paused or not */
+	volatile int stop, pause, paused;
+	int32_t next, option;         /* next: the step the run goes on with */
+	void *window;
+	pthread_t thread;             /* the run's */
+	CDList temp;                  /* temporary parameters (type 0) */
 };
 
 /* ---- WFStep, WFObject, WFSteps, WFObjects, WFInfoTag(s) ---- */
@@ -135,6 +149,7 @@ static void desc_destroy(Object *o)
 	free(d->file);
 	free(d->page_ids);
 	free(d->page_steps);
+	cd_clear(&d->cd);
 }
 
 static Step *step_new(Desc *d, int32_t type)
@@ -155,12 +170,38 @@ static WFObject *object_new(Desc *d, int kind, const char *file, const char *con
 	return w;
 }
 
-static int step_type(const char *clsid)
+static int clsid_index(const char *clsid)
 {
-	for (int i = 0; i < NKINDS; i++)
-		if (strcmp(step_clsids[i], clsid) == 0)
+	for (int i = 0; i < (int)(sizeof clsids / sizeof clsids[0]); i++)
+		if (strcmp(clsids[i], clsid) == 0)
 			return i;
 	return -1;
+}
+
+static int bstr_clsid(BSTR clsid)
+{
+	char *s = str_of(clsid);
+	int i = clsid_index(s);
+	free(s);
+	return i;
+}
+
+/* parameters and meta data: named values of a CDList */
+static HRESULT param_set(CDList *l, int32_t type, BSTR name, VARIANT *v)
+{
+	char *n = str_of(name);
+	HRESULT hr = cd_set(l, type, n, v);
+	free(n);
+	return hr;
+}
+
+static HRESULT param_get(CDList *l, int32_t type, BSTR name, VARIANT *v)
+{
+	char *n = str_of(name);
+	CDItem *it = cd_find(l, type, n);
+	free(n);
+	memset(v, 0, sizeof *v);
+	return it ? VariantCopy(v, &it->value) : IPRO_E_NOT_FOUND;
 }
 
 GET_STR_SLOT(desc, Desc, FriendlyName, o->friendly)
@@ -199,9 +240,9 @@ static HRESULT desc_QueryStepInfo(Desc *d, int32_t index, VARIANT_BOOL *interact
 	if (index < 0 || index >= d->steps->count)
 		return IPRO_E_NOT_FOUND;
 	s = (Step *)d->steps->items[index];
-	*interactive = VARIANT_FALSE;
+	*interactive = s->ui ? VARIANT_TRUE : VARIANT_FALSE;
 	*type = s->type;
-	return out_bstr(step_clsids[s->type], iid);
+	return out_bstr(clsids[s->type], iid);
 }
 
 static HRESULT desc_QueryInfoTagsSeverity(Desc *d, int32_t *out)
@@ -221,17 +262,114 @@ static HRESULT desc_GetAvailableWFStepCLSIDs(Desc *d, SAFEARRAY **out)
 {
 	*out = SafeArrayCreateVector(VT_BSTR, 0, NKINDS);
 	for (int i = 0; i < NKINDS; i++)
-		((BSTR *)(*out)->pvData)[i] = bstr(step_clsids[i]);
+		((BSTR *)(*out)->pvData)[i] = bstr(clsids[i]);
 	return S_OK;
 }
 
 static HRESULT desc_AddWFStep(Desc *d, BSTR clsid, void **out)
 {
-	char *s = str_of(clsid);
-	int type = step_type(s);
-	free(s);
+	int type = bstr_clsid(clsid);
 	*out = NULL;
-	return type < 0 ? IPRO_E_PARAMETER : obj_out(&step_new(d, type)->base, out);
+	return type < 0 || type >= NKINDS ? IPRO_E_PARAMETER : obj_out(&step_new(d, type)->base, out);
+}
+
+static HRESULT desc_AddWFObject(Desc *d, BSTR clsid, void **out)
+{
+	int kind = bstr_clsid(clsid) - NKINDS;
+	*out = NULL;
+	return kind < OBJ_INPUT || kind > OBJ_OUTPUT ? IPRO_E_PARAMETER : obj_out(&object_new(d, kind, "", "")->base, out);
+}
+
+static HRESULT desc_PageInWFByID(Desc *d, int32_t unique_id, VARIANT_BOOL *out)
+{
+	*out = desc_page_step(d, unique_id) >= 0 ? VARIANT_TRUE : VARIANT_FALSE;
+	return S_OK;
+}
+
+static HRESULT desc_SetMetaData(Desc *d, BSTR name, VARIANT v)
+{
+	return param_set(&d->cd, 0, name, &v);
+}
+
+static HRESULT desc_GetMetaData(Desc *d, BSTR name, VARIANT *v)
+{
+	return param_get(&d->cd, 0, name, v);
+}
+
+static HRESULT desc_QueryWFParam(Desc *d, BSTR name, VARIANT *v)
+{
+	return param_get(&d->cd, 1, name, v);
+}
+
+/* Code 39: the bars (5, two wide) of 1-9 and 0, each group of ten with its one wide space at S2, S3, S4, S1 */
+static const char c39[] = "1234567890ABCDEFGHIJKLMNOPQRSTUVWXYZ-. *";
+static const uint8_t c39_bars[] = { 0x11, 0x09, 0x18, 0x05, 0x14, 0x0C, 0x03, 0x12, 0x0A, 0x06 };
+
+/* the workflow's barcode: its friendly name in Code 39 on a page, NULL for a name Code 39 can't carry */
+static PIX *barcode(Desc *d)
+{
+	int n = strlen(d->friendly), x = 50;
+	PIX *pix = n ? pixCreate(100 + (n + 2) * 32, 200, 1) : NULL;
+	for (int i = -1; pix && i <= n; i++) {
+		const char *c = strchr(c39, i < 0 || i == n ? '*' : toupper((unsigned char)d->friendly[i]));
+		int k = c ? c - c39 : 39;
+		if (k == 39 && i >= 0 && i < n) {
+			pixDestroy(&pix);
+			break;
+		}
+		for (int e = 0; e < 9; e++) {   /* bar, space, bar ... bar: narrow 2, wide 6 pixels */
+			int w = (e % 2 ? e / 2 == (k / 10 + 1) % 4 : (c39_bars[k % 10] >> (4 - e / 2)) & 1) ? 6 : 2;
+			if (e % 2 == 0)
+				pixRasterop(pix, x, 50, w, 100, PIX_SET, NULL, 0, 0);
+			x += w;
+		}
+		x += 2;
+	}
+	return pix;
+}
+
+static HRESULT desc_GetBarcodeCompatible(Desc *d, VARIANT_BOOL *out)
+{
+	PIX *pix = barcode(d);
+	*out = pix ? VARIANT_TRUE : VARIANT_FALSE;
+	pixDestroy(&pix);
+	return S_OK;
+}
+
+/* into the file (named after the workflow when empty), in the format of its extension */
+static HRESULT desc_SaveBarcode(Desc *d, BSTR *file)
+{
+	PIX *pix = barcode(d);
+	char *name = str_of(*file);
+	HRESULT hr = !pix ? IPRO_E_PARAMETER : S_OK;
+	if (pix && !*name) {
+		free(name);
+		name = str_printf("%s.png", d->friendly);
+		SysFreeString(*file);
+		*file = bstr(name);
+	}
+	if (pix && pixWriteImpliedFormat(name, pix, 0, 0))
+		hr = IPRO_E_FILE;
+	pixDestroy(&pix);
+	free(name);
+	return hr;
+}
+
+/* handed to the system's print command, lp */
+static HRESULT desc_PrintBarcode(Desc *d)
+{
+	PIX *pix = barcode(d);
+	char file[] = "/tmp/barcodeXXXXXX";
+	int fd = pix ? mkstemp(file) : -1;
+	char *cmd = str_printf("lp -s %s 2>/dev/null", file);
+	HRESULT hr = !pix ? IPRO_E_PARAMETER : fd < 0 || pixWrite(file, pix, IFF_PNG) || system(cmd) ? IPRO_E_FILE : S_OK;
+	if (fd >= 0) {
+		close(fd);
+		unlink(file);
+	}
+	pixDestroy(&pix);
+	free(cmd);
+	return hr;
 }
 
 static HRESULT desc_save(Desc *d, const char *file)
@@ -241,7 +379,7 @@ static HRESULT desc_save(Desc *d, const char *file)
 		return IPRO_E_FILE;
 	fprintf(f, "Workflow\t%s\n", d->friendly);
 	for (int i = 0; i < d->steps->count; i++)
-		fprintf(f, "step\t%s\n", step_clsids[((Step *)d->steps->items[i])->type]);
+		fprintf(f, "step\t%s\n", clsids[((Step *)d->steps->items[i])->type]);
 	for (int i = 0; i < d->objects->count; i++) {
 		WFObject *w = (WFObject *)d->objects->items[i];
 		if (w->kind == OBJ_INPUT) {
@@ -249,7 +387,7 @@ static HRESULT desc_save(Desc *d, const char *file)
 			for (int k = 0; k < w->npages; k++)
 				fprintf(f, "%s%d", k ? "," : "", w->pages[k]);
 			fputc('\n', f);
-		} else
+		} else if (w->kind == OBJ_OUTPUT)
 			fprintf(f, "output\t%s\t%s\n", w->file, w->converter);
 	}
 	fclose(f);
@@ -271,10 +409,11 @@ static HRESULT desc_Save(Desc *d, BSTR file, BSTR friendly)
 
 VTABLE(desc_vtbl, 23)
 	SLOT(0, desc_GetFriendlyName) SLOT(1, desc_SetFriendlyName) SLOT(2, desc_GetFileName) SLOT(3, desc_GetOrigin)
-	SLOT(4, desc_GetStepCount) SLOT(5, desc_PageInWF)
-	SLOT(10, desc_QueryStepInfo) SLOT(13, desc_QueryInfoTagsSeverity)
+	SLOT(4, desc_GetStepCount) SLOT(5, desc_PageInWF) SLOT(6, desc_GetBarcodeCompatible) SLOT(7, desc_SetMetaData)
+	SLOT(8, desc_GetMetaData) SLOT(9, desc_QueryWFParam) SLOT(10, desc_QueryStepInfo) SLOT(11, desc_PrintBarcode)
+	SLOT(12, desc_SaveBarcode) SLOT(13, desc_QueryInfoTagsSeverity) SLOT(14, desc_PageInWFByID)
 	SLOT(15, desc_GetWFSteps) SLOT(16, desc_GetWFObjects) SLOT(17, desc_GetWFInfoTags)
-	SLOT(18, desc_GetAvailableWFStepCLSIDs) SLOT(19, desc_AddWFStep) SLOT(21, desc_Save)
+	SLOT(18, desc_GetAvailableWFStepCLSIDs) SLOT(19, desc_AddWFStep) SLOT(20, desc_AddWFObject) SLOT(21, desc_Save)
 VTABLE_END
 static const ClassInfo desc_class = { "WFDescInfo", desc_vtbl, 23, desc_destroy, { NULL } };
 
@@ -312,8 +451,8 @@ static HRESULT desc_load(Desc *d, const char *file)
 		*a++ = 0;
 		if ((b = strchr(a, '\t')))
 			*b++ = 0;
-		if (strcmp(line, "step") == 0 && step_type(a) >= 0)
-			step_new(d, step_type(a));
+		if (strcmp(line, "step") == 0 && clsid_index(a) >= 0 && clsid_index(a) < NKINDS)
+			step_new(d, clsid_index(a));
 		else if (strcmp(line, "input") == 0) {
 			WFObject *w = object_new(d, OBJ_INPUT, a, NULL);
 			for (char *s = b ? strtok(b, ",") : NULL; s; s = strtok(NULL, ",")) {
@@ -345,6 +484,15 @@ VTABLE(progress_vtbl, 0)
 VTABLE_END
 static const ClassInfo progress_class = { "WFProgress", progress_vtbl, 0, NULL,
 	{ &IID_IWFProgressEvents, &IID_IWFStepProgressEvents } };
+
+/* the index in the document of the page of that unique ID, or -1 */
+static int page_of_id(Document *doc, int32_t unique_id)
+{
+	for (int i = 0; i < doc_page_count(doc); i++)
+		if (doc_page(doc, i)->unique_id == unique_id)
+			return i;
+	return -1;
+}
 
 static HRESULT proc_page(ProcInfo *p, int32_t index, Page **page)
 {
@@ -380,8 +528,50 @@ static HRESULT proc_PageProcType(ProcInfo *p, int32_t index, VARIANT *type, int3
 
 GET_SLOT(proc, ProcInfo, WFExecState, int32_t, o->state)
 
+static HRESULT proc_PageBusyByID(ProcInfo *p, int32_t unique_id, VARIANT_BOOL *out)
+{
+	return proc_PageBusy(p, page_of_id(p->h->doc, unique_id), out);
+}
+
+static HRESULT proc_PageProcTypeByID(ProcInfo *p, int32_t unique_id, VARIANT *type, int32_t *step)
+{
+	return proc_PageProcType(p, page_of_id(p->h->doc, unique_id), type, step);
+}
+
+/* the running step, NULL */
+static Step *proc_step(ProcInfo *p)
+{
+	return p->state == WFEXEC_RUNNING && p->step >= 0 ? (Step *)p->h->desc->steps->items[p->step] : NULL;
+}
+
+static HRESULT proc_ActiveUIStep(ProcInfo *p, int32_t index, VARIANT_BOOL *out)
+{
+	Step *s = proc_step(p);
+	*out = s && s->ui && p->step == index ? VARIANT_TRUE : VARIANT_FALSE;
+	return S_OK;
+}
+
+static HRESULT proc_IsWFStepBusyEx(ProcInfo *p, BSTR clsid, BSTR iid, int32_t type, VARIANT_BOOL *out)
+{
+	Step *s = proc_step(p);
+	if (type < 0 || type >= NKINDS)
+		return IPRO_E_PARAMETER;
+	*out = s && s->type == type && bstr_clsid(clsid) == type ? VARIANT_TRUE : VARIANT_FALSE;
+	return S_OK;
+}
+
+/* the document index of the run's page at that position */
+static HRESULT proc_QueryNewDocPage(ProcInfo *p, int32_t position, int32_t *index)
+{
+	Desc *d = p->h->desc;
+	*index = position >= 0 && position < d->npages ? page_of_id(p->h->doc, d->page_ids[position]) : -1;
+	return *index < 0 ? IPRO_E_PARAMETER : S_OK;
+}
+
 VTABLE(proc_vtbl, 9)
-	SLOT(0, proc_PageBusy) SLOT(1, proc_WFStepBusy) SLOT(2, proc_PageProcType) SLOT(4, proc_GetWFExecState)
+	SLOT(0, proc_PageBusy) SLOT(1, proc_WFStepBusy) SLOT(2, proc_PageProcType) SLOT(3, proc_ActiveUIStep)
+	SLOT(4, proc_GetWFExecState) SLOT(5, proc_IsWFStepBusyEx) SLOT(6, proc_QueryNewDocPage)
+	SLOT(7, proc_PageBusyByID) SLOT(8, proc_PageProcTypeByID)
 VTABLE_END
 static const ClassInfo proc_class = { "WFProcInfo", proc_vtbl, 9, NULL, { NULL } };
 
@@ -389,6 +579,28 @@ static const ClassInfo proc_class = { "WFProcInfo", proc_vtbl, 9, NULL, { NULL }
 
 typedef HRESULT (*HandlerEventFn)(void *, Handler *);
 typedef HRESULT (*HandlerIntEventFn)(void *, Handler *, int32_t);
+
+static void set_state(Handler *h, int32_t state)
+{
+	h->proc->state = state;
+	FIRE(h, &IID_IWFHandlerEvents, 6, HandlerIntEventFn, h, state);
+}
+
+/* the run's end: its state, the WorkflowEnd event */
+static void finish(Handler *h, int32_t state)
+{
+	h->running = VARIANT_FALSE;
+	h->stop = h->pause = h->paused = h->next = 0;
+	set_state(h, state);
+	FIRE(h, &IID_IWFHandlerEvents, 1, HandlerEventFn, h);
+}
+
+/* until the run ends or pauses, unless asked from the run's own thread */
+static void wait_run(Handler *h)
+{
+	while (h->running && !h->paused && !pthread_equal(h->thread, pthread_self()))
+		usleep(1000);
+}
 
 static void info(Handler *h, int32_t severity, int32_t code, const char *token, Object *object, Object *step,
 		char *text)
@@ -460,9 +672,11 @@ static HRESULT run_step(Handler *h, int index)
 	Collection *objects = h->desc->objects;
 	HRESULT hr = S_OK;
 	int32_t type = s->type;
-	for (int i = 0; hr >= 0 && i < objects->count; i++) {
+	for (int i = 0, k; hr >= 0 && i < objects->count; i++) {
 		WFObject *w = (WFObject *)objects->items[i];
-		if (type == WFSTEP_LOAD && w->kind == OBJ_INPUT) {
+		if (type == WFSTEP_LOAD && w->kind == OBJ_PAGE && (k = page_of_id(h->doc, w->pages[0])) >= 0)
+			mark_page(h->desc, doc_page(h->doc, k), index);
+		else if (type == WFSTEP_LOAD && w->kind == OBJ_INPUT) {
 			int before = doc_page_count(h->doc);
 			BSTR file = bstr(w->file);
 			for (int k = 0; hr >= 0 && k < (w->npages ? w->npages : 1); k++)
@@ -486,11 +700,11 @@ static HRESULT run_step(Handler *h, int index)
 				FIRE(h, &IID_IWFHandlerEvents, 5, HRESULT (*)(void *, Handler *, WFObject *, int32_t), h, w, index);
 		}
 	}
-	for (int i = 0; type == WFSTEP_OCR && hr >= 0 && i < doc_page_count(h->doc); i++) {
+	for (int i = 0; type == WFSTEP_OCR && hr >= 0 && !h->stop && i < doc_page_count(h->doc); i++) {
 		Page *p = doc_page(h->doc, i);
 		if (desc_page_step(h->desc, p->unique_id) < 0)
 			continue;
-		if ((hr = page_recognize(p)) >= 0)
+		if ((hr = doc_recognize_page(h->doc, i)) >= 0)
 			mark_page(h->desc, p, index);
 		FIRE(h->progress, &IID_IWFStepProgressEvents, 0, HRESULT (*)(void *, Handler *, int32_t, int32_t), h, index,
 			100 * (i + 1) / doc_page_count(h->doc));
@@ -500,26 +714,34 @@ static HRESULT run_step(Handler *h, int index)
 	return hr;
 }
 
+/* the steps from the next one on, until the last, a failure, a stop or a pause; an interactive step between
+ * the EnterInteractiveMode and LeaveInteractiveMode events */
 static void *run(void *arg)
 {
 	Handler *h = arg;
 	Desc *d = h->desc;
 	HRESULT hr = S_OK;
-	h->proc->state = WFEXEC_RUNNING;
-	FIRE(h, &IID_IWFHandlerEvents, 0, HandlerEventFn, h);
-	FIRE(h, &IID_IWFHandlerEvents, 6, HandlerIntEventFn, h, WFEXEC_RUNNING);
-	for (int i = 0; hr >= 0 && i < d->steps->count; i++) {
+	h->thread = pthread_self();
+	set_state(h, WFEXEC_RUNNING);
+	for (int i; hr >= 0 && !h->stop && !h->pause && (i = h->next) < d->steps->count; h->next++) {
+		int ui = ((Step *)d->steps->items[i])->ui;
 		h->proc->step = i;
 		step_state(h, i, WFEXEC_RUNNING);
+		if (ui)
+			FIRE(h, &IID_IWFHandlerEvents, 3, HandlerIntEventFn, h, i);
 		hr = run_step(h, i);
+		if (ui)
+			FIRE(h, &IID_IWFHandlerEvents, 4, HandlerIntEventFn, h, i);
 		step_state(h, i, hr < 0 ? WFEXEC_FAILED : WFEXEC_FINISHED);
 		FIRE(h->progress, &IID_IWFProgressEvents, 0, HandlerIntEventFn, h, 100 * (i + 1) / d->steps->count);
 	}
 	h->proc->step = -1;
-	h->proc->state = hr < 0 ? WFEXEC_FAILED : WFEXEC_FINISHED;
-	h->running = VARIANT_FALSE;
-	FIRE(h, &IID_IWFHandlerEvents, 6, HandlerIntEventFn, h, h->proc->state);
-	FIRE(h, &IID_IWFHandlerEvents, 1, HandlerEventFn, h);
+	if (hr >= 0 && h->pause && !h->stop && h->next < d->steps->count) {
+		h->pause = 0;
+		h->paused = 1;
+		set_state(h, WFEXEC_READY);
+	} else
+		finish(h, hr < 0 ? WFEXEC_FAILED : h->next < d->steps->count ? WFEXEC_READY : WFEXEC_FINISHED);
 	obj_Release(&h->base);
 	return NULL;
 }
@@ -549,7 +771,9 @@ static HRESULT handler_FinalizeWF(Handler *h, VARIANT_BOOL apply_temp_params, vo
 	Desc *d = h->desc;
 	int inputs = 0, outputs = 0;
 	for (int i = 0; i < d->objects->count; i++)
-		((WFObject *)d->objects->items[i])->kind == OBJ_INPUT ? inputs++ : outputs++;
+		((WFObject *)d->objects->items[i])->kind == OBJ_OUTPUT ? outputs++ : inputs++;
+	for (int i = 0; apply_temp_params && i < h->temp.count; i++)
+		cd_set(&d->cd, 1, h->temp.items[i].name, &h->temp.items[i].value);
 	if (!d->steps->count) {
 		if (inputs)
 			step_new(d, WFSTEP_LOAD);
@@ -581,26 +805,126 @@ static HRESULT handler_SaveWF(Handler *h, BSTR file)
 	return hr;
 }
 
+/* a new run, or a paused one going on */
 static HRESULT handler_StartWorkflow(Handler *h, VARIANT_BOOL sync, int32_t mode, void **out)
 {
-	if (h->running)
+	if (h->running && !h->paused)
 		return IPRO_E_READONLY;
 	if (!h->desc->steps->count)
 		return IPRO_E_PARAMETER;
-	h->running = VARIANT_TRUE;
-	coll_clear(h->desc->tags);
-	h->desc->npages = 0;
-	obj_AddRef(&h->base);
-	if (sync)
-		run(h);
-	else {
-		pthread_t thread;
-		if (pthread_create(&thread, NULL, run, h) != 0)
-			run(h);
-		else
-			pthread_detach(thread);
+	h->proc->state = WFEXEC_RUNNING;
+	h->thread = pthread_self();
+	if (!h->running) {
+		h->running = VARIANT_TRUE;
+		coll_clear(h->desc->tags);
+		h->desc->npages = 0;
+		FIRE(h, &IID_IWFHandlerEvents, 0, HandlerEventFn, h);
 	}
+	h->paused = 0;
+	obj_AddRef(&h->base);
+	if (sync || pthread_create(&h->thread, NULL, run, h) != 0)
+		run(h);
+	else
+		pthread_detach(h->thread);
 	return obj_out(&h->proc->base, out);
+}
+
+static HRESULT handler_StopWorkflow(Handler *h)
+{
+	if (h->paused)
+		finish(h, WFEXEC_READY);
+	else if (h->running) {
+		h->stop = 1;
+		wait_run(h);
+	}
+	return S_OK;
+}
+
+static HRESULT handler_PauseWorkflow(Handler *h, VARIANT_BOOL sync)
+{
+	if (h->running && !h->paused) {
+		h->pause = 1;
+		if (sync)
+			wait_run(h);
+	}
+	return S_OK;
+}
+
+static HRESULT handler_UIStepIntervention(Handler *h, int32_t index, int32_t mode)
+{
+	if (index < 0 || index >= h->desc->steps->count)
+		return IPRO_E_PARAMETER;
+	((Step *)h->desc->steps->items[index])->ui = mode;
+	return S_OK;
+}
+
+static HRESULT handler_AddPageByIndex(Handler *h, int32_t index)
+{
+	WFObject *w;
+	if (index < 0 || index >= doc_page_count(h->doc))
+		return IPRO_E_PARAMETER;
+	w = object_new(h->desc, OBJ_PAGE, "", NULL);
+	w->pages = malloc(sizeof(int32_t));
+	w->pages[0] = doc_page(h->doc, index)->unique_id;
+	w->npages = 1;
+	return S_OK;
+}
+
+/* the pages whose PAGESTATE has every flag of set and none of unset */
+static HRESULT handler_AddPagesByState(Handler *h, int32_t set, int32_t unset)
+{
+	for (int i = 0; i < doc_page_count(h->doc); i++) {
+		int32_t state = page_state(doc_page(h->doc, i));
+		if ((state & set) == set && !(state & unset))
+			handler_AddPageByIndex(h, i);
+	}
+	return S_OK;
+}
+
+static HRESULT handler_QueryStepSupport(Handler *h, BSTR clsid, BSTR iid, VARIANT_BOOL *out)
+{
+	int type = bstr_clsid(clsid);
+	*out = type >= 0 && type < NKINDS ? VARIANT_TRUE : VARIANT_FALSE;
+	return S_OK;
+}
+
+static HRESULT handler_RemoveAllWFObjects(Handler *h)
+{
+	if (h->running)
+		return IPRO_E_READONLY;
+	coll_clear(h->desc->objects);
+	return S_OK;
+}
+
+GET_SET_SLOTS(handler, Handler, WFHOption, int32_t, option)
+GET_SET_SLOTS(handler, Handler, WindowHandle, void *, window)
+
+/* a forced temporary parameter is the workflow's at once, the others when FinalizeWF applies them */
+static HRESULT handler_SetTempParam(Handler *h, BSTR name, VARIANT v, VARIANT_BOOL force)
+{
+	HRESULT hr = param_set(&h->temp, 0, name, &v);
+	return hr >= 0 && force ? param_set(&h->desc->cd, 1, name, &v) : hr;
+}
+
+static HRESULT handler_GetTempParam(Handler *h, BSTR name, VARIANT *v)
+{
+	return param_get(&h->temp, 0, name, v);
+}
+
+static HRESULT handler_ClearTempParams(Handler *h)
+{
+	cd_clear(&h->temp);
+	return S_OK;
+}
+
+static HRESULT handler_SetWFParam(Handler *h, BSTR name, VARIANT v)
+{
+	return param_set(&h->desc->cd, 1, name, &v);
+}
+
+static HRESULT handler_GetWFParam(Handler *h, BSTR name, VARIANT *v)
+{
+	return param_get(&h->desc->cd, 1, name, v);
 }
 
 static HRESULT handler_AddWFInput(Handler *h, VARIANT input, VARIANT pages)
@@ -637,21 +961,66 @@ GET_OBJ_SLOT(handler, Handler, WFProgress, o->progress)
 
 VTABLE(handler_vtbl, 29)
 	SLOT(0, handler_GetRunning) SLOT(1, handler_GetWFDescInfo) SLOT(2, handler_GetWFProcInfo)
-	SLOT(10, handler_CreateWF) SLOT(11, handler_FinalizeWF)
-	SLOT(12, handler_LoadWF) SLOT(13, handler_SaveWF) SLOT(14, handler_StartWorkflow) SLOT(20, handler_AddWFInput)
-	SLOT(21, handler_AddWFOutput) SLOT(24, handler_GetWFProgress)
-	SLOT(27, handler_CreateNewWF)
+	SLOT(3, handler_SetWFHOption) SLOT(4, handler_GetWFHOption) SLOT(5, handler_SetTempParam)
+	SLOT(6, handler_GetTempParam) SLOT(7, handler_ClearTempParams) SLOT(8, handler_SetWFParam)
+	SLOT(9, handler_GetWFParam) SLOT(10, handler_CreateWF) SLOT(11, handler_FinalizeWF)
+	SLOT(12, handler_LoadWF) SLOT(13, handler_SaveWF) SLOT(14, handler_StartWorkflow) SLOT(15, handler_StopWorkflow)
+	SLOT(16, handler_PauseWorkflow) SLOT(17, handler_UIStepIntervention) SLOT(18, handler_AddPagesByState)
+	SLOT(19, handler_AddPageByIndex) SLOT(20, handler_AddWFInput) SLOT(21, handler_AddWFOutput)
+	SLOT(22, handler_QueryStepSupport) SLOT(23, handler_RemoveAllWFObjects) SLOT(24, handler_GetWFProgress)
+	SLOT(25, handler_SetWindowHandle) SLOT(26, handler_GetWindowHandle) SLOT(27, handler_CreateNewWF)
 VTABLE_END
-static const ClassInfo handler_class = { "WFHandler", handler_vtbl, 29, NULL, { &IID_IWFHandlerEvents } };
+
+static void handler_destroy(Object *o)
+{
+	cd_clear(&((Handler *)o)->temp);
+}
+
+static const ClassInfo handler_class = { "WFHandler", handler_vtbl, 29, handler_destroy, { &IID_IWFHandlerEvents } };
+
+static Handler *handler_of(Document *doc)
+{
+	Object *d = (Object *)doc;
+	for (int i = 0; i < d->nowned; i++)
+		if (d->owned[i]->cls == &handler_class)
+			return (Handler *)d->owned[i];
+	return NULL;
+}
+
+/* Document.EnableUIMode: whether the document's workflow runs; wait: until it ends or pauses */
+int document_wf_busy(Document *doc, int wait)
+{
+	Handler *h = handler_of(doc);
+	int busy = h && h->running && !h->paused;
+	if (busy && wait)
+		wait_run(h);
+	return busy;
+}
+
+/* Document.ExecuteWorkflow: the workflow file run on the document by its handler; a failed run's first error */
+HRESULT document_execute_workflow(Document *doc, BSTR file)
+{
+	Handler *h;
+	void *o;
+	HRESULT hr;
+	document_wf_handler(doc, (void **)&h);
+	if ((hr = handler_LoadWF(h, file, &o)) >= 0) {
+		obj_Release(o);
+		if ((hr = handler_StartWorkflow(h, VARIANT_TRUE, 0, &o)) >= 0)
+			obj_Release(o);
+	}
+	for (int i = 0; hr >= 0 && i < h->desc->tags->count; i++)
+		if (((InfoTag *)h->desc->tags->items[i])->severity == WFS_ERROR)
+			hr = ((InfoTag *)h->desc->tags->items[i])->code;
+	obj_Release(&h->base);
+	return hr;
+}
 
 /* Document.WFHandler: the document's one handler (owned by the document), made on first use */
 HRESULT document_wf_handler(Document *doc, void **out)
 {
+	Handler *h = handler_of(doc);
 	Object *d = (Object *)doc;
-	Handler *h = NULL;
-	for (int i = 0; i < d->nowned && !h; i++)
-		if (d->owned[i]->cls == &handler_class)
-			h = (Handler *)d->owned[i];
 	if (!h) {
 		h = obj_new_owned(sizeof(Handler), &handler_class, d);
 		h->doc = doc;
