@@ -171,6 +171,31 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
+        public void IP16_AWorkflowStoppedWhileItRunsEndsStopped()
+        {
+            WFHandler handler = doc.WFHandler;
+            handler.GetWFProgress(out WFProgress progress);
+            var events = new List<string>();
+            progress.OnStepStateChanged += (h, step, state) =>
+            {
+                events.Add(step + " " + state);
+                if (state == WFEXEC_STATE.WFEXEC_RUNNING) h.StopWorkflow();
+            };
+            handler.OnWorkflowStateChanged += (h, state) => events.Add(state.ToString());
+            handler.OnWorkflowEnd += h => events.Add("end");
+            string output = Path.Combine(folder, "stopped.txt");
+            handler.CreateWF(0, "", "");
+            handler.AddWFInput(Form("invoice", Invoice));
+            handler.AddWFOutput(output, "Text");
+            handler.FinalizeWF(false, out WFDescInfo description);
+
+            handler.StartWorkflow(true, WFPROCMODE.WFPM_NORMAL, out WFProcInfo process);
+
+            Assert.Equal((WFEXEC_STATE.WFEXEC_READY, false, false), (process.WFExecState, handler.Running, File.Exists(output)));
+            Assert.Equal(new[] { "WFEXEC_RUNNING", "0 WFEXEC_RUNNING", "0 WFEXEC_FINISHED", "WFEXEC_READY", "end" }, events);
+        }
+
+        [Fact]
         public void IP16_AMissingInputFailsTheWorkflowAtItsLoadStep()
         {
             WFHandler handler = doc.WFHandler;
