@@ -1037,11 +1037,17 @@ static HRESULT doc_Recognize(Document *d, VARIANT pages)
 	return hr;
 }
 
-/* a preprocess template is a file of document settings (SaveSettings'): loaded, then the pages preprocessed */
+/* a preprocess template (its Image operations, pages.c) applied to each of the pages */
 static HRESULT doc_ApplyPreprocessTemplate(Document *d, BSTR name, VARIANT_BOOL embedded, VARIANT pages)
 {
-	HRESULT hr = doc_LoadSettings(d, name);
-	return hr < 0 ? hr : doc_ImagePreprocess(d, pages);
+	char *file = str_of(name);
+	int *idx, n = pages_of(d, &pages, &idx);
+	HRESULT hr = n < 0 ? IPRO_E_PARAMETER : S_OK;
+	for (int i = 0; hr >= 0 && i < n; i++)
+		hr = page_apply_preprocess_template(doc_page(d, idx[i]), file);
+	free(idx);
+	free(file);
+	return hr;
 }
 
 /* a recognised word is the wanted one, punctuation around it left out */
