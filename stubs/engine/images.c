@@ -5,6 +5,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <unistd.h>
 #include "page.h"
 
 __attribute__((constructor)) static void images_quiet(void)
@@ -99,18 +100,23 @@ static BOX *box_of(PIX *pix, const IPRORECT *r)
 
 /* ---- the image operations, each a new PIX from the old (NULL: can't) ---- */
 
+/* the turn (ROT_NO ... ROT_LEFT) that brings the page's text upright */
+static int32_t upright_turn(PIX *pix)
+{
+	l_float32 up = 0, left = 0;
+	l_int32 orient = L_TEXT_ORIENT_UP;
+	PIX *bw = pixConvertTo1(pix, 128);
+	if (bw && pixOrientDetect(bw, &up, &left, 0, 0) == 0)
+		makeOrientDecision(up, left, 0, 0, &orient, 0);
+	pixDestroy(&bw);
+	return orient == L_TEXT_ORIENT_LEFT ? ROT_RIGHT : orient == L_TEXT_ORIENT_DOWN ? ROT_DOWN
+		: orient == L_TEXT_ORIENT_RIGHT ? ROT_LEFT : ROT_NO;
+}
+
 static PIX *op_rotate(PIX *pix, int32_t rotation)
 {
-	if (rotation == ROT_AUTO) {
-		l_float32 up = 0, left = 0;
-		l_int32 orient = L_TEXT_ORIENT_UP;
-		PIX *bw = pixConvertTo1(pix, 128);
-		if (bw && pixOrientDetect(bw, &up, &left, 0, 0) == 0)
-			makeOrientDecision(up, left, 0, 0, &orient, 0);
-		pixDestroy(&bw);
-		rotation = orient == L_TEXT_ORIENT_LEFT ? ROT_RIGHT : orient == L_TEXT_ORIENT_DOWN ? ROT_DOWN
-			: orient == L_TEXT_ORIENT_RIGHT ? ROT_LEFT : ROT_NO;
-	}
+	if (rotation == ROT_AUTO)
+		rotation = upright_turn(pix);
 	return rotation >= ROT_NO && rotation <= ROT_LEFT ? pixRotateOrth(pix, rotation) : NULL;
 }
 
@@ -157,14 +163,17 @@ static PIX *op_fill(PIX *pix, const IPRORECT *r, uint32_t color)
 	return out;
 }
 
-static double skew_of(PIX *pix)
+/* DetectSkew: the slope (see op_deskew) and the turn that Rotate(ROT_AUTO) would make */
+static HRESULT detect_skew(PIX *pix, int32_t *slope, int32_t *rotation)
 {
 	l_float32 angle = 0, conf = 0;
 	PIX *bw = pixConvertTo1(pix, 128);
 	if (!bw || pixFindSkew(bw, &angle, &conf) != 0 || conf < 2.5)
 		angle = 0;
 	pixDestroy(&bw);
-	return angle;
+	*slope = (int32_t)lround(tan(angle * M_PI / 180) * 1000);
+	*rotation = upright_turn(pix);
+	return S_OK;
 }
 
 /* Slope: the vertical run in pixels over 1000 horizontal pixels */
@@ -454,7 +463,7 @@ static HRESULT bitmaps_Add(Collection *c, Object *info, VARIANT bytes, VARIANT p
 
 static HRESULT coll_Remove(Collection *c, VARIANT item)
 {
-	int i = coll_find(c, &item, NULL);
+	int i = coll_find(c, &item, c->count ? c->items[0]->cls : NULL);
 	if (i < 0)
 		return IPRO_E_NOT_FOUND;
 	coll_remove_at(c, i);
@@ -664,11 +673,7 @@ static HRESULT image_IsBlank(Image *i, VARIANT_BOOL *v)
 
 static HRESULT image_DetectSkew(Image *i, int32_t *slope, int32_t *rotation)
 {
-	if (!slope || !rotation)
-		return E_POINTER;
-	*slope = (int32_t)lround(tan(skew_of(i->page->pix) * M_PI / 180) * 1000);
-	*rotation = ROT_NO;
-	return S_OK;
+	return slope && rotation ? detect_skew(i->page->pix, slope, rotation) : E_POINTER;
 }
 
 static HRESULT image_Deskew(Image *i, int32_t slope)
@@ -810,12 +815,19 @@ static int file_format(const char *file)
 	return format;
 }
 
-/* all the pages of the file */
+/* all the pages of the file (of a 16-bit file, its 8-bit reduction) */
 PIXA *image_read_pages(const char *file)
 {
 	PIXA *pixa = NULL;
 	PIX *pix;
 	int format = file_format(file);
+	char *copy = ocr_8bit_copy(file);
+	if (copy) {
+		pixa = image_read_pages(copy);
+		unlink(copy);
+		free(copy);
+		return pixa;
+	}
 	if (is_tiff(format))
 		return pixaReadMultipageTiff(file);
 	if (format != IFF_UNKNOWN && (pix = pixRead(file))) {
@@ -899,12 +911,16 @@ static HRESULT file_GetPageCount(ImageFile *f, int32_t *v)
 static HRESULT file_Format(ImageFile *f, int32_t page, int32_t *v)
 {
 	int32_t count = 0;
+	l_int32 format;
 	if (!v)
 		return E_POINTER;
 	file_GetPageCount(f, &count);
 	if (page < 0 || page >= count)
 		return IPRO_E_PARAMETER;
-	*v = iff_to_imf(file_format(f->file));
+	format = file_format(f->file);
+	if (is_tiff(format))
+		readHeaderTiff(f->file, page, NULL, NULL, NULL, NULL, NULL, NULL, &format);
+	*v = iff_to_imf(format);
 	return S_OK;
 }
 
@@ -1129,8 +1145,7 @@ static HRESULT file_DetectSkew(ImageFile *f, int32_t *slope, int32_t page, int32
 		return E_POINTER;
 	if (!pix)
 		return IPRO_E_PARAMETER;
-	*slope = (int32_t)lround(tan(skew_of(pix) * M_PI / 180) * 1000);
-	*rotation = ROT_NO;
+	detect_skew(pix, slope, rotation);
 	pixDestroy(&pix);
 	return S_OK;
 }
