@@ -150,17 +150,53 @@ static PIX *op_invert(PIX *pix, const IPRORECT *r)
 	return out;
 }
 
+/* an OLE_COLOR (0x00bbggrr) as a pixel value of the PIX's depth */
+static l_uint32 pixel_of(PIX *pix, uint32_t color)
+{
+	int red = color & 0xff, green = (color >> 8) & 0xff, blue = (color >> 16) & 0xff, lum = (red + green + blue) / 3;
+	l_uint32 val = pixGetDepth(pix) == 1 ? lum < 128 : (l_uint32)lum;
+	if (pixGetDepth(pix) == 32)
+		composeRGBPixel(red, green, blue, &val);
+	return val;
+}
+
 static PIX *op_fill(PIX *pix, const IPRORECT *r, uint32_t color)
 {
 	PIX *out = pixCopy(NULL, pix);
 	BOX *b = box_of(pix, r);
-	int red = color & 0xff, green = (color >> 8) & 0xff, blue = (color >> 16) & 0xff, lum = (red + green + blue) / 3;
-	l_uint32 val = pixGetDepth(out) == 1 ? lum < 128 : pixGetDepth(out) == 32 ? 0 : (l_uint32)lum;
-	if (pixGetDepth(out) == 32)
-		composeRGBPixel(red, green, blue, &val);
-	pixSetInRectArbitrary(out, b, val);
+	pixSetInRectArbitrary(out, b, pixel_of(out, color));
 	boxDestroy(&b);
 	return out;
+}
+
+/* a palette: its colours as OLE_COLORs; empty without one */
+static void palette_of(PIX *pix, VARIANT *v)
+{
+	PIXCMAP *cmap = pixGetColormap(pix);
+	memset(v, 0, sizeof *v);
+	if (!cmap)
+		return;
+	v->vt = VT_ARRAY | VT_UI4;
+	v->parray = SafeArrayCreateVector(VT_UI4, 0, pixcmapGetCount(cmap));
+	for (int k = 0; k < pixcmapGetCount(cmap); k++) {
+		l_int32 r, g, b;
+		pixcmapGetColor(cmap, k, &r, &g, &b);
+		((uint32_t *)v->parray->pvData)[k] = r | g << 8 | b << 16;
+	}
+}
+
+/* boxes as a SAFEARRAY(VT_RECORD) of IPRORECT */
+static RecordInfo rect_record = RECORD_INFO("8C1E5F3A-2B6D-4E97-A0C4-7D3B9E2F1A58", IPRORECT);
+
+static SAFEARRAY *rects_of(BOXA *boxes)
+{
+	SAFEARRAY *sa = record_array(&rect_record, boxaGetCount(boxes));
+	for (int k = 0; k < boxaGetCount(boxes); k++) {
+		l_int32 x, y, w, h;
+		boxaGetBoxGeometry(boxes, k, &x, &y, &w, &h);
+		((IPRORECT *)sa->pvData)[k] = (IPRORECT){ x, y, x + w, y + h };
+	}
+	return sa;
 }
 
 /* DetectSkew: the slope (see op_deskew) and the turn that Rotate(ROT_AUTO) would make */
@@ -171,7 +207,7 @@ static HRESULT detect_skew(PIX *pix, int32_t *slope, int32_t *rotation)
 	if (!bw || pixFindSkew(bw, &angle, &conf) != 0 || conf < 2.5)
 		angle = 0;
 	pixDestroy(&bw);
-	*slope = (int32_t)lround(tan(angle * M_PI / 180) * 1000);
+	*slope = -(int32_t)lround(tan(angle * M_PI / 180) * 1000);  /* leptonica's angle turns the page straight */
 	*rotation = upright_turn(pix);
 	return S_OK;
 }
@@ -614,6 +650,17 @@ static HRESULT image_Paletted(Image *i, int32_t which, VARIANT_BOOL *v)
 	return S_OK;
 }
 
+static HRESULT image_Palette(Image *i, int32_t which, VARIANT *v)
+{
+	PIX *pix;
+	if (!v)
+		return E_POINTER;
+	pix = image_pix(i, which);
+	palette_of(pix, v);
+	pixDestroy(&pix);
+	return S_OK;
+}
+
 GET_OBJ_SLOT(image, Image, Engine, page_engine(o->page))
 GET_OBJ_SLOT(image, Image, Document, (Object *)o->page->doc)
 
@@ -661,6 +708,27 @@ static HRESULT image_RenderToMemory(Image *i, IPRORECT r, IPROSIZE size, int32_t
 	pixDestroy(&pix);
 	boxDestroy(&b);
 	return hr;
+}
+
+/* a point of one of the page's images in another: scaled by their sizes */
+static HRESULT image_TransformCoordinates(Image *i, int32_t from, IPROPOINT *pt, int32_t to, IPROPOINT *v)
+{
+	PIX *s, *d;
+	if (!pt || !v)
+		return E_POINTER;
+	s = image_pix(i, from), d = image_pix(i, to);
+	v->x = (int32_t)((int64_t)pt->x * pixGetWidth(d) / pixGetWidth(s));
+	v->y = (int32_t)((int64_t)pt->y * pixGetHeight(d) / pixGetHeight(s));
+	pixDestroy(&s);
+	pixDestroy(&d);
+	return S_OK;
+}
+
+/* the wrappers' IMG_STRETCHMODE, IMG_LINEORDER and IMG_RGBORDER have no values: RenderToMemory's bitmap */
+static HRESULT image_RenderToMemoryByParams(Image *i, IPRORECT r, IPROSIZE size, int32_t which, int32_t stretch,
+					    int32_t order, int32_t rgb, VARIANT_BOOL strict, void **v)
+{
+	return image_RenderToMemory(i, r, size, which, v);
 }
 
 static HRESULT image_IsBlank(Image *i, VARIANT_BOOL *v)
@@ -714,6 +782,59 @@ static HRESULT image_GetOrigin(Image *i, BSTR *source, int32_t *page)
 	return out_bstr(i->page->origin, source);
 }
 
+/* dark round blobs (about square, filling about pi/4 of their box) min..max pixels across, whose centre lies in
+ * one of the areas or, without areas, near an edge (within an eighth of the page) */
+static HRESULT image_DetectPunchHoles(Image *i, SAFEARRAY *rois, int32_t min, int32_t max, SAFEARRAY **holes)
+{
+	PIX *bw;
+	BOXA *blobs, *found;
+	int nrois = rois ? rois->rgsabound[0].cElements : 0, W, H;
+	if (!holes)
+		return E_POINTER;
+	if (min < 0 || max < min)
+		return IPRO_E_PARAMETER;
+	bw = pixConvertTo1(i->page->pix, 128);
+	W = pixGetWidth(bw), H = pixGetHeight(bw);
+	blobs = pixConnComp(bw, NULL, 8);
+	found = boxaCreate(0);
+	for (int k = 0; k < boxaGetCount(blobs); k++) {
+		BOX *b = boxaGetBox(blobs, k, L_CLONE);
+		l_int32 dark = 0, x = b->x + b->w / 2, y = b->y + b->h / 2;
+		int in = !nrois && (x < W / 8 || x >= W - W / 8 || y < H / 8 || y >= H - H / 8);
+		for (int r = 0; r < nrois; r++) {
+			IPRORECT *a = (IPRORECT *)rois->pvData + r;
+			in |= x >= a->left && x < a->right && y >= a->top && y < a->bottom;
+		}
+		pixCountPixelsInRect(bw, b, &dark, NULL);
+		if (in && b->w >= min && b->w <= max && b->h >= min && b->h <= max && abs(b->w - b->h) * 5 <= b->w
+				&& dark * 100 >= b->w * b->h * 65 && dark * 100 <= b->w * b->h * 90)
+			boxaAddBox(found, b, L_COPY);
+		boxDestroy(&b);
+	}
+	*holes = rects_of(found);
+	boxaDestroy(&found);
+	boxaDestroy(&blobs);
+	pixDestroy(&bw);
+	return S_OK;
+}
+
+/* each hole's rectangle made white */
+static HRESULT image_RemovePunchHoles(Image *i, SAFEARRAY *holes)
+{
+	PIX *out;
+	if (!holes || !holes->rgsabound[0].cElements)
+		return S_OK;
+	out = pixCopy(NULL, i->page->pix);
+	for (int k = 0; k < (int)holes->rgsabound[0].cElements; k++) {
+		IPRORECT *r = (IPRORECT *)holes->pvData + k;
+		BOX *b = boxCreateValid(r->left, r->top, r->right - r->left, r->bottom - r->top);
+		if (b)
+			pixSetInRectArbitrary(out, b, white_of(out));
+		boxDestroy(&b);
+	}
+	return image_set(i, out);
+}
+
 static HRESULT image_RemoveBorders(Image *i, int32_t width)
 {
 	return image_set(i, op_remove_borders(i->page->pix, width));
@@ -744,22 +865,41 @@ static HRESULT image_Fill(Image *i, IPRORECT *r, uint32_t color, int32_t flags)
 	return image_set(i, op_fill(i->page->pix, r, color));
 }
 
-static HRESULT image_Copy(Image *i, IPRORECT *to, Image *src, IPRORECT *from)
+/* Copy, and Merge: the source's pixels of the colour *key left out */
+static HRESULT image_paste(Image *i, IPRORECT *to, Image *src, IPRORECT *from, const uint32_t *key)
 {
 	PIX *out, *s;
 	BOX *bt, *bf;
+	l_uint32 val, skip;
+	int w, h;
 	if (!src || src->base.cls != &image_class)
 		return IPRO_E_PARAMETER;
 	out = pixCopy(NULL, i->page->pix);
 	s = pixGetDepth(src->page->pix) == pixGetDepth(out) ? pixClone(src->page->pix)
 		: op_convert(src->page->pix, pixGetDepth(out));
 	bt = box_of(out, to), bf = box_of(s, from);
-	pixRasterop(out, bt->x, bt->y, bt->w < bf->w ? bt->w : bf->w, bt->h < bf->h ? bt->h : bf->h, PIX_SRC, s,
-		bf->x, bf->y);
+	w = bt->w < bf->w ? bt->w : bf->w, h = bt->h < bf->h ? bt->h : bf->h;
+	if (!key)
+		pixRasterop(out, bt->x, bt->y, w, h, PIX_SRC, s, bf->x, bf->y);
+	skip = key ? pixel_of(out, *key) : 0;
+	for (int y = 0; key && y < h; y++)
+		for (int x = 0; x < w; x++)
+			if (pixGetPixel(s, bf->x + x, bf->y + y, &val) == 0 && (val ^ skip) & (pixGetDepth(s) == 32 ? ~0xffu : ~0u))
+				pixSetPixel(out, bt->x + x, bt->y + y, val);
 	boxDestroy(&bt);
 	boxDestroy(&bf);
 	pixDestroy(&s);
 	return image_set(i, out);
+}
+
+static HRESULT image_Copy(Image *i, IPRORECT *to, Image *src, IPRORECT *from)
+{
+	return image_paste(i, to, src, from, NULL);
+}
+
+static HRESULT image_Merge(Image *i, IPRORECT *to, Image *src, IPRORECT *from, uint32_t color)
+{
+	return image_paste(i, to, src, from, &color);
 }
 
 static HRESULT image_RemoveLines(Image *i, IPRORECT *r, void **v)
@@ -775,14 +915,63 @@ static HRESULT image_RemoveLines(Image *i, IPRORECT *r, void **v)
 	return image_set(i, pix);
 }
 
+/* the ink in the area that no word tesseract reads with confidence covers, in word-sized blobs of thin strokes
+ * (covering under a third of their box) */
+static HRESULT image_LocateHandWriting(Image *i, IPRORECT *r, SAFEARRAY **rects)
+{
+	PIX *bw, *blobs;
+	BOX *area;
+	BOXA *all, *found;
+	ocr_word *w = NULL;
+	char *path;
+	int n;
+	if (!rects)
+		return E_POINTER;
+	bw = pixConvertTo1(i->page->pix, 128);
+	path = page_temp_image(i->page);
+	n = path ? ocr_recognize(path, &w) : -1;
+	if (path)
+		unlink(path);
+	free(path);
+	for (int k = 0; k < n; k++)
+		if (w[k].conf >= 60) {
+			BOX *b = boxCreate(w[k].left, w[k].top, w[k].right - w[k].left, w[k].bottom - w[k].top);
+			pixClearInRect(bw, b);
+			boxDestroy(&b);
+		}
+	free(w);
+	blobs = pixCloseBrick(NULL, bw, 25, 25);
+	all = pixConnComp(blobs, NULL, 8);
+	area = box_of(bw, r);
+	found = boxaCreate(0);
+	for (int k = 0; k < boxaGetCount(all); k++) {
+		BOX *b = boxaGetBox(all, k, L_CLONE);
+		l_int32 inside = 0, ink = 0;
+		boxContains(area, b, &inside);
+		pixCountPixelsInRect(bw, b, &ink, NULL);
+		if (inside && b->w >= 8 && b->h >= 8 && ink * 3 < b->w * b->h)
+			boxaAddBox(found, b, L_COPY);
+		boxDestroy(&b);
+	}
+	*rects = rects_of(found);
+	boxaDestroy(&found);
+	boxaDestroy(&all);
+	boxDestroy(&area);
+	pixDestroy(&blobs);
+	pixDestroy(&bw);
+	return S_OK;
+}
+
 VTABLE(image_vtbl, 33)
-	SLOT(0, image_ImageInfo) SLOT(1, image_Paletted) SLOT(3, image_GetEngine) SLOT(4, image_GetDocument)
-	SLOT(5, image_SetResolution) SLOT(6, image_MatchFileFormat) SLOT(7, image_GetToMemory)
-	SLOT(9, image_IsBlank) SLOT(10, image_DetectSkew) SLOT(11, image_Deskew) SLOT(12, image_Despeckle)
-	SLOT(13, image_Invert) SLOT(14, image_Rotate) SLOT(15, image_Convert2BW) SLOT(17, image_RenderToMemory)
-	SLOT(18, image_GetOrigin) SLOT(19, image_DespeckleByMethod) SLOT(22, image_RemoveBorders)
-	SLOT(23, image_AutoCrop) SLOT(24, image_Erode) SLOT(25, image_Dilate) SLOT(26, image_Convert)
-	SLOT(27, image_Fill) SLOT(29, image_Copy) SLOT(31, image_RemoveLines)
+	SLOT(0, image_ImageInfo) SLOT(1, image_Paletted) SLOT(2, image_Palette) SLOT(3, image_GetEngine)
+	SLOT(4, image_GetDocument) SLOT(5, image_SetResolution) SLOT(6, image_MatchFileFormat)
+	SLOT(7, image_GetToMemory) SLOT(8, image_TransformCoordinates) SLOT(9, image_IsBlank)
+	SLOT(10, image_DetectSkew) SLOT(11, image_Deskew) SLOT(12, image_Despeckle) SLOT(13, image_Invert)
+	SLOT(14, image_Rotate) SLOT(15, image_Convert2BW) SLOT(17, image_RenderToMemory) SLOT(18, image_GetOrigin)
+	SLOT(19, image_DespeckleByMethod) SLOT(20, image_DetectPunchHoles) SLOT(21, image_RemovePunchHoles)
+	SLOT(22, image_RemoveBorders) SLOT(23, image_AutoCrop) SLOT(24, image_Erode) SLOT(25, image_Dilate)
+	SLOT(26, image_Convert) SLOT(27, image_Fill) SLOT(28, image_RenderToMemoryByParams) SLOT(29, image_Copy)
+	SLOT(30, image_Merge) SLOT(31, image_RemoveLines) SLOT(32, image_LocateHandWriting)
 VTABLE_END
 static const ClassInfo image_class = { "Image", image_vtbl, 33, image_destroy, { NULL } };
 
@@ -942,6 +1131,53 @@ static HRESULT file_Info(ImageFile *f, int32_t page, void **v)
 	*v = (expr) ? VARIANT_TRUE : VARIANT_FALSE; pixDestroy(&pix); return S_OK; }
 PAGE_FACT(Paletted, pixGetColormap(pix))
 PAGE_FACT(IsBlank, is_blank(pix))
+
+static HRESULT file_GetPalette(ImageFile *f, int32_t page, VARIANT *v)
+{
+	PIX *pix = v ? file_page(f, page) : NULL;
+	if (!v)
+		return E_POINTER;
+	if (!pix)
+		return IPRO_E_PARAMETER;
+	palette_of(pix, v);
+	pixDestroy(&pix);
+	return S_OK;
+}
+
+/* a palette of OLE_COLORs for a page of up to 8 bpp, with a colour for each of its values */
+static PIX *palette_op(PIX *pix, const void *palette)
+{
+	const SAFEARRAY *sa = palette;
+	int d = pixGetDepth(pix), n = sa->rgsabound[0].cElements;
+	l_int32 first = 0, last = 0;
+	NUMA *hist = NULL;
+	PIXCMAP *cmap;
+	PIX *out;
+	if (d <= 8 && (hist = pixGetColormap(pix) ? pixGetCmapHistogram(pix, 1) : pixGetGrayHistogram(pix, 1)))
+		numaGetNonzeroRange(hist, 0, &first, &last);
+	numaDestroy(&hist);
+	if (d > 8 || n < 1 || n > 1 << d || last >= n)
+		return NULL;
+	cmap = pixcmapCreate(d);
+	for (int k = 0; k < n; k++) {
+		uint32_t c = ((const uint32_t *)sa->pvData)[k];
+		pixcmapAddColor(cmap, c & 0xff, (c >> 8) & 0xff, (c >> 16) & 0xff);
+	}
+	out = pixCopy(NULL, pix);
+	pixSetColormap(out, cmap);
+	return out;
+}
+
+/* not in a format without palettes (JPEG, fax TIFF) */
+static HRESULT file_SetPalette(ImageFile *f, int32_t page, VARIANT palette)
+{
+	int32_t imf = FF_JPG;
+	file_Format(f, page < 0 ? 0 : page, &imf);
+	if ((palette.vt != (VT_ARRAY | VT_I4) && palette.vt != (VT_ARRAY | VT_UI4)) || imf == FF_JPG
+			|| (imf >= FF_TIFG31 && imf <= FF_TIFG4))
+		return IPRO_E_PARAMETER;
+	return file_change(f, page, palette_op, palette.parray);
+}
 
 GET_OBJ_SLOT(file, ImageFile, Engine, obj_root(&o->base))
 
@@ -1110,6 +1346,88 @@ static PIX *transform_op(PIX *pix, const void *args)
 	return op_transform(pix, a[0], &size);
 }
 
+/* without its palette (in its colours or greys), in the size */
+static PIX *transform_palette_op(PIX *pix, const void *size)
+{
+	PIX *plain = pixRemoveColormap(pix, REMOVE_CMAP_BASED_ON_SRC), *out = op_transform(plain, 0, size);
+	pixDestroy(&plain);
+	return out;
+}
+
+/* the page moved so that the points `from` land on `to` (3 points: affine, 4: projective), in an image of `size`
+ * (none: its own), the rest white; or (no points) moved by the matrix m */
+typedef struct { PTA *from, *to; const IPROSIZE *size; double m[8]; } Warp;
+
+static PIX *warp_op(PIX *pix, const void *arg)
+{
+	const Warp *w = arg;
+	int n = ptaGetCount(w->from), cx = pixGetWidth(pix), cy = pixGetHeight(pix);
+	PIX *plain, *big, *moved;
+	BOX *b;
+	if (w->size && w->size->cx > 0 && w->size->cy > 0)
+		cx = w->size->cx, cy = w->size->cy;
+	if (n != ptaGetCount(w->to) || (n != 3 && n != 4))
+		return NULL;
+	plain = pix_plain(pix);
+	big = pixAddBorderGeneral(plain, 0, L_MAX(0, cx - pixGetWidth(pix)), 0, L_MAX(0, cy - pixGetHeight(pix)),
+				  white_of(plain));
+	moved = n == 3 ? pixAffinePta(big, w->to, w->from, L_BRING_IN_WHITE)
+		: pixProjectivePta(big, w->to, w->from, L_BRING_IN_WHITE);
+	b = boxCreate(0, 0, cx, cy);
+	pixDestroy(&big);
+	big = moved ? pixClipRectangle(moved, b, NULL) : NULL;
+	boxDestroy(&b);
+	pixDestroy(&moved);
+	pixDestroy(&plain);
+	return big;
+}
+
+/* x, y pairs of a VARIANT of ints or doubles */
+static PTA *points_of(const VARIANT *v)
+{
+	int ints = v->vt == (VT_ARRAY | VT_I4);
+	int n = ints || v->vt == (VT_ARRAY | VT_R8) ? v->parray->rgsabound[0].cElements / 2 : 0;
+	PTA *pta = ptaCreate(n);
+	for (int k = 0; k < 2 * n; k += 2)
+		if (ints)
+			ptaAddPt(pta, ((int32_t *)v->parray->pvData)[k], ((int32_t *)v->parray->pvData)[k + 1]);
+		else
+			ptaAddPt(pta, ((double *)v->parray->pvData)[k], ((double *)v->parray->pvData)[k + 1]);
+	return pta;
+}
+
+/* m takes (x, y) to ((m00 x + m01 y + m02) / z, (m10 x + m11 y + m12) / z), z = m20 x + m21 y + 1: the page's
+ * corners and where it takes them */
+static PIX *matrix_op(PIX *pix, const void *arg)
+{
+	const Warp *w = arg;
+	const double *m = w->m;
+	Warp c = { ptaCreate(4), ptaCreate(4), w->size };
+	PIX *out = NULL;
+	int ok = 1;
+	for (int k = 0; k < 4; k++) {
+		double x = k & 1 ? pixGetWidth(pix) : 0, y = k & 2 ? pixGetHeight(pix) : 0, z = m[6] * x + m[7] * y + 1;
+		ok &= z != 0;
+		ptaAddPt(c.from, x, y);
+		ptaAddPt(c.to, (m[0] * x + m[1] * y + m[2]) / z, (m[3] * x + m[4] * y + m[5]) / z);
+	}
+	if (ok)
+		out = warp_op(pix, &c);
+	ptaDestroy(&c.from);
+	ptaDestroy(&c.to);
+	return out;
+}
+
+/* a photographed page flattened: deskewed, then its text lines straightened by leptonica's dewarping */
+static PIX *deskew3d_op(PIX *pix, const void *unused)
+{
+	PIX *straight = pixDeskew(pix, 0), *out = NULL;
+	if (straight && dewarpSinglePage(straight, 100, 1, 1, 0, &out, NULL, 0) != 0)
+		out = pixClone(straight);
+	pixDestroy(&straight);
+	return out;
+}
+
 static HRESULT file_Clear(ImageFile *f, IPRORECT *r, int32_t page)
 {
 	return file_change(f, page, clear_op, r);
@@ -1129,6 +1447,27 @@ static HRESULT file_Transform(ImageFile *f, int32_t bpp, IPROSIZE *size, int32_t
 {
 	int32_t a[3] = { bpp, size ? size->cx : 0, size ? size->cy : 0 };
 	return file_change(f, page, transform_op, a);
+}
+
+static HRESULT file_TransformPalette(ImageFile *f, IPROSIZE *size, int32_t page)
+{
+	return file_change(f, page, transform_palette_op, size);
+}
+
+static HRESULT file_TransformByPoints(ImageFile *f, VARIANT from, VARIANT to, IPROSIZE *size, int32_t page)
+{
+	Warp w = { points_of(&from), points_of(&to), size };
+	HRESULT hr = file_change(f, page, warp_op, &w);
+	ptaDestroy(&w.from);
+	ptaDestroy(&w.to);
+	return hr;
+}
+
+static HRESULT file_TransformByMatrix(ImageFile *f, double m00, double m01, double m02, double m10, double m11,
+				      double m12, double m20, double m21, IPROSIZE *size, int32_t page)
+{
+	Warp w = { NULL, NULL, size, { m00, m01, m02, m10, m11, m12, m20, m21 } };
+	return file_change(f, page, matrix_op, &w);
 }
 
 static HRESULT file_Convert2BW(ImageFile *f, int32_t conversion, int32_t brightness, int32_t threshold,
@@ -1153,6 +1492,11 @@ static HRESULT file_DetectSkew(ImageFile *f, int32_t *slope, int32_t page, int32
 static HRESULT file_Deskew(ImageFile *f, int32_t slope, int32_t page)
 {
 	return file_change(f, page, deskew_op, &slope);
+}
+
+static HRESULT file_Deskew3D(ImageFile *f, int32_t page)
+{
+	return file_change(f, page, deskew3d_op, NULL);
 }
 
 static HRESULT file_Despeckle(ImageFile *f, int32_t page)
@@ -1182,13 +1526,15 @@ GET_SLOT(file, ImageFile, UniqueID, int32_t, o->unique_id)
 VTABLE(file_vtbl, 39)
 	SLOT(0, file_GetFileName) SLOT(1, file_SetName) SLOT(2, file_GetName) SLOT(3, file_GetAlwaysOpen)
 	SLOT(4, file_SetAlwaysOpen) SLOT(5, file_GetPageCount) SLOT(6, file_Format) SLOT(7, file_Info)
-	SLOT(8, file_Paletted) SLOT(11, file_GetEngine) SLOT(12, file_SaveAs) SLOT(13, file_SaveArea)
+	SLOT(8, file_Paletted) SLOT(9, file_GetPalette) SLOT(10, file_SetPalette) SLOT(11, file_GetEngine)
+	SLOT(12, file_SaveAs) SLOT(13, file_SaveArea)
 	SLOT(14, file_CreateMemoryBitmap) SLOT(15, file_CreateMemoryBitmapArea) SLOT(16, file_CreatePage)
 	SLOT(17, file_CreatePageFromBitmap) SLOT(18, file_UpdatePageFromBitmap) SLOT(19, file_AppendPage)
 	SLOT(20, file_InsertPage) SLOT(21, file_UpdatePage) SLOT(22, file_DeletePage) SLOT(23, file_Pack)
 	SLOT(24, file_IsBlank) SLOT(25, file_Clear) SLOT(26, file_Invert) SLOT(27, file_Rotate)
-	SLOT(28, file_Transform) SLOT(32, file_Convert2BW) SLOT(33, file_DetectSkew) SLOT(34, file_Deskew)
-	SLOT(36, file_Despeckle) SLOT(37, file_RemoveLines) SLOT(38, file_GetUniqueID)
+	SLOT(28, file_Transform) SLOT(29, file_TransformPalette) SLOT(30, file_TransformByPoints)
+	SLOT(31, file_TransformByMatrix) SLOT(32, file_Convert2BW) SLOT(33, file_DetectSkew) SLOT(34, file_Deskew)
+	SLOT(35, file_Deskew3D) SLOT(36, file_Despeckle) SLOT(37, file_RemoveLines) SLOT(38, file_GetUniqueID)
 VTABLE_END
 static const ClassInfo file_class = { "ImageFile", file_vtbl, 39, file_destroy, { NULL } };
 

@@ -333,5 +333,34 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
             Assert.Equal((last.UniqueID, 2, 0), (moved.UniqueID, pages.Count, documents.Count));
             Assert.Throws<COMException>(() => documents.Remove(document));
         }
+
+        [Fact]
+        public void RemovePunchHolesClearsTheHolesDetectPunchHolesFound()
+        {
+            // a white 600x800 page with two black discs 31 pixels across by its left edge, and below them a black
+            // square of that size, which is no hole
+            const int width = 600, height = 800;
+            byte[] bytes = Enumerable.Repeat((byte)255, width * height).ToArray();
+            for (int y = 0; y < height; y++)
+                for (int x = 0; x < width; x++)
+                    if ((x - 40) * (x - 40) + (y - 200) * (y - 200) <= 225 || (x - 40) * (x - 40) + (y - 500) * (y - 500) <= 225
+                        || (x >= 25 && x <= 55 && y >= 700 && y <= 730))
+                        bytes[y * width + x] = 0;
+            MemoryBitmaps bitmaps;
+            engine.GetMemoryBitmaps(out bitmaps);
+            MemoryBitmap bitmap;
+            bitmaps.Add(new ImageInfo { Width = width, Height = height, BitsPerPixel = 8, DPIX = 100, DPIY = 100 }, bytes, Type.Missing, out bitmap);
+            Document document;
+            documents.Add(out document);
+            Image image;
+            document.LoadBitmap(bitmap, -1).GetImage(out image);
+
+            IPRORECT[] holes = image.DetectPunchHoles(null, 20, 40);
+            image.RemovePunchHoles(holes);
+
+            Assert.Equal(new[] { (25, 185, 56, 216), (25, 485, 56, 516) }, holes.Select(h => (h.left, h.top, h.right, h.bottom)));
+            Assert.Empty(image.DetectPunchHoles(null, 20, 40));
+            Assert.False(image.IsBlank());
+        }
     }
 }
