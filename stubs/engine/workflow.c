@@ -355,20 +355,14 @@ static HRESULT desc_SaveBarcode(Desc *d, BSTR *file)
 	return hr;
 }
 
-/* handed to the system's print command, lp */
+/* the printer, a device these machines lack: the stand-in's printed page is a PNG file in the temporary folder */
 static HRESULT desc_PrintBarcode(Desc *d)
 {
-	PIX *pix = barcode(d);
-	char file[] = "/tmp/barcodeXXXXXX";
-	int fd = pix ? mkstemp(file) : -1;
-	char *cmd = str_printf("lp -s %s 2>/dev/null", file);
-	HRESULT hr = !pix ? IPRO_E_PARAMETER : fd < 0 || pixWrite(file, pix, IFF_PNG) || system(cmd) ? IPRO_E_FILE : S_OK;
-	if (fd >= 0) {
-		close(fd);
-		unlink(file);
-	}
-	pixDestroy(&pix);
-	free(cmd);
+	char *name = str_printf("%s/%s (printed).png", getenv("TMPDIR") ? getenv("TMPDIR") : "/tmp", d->friendly);
+	BSTR file = bstr(name);
+	HRESULT hr = desc_SaveBarcode(d, &file);
+	SysFreeString(file);
+	free(name);
 	return hr;
 }
 
