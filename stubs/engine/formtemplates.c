@@ -3,7 +3,9 @@
  * A template keeps its page's image size, recognised words and user zones; a library is saved as text:
  *   FormTemplateLibrary\t<name>
  *   template\t<name>\t<folder>\t<page>\t<width>\t<height>\t<words>
- *   zone\t<type>\t<left>\t<top>\t<right>\t<bottom>         (the zones of the template above) */
+ *   zone\t<type>\t<left>\t<top>\t<right>\t<bottom>         (the zones of the template above)
+ * to a file or into a document's custom data; a template alone is saved as a library of it. A page keeps its
+ * template in memory (the one applied to it or made of it) in its custom data (CD_FORMTEMPLATE, ""). */
 #include <ctype.h>
 #include <stdlib.h>
 #include <string.h>
@@ -97,6 +99,65 @@ int sig_read(PageSig *s, const char *line)
 	return 1;
 }
 
+void split_tabs(char *s, char **f, int n)
+{
+	for (int i = 0; i < n; i++)
+		f[i] = s ? strsep(&s, i < n - 1 ? "\t" : "") : "";
+}
+
+/* ---- texts: files, or custom data elements of a Document or Page (through its CDGetData and CDSetData) ---- */
+
+typedef HRESULT (*CDGetFn)(Object *, int32_t, BSTR, VARIANT *);
+typedef HRESULT (*CDSetFn)(Object *, int32_t, BSTR, VARIANT);
+
+static void *cd_slot(Object *o, int get)
+{
+	return o->lpVtbl[3 + (strcmp(o->cls->name, "Page") == 0 ? 35 + get : get ? 5 : 10)];
+}
+
+FILE *text_in(const char *name, Object *holder, int32_t type)
+{
+	VARIANT v = { .vt = VT_EMPTY };
+	BSTR b;
+	char *s;
+	FILE *f;
+	if (!holder)
+		return fopen(name, "r");
+	b = bstr(name);
+	s = ((CDGetFn)cd_slot(holder, 1))(holder, type, b, &v) >= 0 ? variant_str(&v) : NULL;
+	if ((f = s ? tmpfile() : NULL)) {
+		fputs(s, f);
+		rewind(f);
+	}
+	free(s);
+	VariantClear(&v);
+	SysFreeString(b);
+	return f;
+}
+
+HRESULT text_out(const char *name, Object *holder, int32_t type, void (*write)(FILE *f, void *what), void *what)
+{
+	char *s = NULL;
+	size_t n;
+	FILE *f = holder ? open_memstream(&s, &n) : fopen(name, "w");
+	VARIANT v;
+	BSTR b;
+	HRESULT hr = S_OK;
+	if (!f)
+		return IPRO_E_FILE;
+	write(f, what);
+	fclose(f);
+	if (holder) {
+		variant_set_str(&v, s);
+		b = bstr(name);
+		hr = ((CDSetFn)cd_slot(holder, 0))(holder, type, b, v);
+		VariantClear(&v);
+		SysFreeString(b);
+		free(s);
+	}
+	return hr;
+}
+
 /* ---- FormTemplate ---- */
 
 typedef struct { int32_t type; IPRORECT r; } TemplateZone;
@@ -124,6 +185,8 @@ struct Library {
 
 typedef HRESULT (*TemplateEventFn)(void *, FormTemplate *, intptr_t);
 typedef HRESULT (*TemplateStrEventFn)(void *, FormTemplate *, intptr_t, BSTR);
+
+static const ClassInfo template_class;
 
 static void template_destroy(Object *o)
 {
@@ -180,19 +243,10 @@ static HRESULT template_SetPage(FormTemplate *t, int32_t value)
 
 GET_OBJ_SLOT(template, FormTemplate, Library, &o->library->c.base)
 
-/* applying a template gives the page the template's user zones */
-static HRESULT template_apply(FormTemplate *t, Page *p)
+static void template_zones(FormTemplate *t, Page *p)
 {
-	if (!p)
-		return E_POINTER;
 	for (int i = 0; i < t->nzones; i++)
 		zone_new(p, ZONE_USER, t->zones[i].type, t->zones[i].r);
-	return S_OK;
-}
-
-static HRESULT template_Apply(FormTemplate *t, Page *p)
-{
-	return template_apply(t, p);
 }
 
 static void template_write(FILE *f, FormTemplate *t)
@@ -205,12 +259,30 @@ static void template_write(FILE *f, FormTemplate *t)
 			t->zones[i].r.right, t->zones[i].r.bottom);
 }
 
-VTABLE(template_vtbl, 15)
-	SLOT(0, template_GetEngine) SLOT(1, template_GetUniqueID) SLOT(2, template_GetEditable)
-	SLOT(3, template_GetName) SLOT(4, template_SetName) SLOT(5, template_GetFolder) SLOT(6, template_SetFolder)
-	SLOT(7, template_GetPage) SLOT(8, template_SetPage) SLOT(9, template_GetLibrary) SLOT(11, template_Apply)
-VTABLE_END
-static const ClassInfo template_class = { "FormTemplate", template_vtbl, 15, template_destroy, { NULL } };
+static void template_text(FILE *f, void *t)
+{
+	fprintf(f, "FormTemplateLibrary\t%s\n", ((FormTemplate *)t)->name);
+	template_write(f, t);
+}
+
+static HRESULT page_keep(Page *p, FormTemplate *t)
+{
+	return text_out("", &p->base, CD_FORMTEMPLATE, template_text, t);
+}
+
+/* applying a template gives the page the template's user zones; the page keeps it as its template */
+static HRESULT template_apply(FormTemplate *t, Page *p)
+{
+	if (!p)
+		return E_POINTER;
+	template_zones(t, p);
+	return page_keep(p, t);
+}
+
+static HRESULT template_Apply(FormTemplate *t, Page *p)
+{
+	return template_apply(t, p);
+}
 
 static FormTemplate *template_new(Library *lib, const char *name, const char *folder)
 {
@@ -229,10 +301,27 @@ static void library_add(Library *lib, FormTemplate *t)
 	FIRE(lib, &IID_IFormTemplateLibraryEvents, 0, TemplateEventFn, t, t->unique_id);
 }
 
-/* the templates of a library file, added to lib */
-static HRESULT library_read(Library *lib, const char *file)
+/* a template of a page: its size, words and user zones */
+static FormTemplate *template_of(Library *lib, Page *p, const char *folder)
 {
-	FILE *f = fopen(file, "r");
+	char *name = p->origin ? str_printf("%s %d", strrchr(p->origin, '/') ? strrchr(p->origin, '/') + 1 : p->origin,
+		p->origin_page + 1) : str_printf("Form %d", lib->c.count + 1);
+	FormTemplate *t = template_new(lib, name, folder);
+	sig_of_page(&t->sig, p);
+	for (int i = 0; i < p->user_zones->count; i++) {
+		Zone *z = (Zone *)p->user_zones->items[i];
+		t->zones = realloc(t->zones, (t->nzones + 1) * sizeof(TemplateZone));
+		t->zones[t->nzones].type = z->type;
+		t->zones[t->nzones++].r = zone_bounds(z);
+	}
+	library_add(lib, t);
+	free(name);
+	return t;
+}
+
+/* the templates of a library text (closed here), added to lib */
+static HRESULT library_read(Library *lib, FILE *f)
+{
 	char line[65536], *s[4];
 	FormTemplate *t = NULL;
 	TemplateZone z;
@@ -248,12 +337,7 @@ static HRESULT library_read(Library *lib, const char *file)
 	while (fgets(line, sizeof line, f)) {
 		line[strcspn(line, "\n")] = 0;
 		if (strncmp(line, "template\t", 9) == 0) {
-			s[0] = line + 9;
-			for (int i = 1; i < 4; i++)
-				if ((s[i] = strchr(s[i - 1], '\t')))
-					*s[i]++ = 0;
-				else
-					s[i] = "";
+			split_tabs(line + 9, s, 4);
 			t = template_new(lib, s[0], s[1]);
 			t->page = atoi(s[2]);
 			sig_read(&t->sig, s[3]);
@@ -398,50 +482,35 @@ static HRESULT library_SetName(Library *lib, BSTR value)
 	return S_OK;
 }
 
-static HRESULT library_Save(Library *lib, BSTR file, Object *embedding, Object *settings)
+static void library_write(FILE *f, void *o)
 {
-	char *name = str_of(file);
-	FILE *f = embedding ? NULL : fopen(name, "w");
-	free(name);
-	if (embedding)
-		return E_NOTIMPL;
-	if (!f)
-		return IPRO_E_FILE;
+	Library *lib = o;
 	fprintf(f, "FormTemplateLibrary\t%s\n", lib->name);
 	for (int i = 0; i < lib->c.count; i++)
 		template_write(f, (FormTemplate *)lib->c.items[i]);
-	fclose(f);
-	lib->dirty = VARIANT_FALSE;
-	return S_OK;
 }
 
-/* a template of a page: its size, words and user zones */
+/* to a file, or into the embedding document's custom data (CD_FORMTEMPLATELIB, file) */
+static HRESULT library_Save(Library *lib, BSTR file, Object *embedding, Object *settings)
+{
+	char *name = str_of(file);
+	HRESULT hr = text_out(name, embedding, CD_FORMTEMPLATELIB, library_write, lib);
+	free(name);
+	if (hr >= 0)
+		lib->dirty = VARIANT_FALSE;
+	return hr;
+}
+
 static HRESULT library_Add(Library *lib, VARIANT what, BSTR folder, void **out)
 {
 	Page *p = (what.vt == VT_DISPATCH || what.vt == VT_UNKNOWN) && what.punkVal
 		&& strcmp(((Object *)what.punkVal)->cls->name, "Page") == 0 ? what.punkVal : NULL;
-	char *dir = str_of(folder), *name;
+	char *dir = str_of(folder);
 	FormTemplate *t = NULL;
-	HRESULT hr = S_OK;
+	HRESULT hr = !lib->editable ? IPRO_E_READONLY : !p ? IPRO_E_PARAMETER : S_OK;
 	*out = NULL;
-	if (!lib->editable)
-		hr = IPRO_E_READONLY;
-	else if (!p)
-		hr = IPRO_E_PARAMETER;
-	else {
-		name = p->origin ? str_printf("%s %d", strrchr(p->origin, '/') ? strrchr(p->origin, '/') + 1 : p->origin,
-			p->origin_page + 1) : str_printf("Form %d", lib->c.count + 1);
-		t = template_new(lib, name, selects(dir, "") ? "" : dir);
-		sig_of_page(&t->sig, p);
-		for (int i = 0; i < p->user_zones->count; i++) {
-			Zone *z = (Zone *)p->user_zones->items[i];
-			t->zones = realloc(t->zones, (t->nzones + 1) * sizeof(TemplateZone));
-			t->zones[t->nzones].type = z->type;
-			t->zones[t->nzones++].r = zone_bounds(z);
-		}
-		library_add(lib, t);
-		free(name);
-	}
+	if (hr == S_OK)
+		t = template_of(lib, p, selects(dir, "") ? "" : dir);
 	free(dir);
 	return t ? obj_out(&t->base, out) : hr;
 }
@@ -483,9 +552,11 @@ VTABLE_END
 static const ClassInfo library_class = { "FormTemplateLibrary", library_vtbl, 14, library_destroy,
 	{ &IID_IFormTemplateLibraryEvents } };
 
+/* engine NULL: a root, a library of the moment */
 static Library *library_new(Object *engine, const char *name, VARIANT_BOOL editable)
 {
-	Library *lib = obj_new_owned(sizeof(Library), &library_class, engine);
+	Library *lib = engine ? obj_new_owned(sizeof(Library), &library_class, engine)
+		: obj_new(sizeof(Library), &library_class);
 	lib->c.engine = engine;
 	lib->c.name_of = template_name;
 	lib->unique_id = next_unique_id();
@@ -494,20 +565,146 @@ static Library *library_new(Object *engine, const char *name, VARIANT_BOOL edita
 	return lib;
 }
 
-/* Document.ApplyFormTemplate: the best matching template of the library file applied to the page */
-HRESULT page_apply_form_template(Page *p, const char *name, VARIANT_BOOL embedded)
+/* the page's template in memory, read into lib; made of the page when it has none and make is set */
+static FormTemplate *page_template(Page *p, Library *lib, int make)
+{
+	if ((library_read(lib, text_in("", &p->base, CD_FORMTEMPLATE)) < 0 || !lib->c.count) && make)
+		page_keep(p, template_of(lib, p, ""));
+	return lib->c.count ? (FormTemplate *)lib->c.items[0] : NULL;
+}
+
+/* a page of the template's size holding its zones */
+static HRESULT template_GetUserZones(FormTemplate *t, void **out)
+{
+	Page *p = page_new(pixCreate(t->sig.width > 0 ? t->sig.width : 1, t->sig.height > 0 ? t->sig.height : 1, 1),
+		"", 0);
+	template_zones(t, p);
+	obj_out(&p->user_zones->base, out);
+	obj_Release(&p->base);
+	return S_OK;
+}
+
+/* to a file, or into the embedding document's custom data (CD_FORMTEMPLATE, file) */
+static HRESULT template_Save(FormTemplate *t, BSTR file, Object *embedding)
+{
+	char *name = str_of(file);
+	HRESULT hr = text_out(name, embedding, CD_FORMTEMPLATE, template_text, t);
+	free(name);
+	return hr;
+}
+
+static HRESULT template_SaveToPage(FormTemplate *t, Page *p)
+{
+	return p ? page_keep(p, t) : E_POINTER;
+}
+
+/* the template takes the size, words and zones of the page's template */
+static HRESULT template_LoadFromPage(FormTemplate *t, Page *p)
 {
 	Library *lib;
-	Matches *m;
+	FormTemplate *s;
+	PageSig sig;
+	TemplateZone *z;
+	int n;
+	if (!p)
+		return E_POINTER;
+	lib = library_new(NULL, NULL, VARIANT_TRUE);
+	s = page_template(p, lib, 1);
+	sig = t->sig, t->sig = s->sig, s->sig = sig;
+	z = t->zones, t->zones = s->zones, s->zones = z;
+	n = t->nzones, t->nzones = s->nzones, s->nzones = n;
+	if (t->library)
+		t->library->dirty = VARIANT_TRUE;
+	obj_Release(&lib->c.base);
+	return S_OK;
+}
+
+VTABLE(template_vtbl, 15)
+	SLOT(0, template_GetEngine) SLOT(1, template_GetUniqueID) SLOT(2, template_GetEditable)
+	SLOT(3, template_GetName) SLOT(4, template_SetName) SLOT(5, template_GetFolder) SLOT(6, template_SetFolder)
+	SLOT(7, template_GetPage) SLOT(8, template_SetPage) SLOT(9, template_GetLibrary) SLOT(10, template_GetUserZones)
+	SLOT(11, template_Apply) SLOT(12, template_Save) SLOT(13, template_SaveToPage) SLOT(14, template_LoadFromPage)
+VTABLE_END
+static const ClassInfo template_class = { "FormTemplate", template_vtbl, 15, template_destroy, { NULL } };
+
+/* Document.ApplyFormTemplate: the best matching template of the file, or (embedded) of the page's document's
+ * custom data (CD_FORMTEMPLATE, name), applied to the page */
+HRESULT page_apply_form_template(Page *p, const char *name, VARIANT_BOOL embedded)
+{
+	Library *lib = library_new(NULL, NULL, VARIANT_FALSE);
+	HRESULT hr = embedded && !p->doc ? IPRO_E_PARAMETER
+		: library_read(lib, text_in(name, embedded ? (Object *)p->doc : NULL, CD_FORMTEMPLATE));
+	Matches *m = hr < 0 ? NULL : library_match(lib, p, "", "", -1, -1);
+	if (m)
+		hr = m->c.count ? template_apply(((Match *)m->c.items[0])->t, p) : IPRO_E_NOT_FOUND;
+	obj_Release(&lib->c.base);
+	return hr;
+}
+
+/* ---- the Page's form template slots ---- */
+
+HRESULT page_CreateFormTemplate(Page *p)
+{
+	Library *lib = library_new(NULL, NULL, VARIANT_TRUE);
+	HRESULT hr = page_keep(p, template_of(lib, p, ""));
+	obj_Release(&lib->c.base);
+	return hr;
+}
+
+/* to a file, or (embedded) into the page's document's custom data (CD_FORMTEMPLATE, name) */
+HRESULT page_SaveFormTemplate(Page *p, BSTR name, VARIANT_BOOL embedded)
+{
+	Library *lib = library_new(NULL, NULL, VARIANT_TRUE);
+	char *s = str_of(name);
+	HRESULT hr = embedded && !p->doc ? IPRO_E_PARAMETER
+		: text_out(s, embedded ? (Object *)p->doc : NULL, CD_FORMTEMPLATE, template_text, page_template(p, lib, 1));
+	free(s);
+	obj_Release(&lib->c.base);
+	return hr;
+}
+
+/* <FormTemplate zones="n" words="n"> and a <Problem> for what keeps it from matching or placing zones */
+HRESULT page_CheckFormTemplate(Page *p, BSTR *xml)
+{
+	Library *lib = library_new(NULL, NULL, VARIANT_TRUE);
+	FormTemplate *t = page_template(p, lib, 1);
+	char *s = str_printf("<FormTemplate zones=\"%d\" words=\"%d\">%s%s", t->nzones, t->sig.nwords,
+		t->nzones ? "" : "<Problem>no zones</Problem>",
+		t->sig.nwords ? "" : "<Problem>no recognised words</Problem>"), *x;
 	HRESULT hr;
-	if (embedded)
-		return E_NOTIMPL;
-	lib = library_new(&p->base, NULL, VARIANT_FALSE);  /* goes with the page */
-	lib->c.engine = NULL;
-	if ((hr = library_read(lib, name)) < 0)
-		return hr;
-	m = library_match(lib, p, "", "", -1, -1);
-	return m->c.count ? template_apply(((Match *)m->c.items[0])->t, p) : IPRO_E_NOT_FOUND;
+	for (int i = 0; i < t->nzones; i++) {
+		IPRORECT r = t->zones[i].r;
+		if (r.left < 0 || r.top < 0 || r.right > t->sig.width || r.bottom > t->sig.height) {
+			x = str_printf("%s<Problem>zone %d lies outside the page</Problem>", s, i);
+			free(s);
+			s = x;
+		}
+	}
+	x = str_printf("%s</FormTemplate>", s);
+	hr = out_bstr(x, xml);
+	free(s);
+	free(x);
+	obj_Release(&lib->c.base);
+	return hr;
+}
+
+/* the page's template: its name, page and how well it matches the page; "" when it has none */
+HRESULT page_GetAppliedTemplate(Page *p, int32_t *confidence, int32_t *page, BSTR *name)
+{
+	Library *lib = library_new(NULL, NULL, VARIANT_TRUE);
+	FormTemplate *t = page_template(p, lib, 0);
+	PageSig sig;
+	HRESULT hr;
+	*confidence = 0;
+	*page = t ? t->page : -1;
+	if (t) {
+		sig_of_page(&sig, p);
+		*confidence = sig_compare(&sig, &t->sig);
+		sig_free(&sig);
+	}
+	hr = out_bstr(t ? t->name : "", name);
+	obj_Release(&lib->c.base);
+	return hr;
 }
 
 /* ---- FormTemplateLibraries ---- */
@@ -555,7 +752,7 @@ static HRESULT libraries_Open(Collection *c, BSTR file, Object *embedding, Objec
 {
 	char *name = str_of(file);
 	Library *lib = library_new(c->engine, NULL, editable ? VARIANT_TRUE : VARIANT_FALSE);
-	HRESULT hr = embedding ? E_NOTIMPL : library_read(lib, name);
+	HRESULT hr = library_read(lib, text_in(name, embedding, CD_FORMTEMPLATELIB));
 	free(name);
 	*out = NULL;
 	if (hr < 0)

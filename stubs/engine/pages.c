@@ -5,6 +5,7 @@
 #include <string.h>
 #include <unistd.h>
 #include "page.h"
+#include "match.h"
 
 static IID IID_IPagesEvents;
 
@@ -552,6 +553,8 @@ VTABLE(page_vtbl, 57)
 	SLOT(38, page_MovePage) SLOT(43, page_GetKeepZoneOrder) SLOT(44, page_SetKeepZoneOrder)
 	SLOT(45, page_GetBookmarked) SLOT(46, page_SetBookmarked) SLOT(47, page_GetState) SLOT(48, page_GetUniqueID)
 	SLOT(49, page_GetBackgroundZones) SLOT(51, page_GetPreprocessInfo) SLOT(52, page_GetLanguage)
+	SLOT(26, page_SaveFormTemplate) SLOT(29, page_CreateFormTemplate) SLOT(53, page_CheckFormTemplate)
+	SLOT(54, page_GetClassificationInfo) SLOT(55, page_GetClassificationProject) SLOT(56, page_GetAppliedTemplate)
 VTABLE_END
 static const ClassInfo page_class = { "Page", page_vtbl, 57, page_destroy, { NULL } };
 
