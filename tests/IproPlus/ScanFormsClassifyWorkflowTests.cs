@@ -140,6 +140,47 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
             Assert.ThrowsAny<Exception>(() => project.ClassifyText("invoice", out DocumentClassifierClass _, out int _, out DOCCLASSIFICATIONINFO[] _, out bool _));
         }
 
+        DocumentClassifierProject TrainedProject(out DocumentClassifierProjects projects)
+        {
+            engine.GetDocumentClassifierProjects(out projects);
+            projects.Add("Mail", DocumentClassifierProject: out DocumentClassifierProject project);
+            project.Add("Invoices", out DocumentClassifierClass invoices);
+            project.Add("Orders", out DocumentClassifierClass orders);
+            invoices.AddPage(Recognized(Form("invoice", Invoice)), out DocumentClassifierDocument _);
+            orders.AddPage(Recognized(Form("order", Order)), out DocumentClassifierDocument _);
+            project.Train();
+            return project;
+        }
+
+        [Fact]
+        public void IP15_ASavedProjectOpenedBackClassifiesAPageTheSameWay()
+        {
+            DocumentClassifierProject project = TrainedProject(out DocumentClassifierProjects projects);
+            string file = Path.Combine(folder, "mail.dcp");
+            project.Save(file);
+            projects.Open(file, DocumentClassifierProject: out DocumentClassifierProject reopened);
+            Page filled = Recognized(Form("filled", FilledInvoice));
+
+            project.ClassifyPage(filled, out DocumentClassifierClass predicted, out int confidence, out DOCCLASSIFICATIONINFO[] result, out bool _);
+            reopened.ClassifyPage(filled, out DocumentClassifierClass again, out int confidenceAgain, out DOCCLASSIFICATIONINFO[] resultAgain, out bool _);
+
+            Assert.Equal((predicted.Name, confidence), (again.Name, confidenceAgain));
+            Assert.Equal(result, resultAgain);
+        }
+
+        [Fact]
+        public void IP15_ClassifyFileAgreesWithClassifyPageOnTheSameImage()
+        {
+            DocumentClassifierProject project = TrainedProject(out DocumentClassifierProjects _);
+            string file = Form("filled", FilledInvoice);
+
+            project.ClassifyPage(Recognized(file), out DocumentClassifierClass predicted, out int confidence, out DOCCLASSIFICATIONINFO[] result, out bool confident);
+            project.ClassifyFile(file, 0, out DocumentClassifierClass fromFile, out int fileConfidence, out DOCCLASSIFICATIONINFO[] fileResult, out bool fileConfident);
+
+            Assert.Equal((predicted.Name, confidence, confident), (fromFile.Name, fileConfidence, fileConfident));
+            Assert.Equal(result, fileResult);
+        }
+
         [Fact]
         public void IP16_RunAWorkflow()
         {
