@@ -5,6 +5,7 @@
 #include <string.h>
 #include <unistd.h>
 #include "page.h"
+#include "match.h"
 
 static IID IID_IPagesEvents;
 
@@ -694,6 +695,8 @@ VTABLE(page_vtbl, 57)
 	SLOT(49, page_GetBackgroundZones) SLOT(51, page_GetPreprocessInfo) SLOT(52, page_GetLanguage)
 	SLOT(23, page_ApplyPreprocessTemplate) SLOT(27, page_RecommendUserZone) SLOT(39, page_DetectFillingMethod)
 	SLOT(40, page_DetectDropoutColorWeights) SLOT(41, page_GetFrameInfo) SLOT(42, page_ConvertToDirectTXT)
+	SLOT(26, page_SaveFormTemplate) SLOT(29, page_CreateFormTemplate) SLOT(53, page_CheckFormTemplate)
+	SLOT(54, page_GetClassificationInfo) SLOT(55, page_GetClassificationProject) SLOT(56, page_GetAppliedTemplate)
 VTABLE_END
 static const ClassInfo page_class = { "Page", page_vtbl, 57, page_destroy, { NULL } };
 
