@@ -990,6 +990,19 @@ static HRESULT doc_each(Document *d, VARIANT *pages, page_op op)
 	return hr;
 }
 
+/* a template file applied to each of the pages */
+static HRESULT doc_each_file(Document *d, VARIANT *pages, BSTR name, HRESULT (*op)(Page *, const char *))
+{
+	char *file = str_of(name);
+	int *idx, n = pages_of(d, pages, &idx);
+	HRESULT hr = n < 0 ? IPRO_E_PARAMETER : S_OK;
+	for (int i = 0; hr >= 0 && i < n; i++)
+		hr = op(doc_page(d, idx[i]), file);
+	free(idx);
+	free(file);
+	return hr;
+}
+
 static HRESULT page_preprocess(Page *p)
 {
 	p->preprocessed = VARIANT_TRUE;
@@ -1037,17 +1050,10 @@ static HRESULT doc_Recognize(Document *d, VARIANT pages)
 	return hr;
 }
 
-/* a preprocess template (its Image operations, pages.c) applied to each of the pages */
+/* a preprocess template: its Image operations (pages.c) */
 static HRESULT doc_ApplyPreprocessTemplate(Document *d, BSTR name, VARIANT_BOOL embedded, VARIANT pages)
 {
-	char *file = str_of(name);
-	int *idx, n = pages_of(d, &pages, &idx);
-	HRESULT hr = n < 0 ? IPRO_E_PARAMETER : S_OK;
-	for (int i = 0; hr >= 0 && i < n; i++)
-		hr = page_apply_preprocess_template(doc_page(d, idx[i]), file);
-	free(idx);
-	free(file);
-	return hr;
+	return doc_each_file(d, &pages, name, page_apply_preprocess_template);
 }
 
 /* a recognised word is the wanted one, punctuation around it left out */
@@ -1157,14 +1163,7 @@ static HRESULT doc_SaveImages(Document *d, BSTR file, int32_t format, VARIANT mu
 
 static HRESULT doc_ApplyZoneTemplate(Document *d, BSTR name, VARIANT_BOOL embedded, VARIANT pages)
 {
-	int *idx, n = pages_of(d, &pages, &idx);
-	char *s = str_of(name);
-	HRESULT hr = n < 0 ? IPRO_E_PARAMETER : S_OK;
-	for (int i = 0; hr >= 0 && i < n; i++)
-		hr = page_apply_zone_template(doc_page(d, idx[i]), s);
-	free(idx);
-	free(s);
-	return hr;
+	return doc_each_file(d, &pages, name, page_apply_zone_template);
 }
 
 static HRESULT doc_ApplyFormTemplate(Document *d, BSTR name, VARIANT_BOOL embedded, VARIANT pages)
