@@ -724,8 +724,8 @@ static HRESULT doc_write(Document *d, const char *file)
 		Page *p = doc_page(d, i);
 		l_uint8 *data = NULL;
 		size_t size = 0;
-		fprintf(f, "page %d %d %d %d %d %d ", p->origin_page, p->selected, p->preprocessed, p->recognized,
-			p->bookmarked, p->frames);
+		fprintf(f, "page %d %d %d %d %d %d %d %d ", p->origin_page, p->selected, p->preprocessed, p->pre_rotation,
+			p->pre_slope, p->recognized, p->bookmarked, p->frames);
 		esc_write(f, *p->origin ? p->origin : "-");
 		fputc(' ', f);
 		esc_write(f, *p->note ? p->note : "-");
@@ -774,7 +774,7 @@ static HRESULT doc_read(Document *d, const char *file)
 	cd_clear(&d->cd);
 	doc_defaults(d);
 	while (fgets(line, sizeof line, f)) {
-		int a[5];
+		int a[7];
 		size_t size;
 		if (strncmp(line, "title ", 6) == 0) {
 			free(d->title);
@@ -785,12 +785,13 @@ static HRESULT doc_read(Document *d, const char *file)
 			const char *l = line + 5;
 			int32_t origin_page = next_int(&l);
 			char *origin;
-			for (int k = 0; k < 5; k++)
+			for (int k = 0; k < 7; k++)
 				a[k] = next_int(&l);
 			origin = next_str(&l);
 			p = page_new(NULL, origin, origin_page);
 			p->selected = (VARIANT_BOOL)a[0], p->preprocessed = (VARIANT_BOOL)a[1];
-			p->recognized = (VARIANT_BOOL)a[2], p->bookmarked = (VARIANT_BOOL)a[3], p->frames = a[4];
+			p->pre_rotation = a[2], p->pre_slope = a[3];
+			p->recognized = (VARIANT_BOOL)a[4], p->bookmarked = (VARIANT_BOOL)a[5], p->frames = a[6];
 			free(p->note);
 			p->note = next_str(&l);
 			free(origin);
@@ -1003,10 +1004,33 @@ static HRESULT doc_each_file(Document *d, VARIANT *pages, BSTR name, HRESULT (*o
 	return hr;
 }
 
-static HRESULT page_preprocess(Page *p)
+/* ImagePreprocess: the document's Rotation (ROT_AUTO: the turn DetectSkew finds), then its Deskew (DSK_AUTO: the
+ * slope DetectSkew finds), then its Conversion (CNV_BW, CNV_GRAY), by the page's Image operations */
+HRESULT page_preprocess(Page *p)
 {
-	p->preprocessed = VARIANT_TRUE;
-	return S_OK;
+	Document *d = p->doc;
+	Object *img = image_new(p);
+	int32_t old = page_state(p), rot = d ? d->ival[P_Rotation] : ROT_NO, slope = 0, found, conv;
+	HRESULT hr = S_OK;
+	if (rot == ROT_AUTO)
+		COM_CALL(img, 3 + 10, HRESULT (*)(void *, int32_t *, int32_t *), &slope, &rot);
+	if (rot != ROT_NO)
+		hr = COM_CALL(img, 3 + 14, HRESULT (*)(void *, int32_t), rot);
+	slope = 0;
+	if (hr >= 0 && d && d->ival[P_Deskew] == DSK_AUTO) {
+		COM_CALL(img, 3 + 10, HRESULT (*)(void *, int32_t *, int32_t *), &slope, &found);
+		if (slope)
+			hr = COM_CALL(img, 3 + 11, HRESULT (*)(void *, int32_t), slope);
+	}
+	conv = d ? d->ival[P_Conversion] : CNV_NO;
+	if (hr >= 0 && (conv == CNV_BW || conv == CNV_GRAY))
+		hr = COM_CALL(img, 3 + 15, HRESULT (*)(void *, int32_t, int32_t, int32_t, int32_t), conv,
+			d->ival[P_Brightness], d->ival[P_BrightnessThreshold], 0);
+	obj_Release(img);
+	if (hr >= 0)
+		p->preprocessed = VARIANT_TRUE, p->pre_rotation = rot, p->pre_slope = slope;
+	page_state_changed(p, old);
+	return hr;
 }
 
 static HRESULT doc_ImagePreprocess(Document *d, VARIANT pages)

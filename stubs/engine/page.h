@@ -45,6 +45,7 @@ struct Page {
 	PIX *pix, *original;      /* the current image and the image as loaded */
 	char *origin;             /* the image file it came from and its page there */
 	int32_t origin_page;
+	int32_t pre_rotation, pre_slope;  /* what the last ImagePreprocess applied: its PreprocessInfo */
 	VARIANT_BOOL selected, preprocessed, recognized, bookmarked, find_zones, keep_order;
 	char *note;
 	Collection *user_zones, *ocr_zones, *bg_zones;  /* of Zone */
@@ -71,6 +72,8 @@ HRESULT page_recognize(Page *p);              /* tesseract: words, OCR zones, st
 HRESULT page_locate_zones(Page *p);           /* OCR zones from the text's blocks */
 HRESULT page_apply_zone_template(Page *p, const char *file);  /* user zones from UserZones.SaveTemplate's file */
 HRESULT page_apply_preprocess_template(Page *p, const char *file);  /* its Image operations (pages.c) */
+HRESULT page_preprocess(Page *p);             /* ImagePreprocess by the document's settings (documents.c) */
+HRESULT doc_recognize_page(Document *d, int index);  /* with the document's OnCheck events */
 BOXA *page_areas(Page *p, int level, int open, int close);  /* the image's areas darker than level (recognition.c) */
 char *page_text(Page *p);                     /* malloc'd UTF-8: lines of words, blocks apart by a blank line */
 void page_drop_results(Page *p);

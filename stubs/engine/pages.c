@@ -255,6 +255,7 @@ static Page *page_copy(Page *src)
 	free(p->note);
 	p->note = str_dup(src->note);
 	p->recognized = src->recognized, p->preprocessed = src->preprocessed;
+	p->pre_rotation = src->pre_rotation, p->pre_slope = src->pre_slope;
 	for (int i = 0; i < src->cd.count; i++)
 		cd_set(&p->cd, src->cd.items[i].type, src->cd.items[i].name, &src->cd.items[i].value);
 	for (int k = 0; k < 3; k++) {
@@ -413,10 +414,7 @@ static HRESULT page_RemoveLines(Page *p, void **v)
 
 static HRESULT page_ImagePreprocess(Page *p)
 {
-	int32_t old = page_state(p);
-	p->preprocessed = VARIANT_TRUE;
-	page_state_changed(p, old);
-	return S_OK;
+	return page_preprocess(p);
 }
 
 /* a preprocess template: "[IproPlus Preprocess Template]", then a line an Image operation, in order: "Rotate <IMG_ROTATE>",
@@ -490,7 +488,7 @@ static HRESULT page_RecommendUserZone(Page *p, int32_t x, int32_t y, IPRORECT *r
 
 static HRESULT page_Recognize(Page *p)
 {
-	return page_recognize(p);
+	return p->doc ? doc_recognize_page(p->doc, page_index(p)) : page_recognize(p);
 }
 
 static HRESULT page_LocateZones(Page *p)
@@ -666,8 +664,8 @@ static HRESULT page_GetPreprocessInfo(Page *p, int32_t *info)
 {
 	if (!info)
 		return E_POINTER;
-	info[0] = ROT_NO;
-	info[1] = 0;
+	info[0] = p->pre_rotation;
+	info[1] = p->pre_slope;
 	return S_OK;
 }
 

@@ -170,6 +170,25 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
+        public void IP9_ImagePreprocessStraightensAPageDrawnAskew()
+        {
+            Document document = Load(onePage);
+            Page page;
+            document.Pages.GetItem(0, out page);
+            Image image;
+            page.GetImage(out image);
+            image.Deskew(60);
+            int before, after;
+            image.DetectSkew(out before);
+            document.Deskew = IMG_DESKEW.DSK_AUTO;
+            page.ImagePreprocess();
+            image.DetectSkew(out after);
+            Assert.NotEqual(0, before);
+            Assert.InRange(after, -10, 10);
+            Assert.Equal((IMG_ROTATE.ROT_NO, before, true), (page.PreprocessInfo.Rotation, page.PreprocessInfo.Slope, page.Preprocessed));
+        }
+
+        [Fact]
         public void IP10_Zones()
         {
             Document document = Load(onePage);
