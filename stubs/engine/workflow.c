@@ -25,7 +25,6 @@ static const IID IID_IWFStepProgressEvents =
 /* the Engine slot that hands out its Converters */
 #define ENGINE_GET_CONVERTERS 12
 
-
 /* the steps the engine has, by WFSTEP_TYPE: load, recognise, export; then its objects: input and output files */
 static const char *const clsids[] = { "{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F01}",
 	"{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F02}", "{6F1D3A20-5B7C-4E8A-9D21-3C4B5A6E7F03}",
