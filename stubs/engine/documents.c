@@ -1013,10 +1013,9 @@ HRESULT page_preprocess(Page *p)
 	int32_t old = page_state(p), rot = d ? d->ival[P_Rotation] : ROT_NO, slope = 0, found, conv;
 	HRESULT hr = S_OK;
 	if (rot == ROT_AUTO)
-		COM_CALL(img, 3 + 10, HRESULT (*)(void *, int32_t *, int32_t *), &slope, &rot);
+		COM_CALL(img, 3 + 10, HRESULT (*)(void *, int32_t *, int32_t *), &found, &rot);
 	if (rot != ROT_NO)
 		hr = COM_CALL(img, 3 + 14, HRESULT (*)(void *, int32_t), rot);
-	slope = 0;
 	if (hr >= 0 && d && d->ival[P_Deskew] == DSK_AUTO) {
 		COM_CALL(img, 3 + 10, HRESULT (*)(void *, int32_t *, int32_t *), &slope, &found);
 		if (slope)
