@@ -95,7 +95,7 @@ namespace IWR
             OCRService.ConnectEvents();
 
             Console.WriteLine("/* building event arguments ... */");
-            String jobArg = "{\"StatusFolderPath\":\"" + sFolder + "\"}";
+            String jobArg = "{\"StatusFolderPath\":\"" + sFolder.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"}";
 
             Console.WriteLine("/* connecting to events ... */");
             OCRService.Done += new _IOCRServiceEvents_DoneEventHandler(OCRService_Done);
@@ -106,7 +106,8 @@ namespace IWR
             Console.WriteLine("job ID: " + ID);
 
             Console.WriteLine("/* waiting for the job results ... */");
-            done.WaitOne(timeout);
+            if (!done.WaitOne(timeout))
+                Err = -4;
 
             Console.WriteLine("/* exiting with error code:" + Err + "... */");
             Environment.Exit(Err);
@@ -125,9 +126,9 @@ namespace IWR
                 Console.WriteLine(string.Format("StartError: {0}", StartError));
 
                 Console.Write("StartErrors: ");
+                Err = StartError;
                 if (JobItemStartErrors != null)
                 {
-                    Err = StartError;
                     Console.WriteLine(JobItemStartErrors.GetLength(0));
 
                     foreach (var obj in JobItemStartErrors)

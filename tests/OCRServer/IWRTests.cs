@@ -12,13 +12,13 @@ namespace Galtarix.OmniPageCSDK.Tests.OCRServer
 	// IWR-1: IWR started in a folder holding input.xml, as the README starts it
 	public class IWRTests
 	{
-		private static string MakeFolder(string inputFile, string selectedPages)
+		private static string MakeFolder(string inputFile, string selectedPages, string statusFolder = "status")
 		{
 			string dir = Directory.CreateTempSubdirectory("iwr").FullName;
-			Directory.CreateDirectory(Path.Combine(dir, "status"));
+			Directory.CreateDirectory(Path.Combine(dir, statusFolder));
 			new XElement("ArgsString", new XElement("input",
 				new XElement("InputFilePath", inputFile),
-				new XElement("StatusFolderPath", "status"),
+				new XElement("StatusFolderPath", statusFolder),
 				new XElement("OutputFilePath", "clean.tif"),
 				new XElement("SelectedPages", selectedPages))).Save(Path.Combine(dir, "input.xml"));
 			return dir;
@@ -37,10 +37,13 @@ namespace Galtarix.OmniPageCSDK.Tests.OCRServer
 			return (process.ExitCode, output);
 		}
 
-		[Fact]
-		public void ImageCleanup_WritesOutputAndResponse_AndReportsDone()
+		// a Windows-style status folder (backslashes) must reach the job's JSON argument escaped
+		[Theory]
+		[InlineData("status")]
+		[InlineData(@"scans\status")]
+		public void ImageCleanup_WritesOutputAndResponse_AndReportsDone(string statusFolder)
 		{
-			string dir = MakeFolder("scan.tif", "<2:3>");
+			string dir = MakeFolder("scan.tif", "<2:3>", statusFolder);
 			byte[] image = Enumerable.Range(0, 3000).Select(i => (byte)(i * 7)).ToArray();
 			File.WriteAllBytes(Path.Combine(dir, "scan.tif"), image);
 
@@ -48,11 +51,11 @@ namespace Galtarix.OmniPageCSDK.Tests.OCRServer
 
 			Assert.Equal(0, exit);
 			Assert.Equal(image, File.ReadAllBytes(Path.Combine(dir, "clean.tif")));
-			string response = Assert.Single(Directory.GetFiles(Path.Combine(dir, "status")));
+			string response = Assert.Single(Directory.GetFiles(Path.Combine(dir, statusFolder)));
 			Assert.Equal("clean.tif", (string)XDocument.Load(response).Descendants("Output").Single().Attribute("file"));
 			string id = Path.GetFileNameWithoutExtension(response);
 			Assert.Contains("Event Done: " + id, output);
-			Assert.Contains("status/" + id + ".xml", output);
+			Assert.Contains(statusFolder + "/" + id + ".xml", output);
 			XElement input = XDocument.Load(Path.Combine(dir, "input.xml")).Root.Element("input");
 			Assert.Equal(new[] { "2", "3", "4" }, input.Element("Pages").Elements("Page").Select(p => (string)p.Attribute("value")));
 			Assert.Null(input.Element("SelectedPages"));
