@@ -1,6 +1,7 @@
 /* Stand-in for the OmniPage C API (kernelapi, recapiplus, recdiag): the values, structures and entry points that
- * RecAPI, RecAPIPlus and the Objects layer (004_NETCORE, 008_…) use. The C# enums of namespace
- * Galtarix.OmniPageCSDK.ArgTypes (004_NETCORE/src/ArgTypes/ArgTypes.cs) carry the same values. */
+ * RecAPI, RecAPIPlus and the Objects layer (Galtarix.OmniPageCSDK.NETCore.CAPI and .Objects) use. The C# enums of
+ * namespace Galtarix.OmniPageCSDK.ArgTypes (Galtarix.OmniPageCSDK.NETCore.CAPI/ArgTypes/ArgTypes.cs) carry the same
+ * values. */
 #ifndef STUBS_CAPI_H
 #define STUBS_CAPI_H
 
