@@ -1,5 +1,5 @@
 /* Stand-in for the native IproPlus engine ("IproPlus.dll") behind Engine(), ImageInfo() and every CoClass
- * of 005_GaltarixOmniPageCSDKNETCoreIproP: the shared framework of the objects (see README.md, "Stand-ins").
+ * of Galtarix.OmniPageCSDK.NETCore.IproPlus: the shared framework of the objects (see README.md, "Stand-ins").
  *
  * How to add a class (one .c file in stubs/engine/, picked up by rules.mk):
  *   1. typedef struct { Object base; ...your fields... } Foo;      -- Object must come first
