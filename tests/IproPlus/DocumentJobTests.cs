@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Galtarix.OmniPageCSDK.Tests.IproPlus
 {
-    // jobs IP-7 to IP-12 on the engine stand-in, on two images made for them (onepage.tif: three lines in two
+    // the document jobs on the engine stand-in, on two images made for them (onepage.tif: three lines in two
     // blocks, 1000x500 at 200 dpi, 8 bpp; multipage.tif: "Page one/two/three text", 800x300, 800x300, 600x300 at
     // 300 dpi, 1 bpp), then the rules they rest on
     public class DocumentJobTests : IDisposable
@@ -56,7 +56,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP7_WorkWithDocuments()
+        public void WorkWithDocuments()
         {
             var events = new List<string>();
             documents.OnDocumentAdded += (d, id) => events.Add("added " + id);
@@ -108,7 +108,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP8_ReadImageFiles()
+        public void ReadImageFiles()
         {
             ImageFiles files;
             engine.GetImageFiles(out files);
@@ -130,7 +130,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP9_PagesAndImages()
+        public void PagesAndImages()
         {
             Document document = Load(onePage);
             Pages pages = document.Pages;
@@ -170,7 +170,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP9_ImagePreprocessStraightensAPageDrawnAskew()
+        public void ImagePreprocessStraightensAPageDrawnAskew()
         {
             Document document = Load(onePage);
             Page page;
@@ -189,7 +189,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP10_Zones()
+        public void Zones()
         {
             Document document = Load(onePage);
             Page page;
@@ -236,7 +236,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP11_RecognizeAndReadResults()
+        public void RecognizeAndReadResults()
         {
             Document document = Load(multiPage);
             var statistics = new List<int>();
@@ -285,7 +285,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         static extern int unsetenv(string name);
 
         [Fact]
-        public void IP12_Export()
+        public void Export()
         {
             Document document = Load(onePage);
             document.Recognize();

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Galtarix.OmniPageCSDK.Tests.IproPlus
 {
-    // jobs IP-1 to IP-6 on the engine stand-in, then the rules they rest on
+    // the engine jobs on the engine stand-in, then the rules they rest on
     public class EngineJobTests : IDisposable
     {
         readonly Engine engine = new Engine();
@@ -25,7 +25,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         static List<T> All<T>(System.Collections.IEnumerable collection) => collection.Cast<T>().ToList();
 
         [Fact]
-        public void IP1_StartTheEngine()
+        public void StartTheEngine()
         {
             engine.TimeOut = 1500;
             engine.WindowHandle = new IntPtr(42);
@@ -49,7 +49,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP2_ListTheModules()
+        public void ListTheModules()
         {
             ModuleInfos modules;
             engine.GetModuleInfos(out modules);
@@ -61,7 +61,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP3_ChooseLanguages()
+        public void ChooseLanguages()
         {
             RecognitionLanguages languages;
             engine.GetRecognitionLanguages(out languages);
@@ -90,7 +90,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP4_ChooseBarcodeTypes()
+        public void ChooseBarcodeTypes()
         {
             BarcodeTypes types;
             BarcodeType qr;
@@ -106,7 +106,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP5_ManageSettings()
+        public void ManageSettings()
         {
             SettingManager settings;
             SettingNode node, uiLang;
@@ -135,7 +135,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP6_KeepUserDictionaries()
+        public void KeepUserDictionaries()
         {
             UDManager ud;
             UDSections sections;

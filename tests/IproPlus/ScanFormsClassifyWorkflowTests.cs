@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Galtarix.OmniPageCSDK.Tests.IproPlus
 {
-    // jobs IP-13 to IP-17 on the engine stand-in, then the classifier's record and string arrays
+    // the scanning, form, classifier, workflow and interop jobs on the engine stand-in, then the classifier's record and string arrays
     public class ScanFormsClassifyWorkflowTests : IDisposable
     {
         readonly Engine engine = new Engine();
@@ -55,7 +55,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         const string FilledInvoice = "INVOICE\nInvoice number 5012\nTotal amount due 75 EUR\nPayment within thirty days\n";
 
         [Fact]
-        public void IP13_ScanABlankPageIntoADocument()
+        public void ScanABlankPageIntoADocument()
         {
             engine.GetScanners(out Scanners scanners);
             Scanner scanner = scanners.Cast<Scanner>().Single();
@@ -78,7 +78,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP14_MatchAPageWithTheTemplatesOfASavedLibrary()
+        public void MatchAPageWithTheTemplatesOfASavedLibrary()
         {
             Page invoice = Recognized(Form("invoice", Invoice)), order = Recognized(Form("order", Order));
             invoice.GetUserZones(out UserZones zones);
@@ -107,7 +107,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP15_ClassifyAPage()
+        public void ClassifyAPage()
         {
             engine.GetDocumentClassifierProjects(out DocumentClassifierProjects projects);
             projects.Add("Mail", DocumentClassifierProject: out DocumentClassifierProject project);
@@ -128,7 +128,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP15_AnUntrainedProjectDoesNotClassify()
+        public void AnUntrainedProjectDoesNotClassify()
         {
             engine.GetDocumentClassifierProjects(out DocumentClassifierProjects projects);
             projects.Add("Mail", DocumentClassifierProject: out DocumentClassifierProject project);
@@ -153,7 +153,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP15_ASavedProjectOpenedBackClassifiesAPageTheSameWay()
+        public void ASavedProjectOpenedBackClassifiesAPageTheSameWay()
         {
             DocumentClassifierProject project = TrainedProject(out DocumentClassifierProjects projects);
             string file = Path.Combine(folder, "mail.dcp");
@@ -169,7 +169,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP15_ClassifyFileAgreesWithClassifyPageOnTheSameImage()
+        public void ClassifyFileAgreesWithClassifyPageOnTheSameImage()
         {
             DocumentClassifierProject project = TrainedProject(out DocumentClassifierProjects _);
             string file = Form("filled", FilledInvoice);
@@ -182,7 +182,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP16_RunAWorkflow()
+        public void RunAWorkflow()
         {
             WFHandler handler = doc.WFHandler;
             handler.GetWFProgress(out WFProgress progress);
@@ -212,7 +212,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP16_AWorkflowStoppedWhileItRunsEndsStopped()
+        public void AWorkflowStoppedWhileItRunsEndsStopped()
         {
             WFHandler handler = doc.WFHandler;
             handler.GetWFProgress(out WFProgress progress);
@@ -237,7 +237,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP16_AMissingInputFailsTheWorkflowAtItsLoadStep()
+        public void AMissingInputFailsTheWorkflowAtItsLoadStep()
         {
             WFHandler handler = doc.WFHandler;
             var infos = new List<WFSEVERITY>();
@@ -254,7 +254,7 @@ namespace Galtarix.OmniPageCSDK.Tests.IproPlus
         }
 
         [Fact]
-        public void IP17_EngineAndDocumentCrossInteropBothWays()
+        public void EngineAndDocumentCrossInteropBothWays()
         {
             ICustomMarshaler engines = EngineMarshaler.GetInstance(""), documents = DocumentMarshaler.GetInstance("");
             IntPtr pEngine = engines.MarshalManagedToNative(engine), pDocument = documents.MarshalManagedToNative(doc);

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Galtarix.OmniPageCSDK.Tests.OCRServer
 {
-	// IWR-1: IWR started in a folder holding input.xml, as the README starts it
+	// IWR started in a folder holding input.xml, as the README starts it
 	public class IWRTests
 	{
 		private static string MakeFolder(string inputFile, string selectedPages, string statusFolder = "status")

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Galtarix.OmniPageCSDK.Tests.OCRServer
 {
-	// OCR-1 and OCR-2 through 007's OCRServer
+	// the OCR server's jobs through 007's OCRServer
 	public class OCRServerTests
 	{
 		private static string Job(string id, string input, string output, string response) =>
