@@ -133,7 +133,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         internal delegate int GetHNRBoxWidthDelegate( [ In ] System.IntPtr pInterface, out int BoxWidth );
         
         [EditorBrowsable( EditorBrowsableState.Never)]
-        internal delegate int GetHNRSpaceIncludedDelegate( [ In ] System.IntPtr pInterface, out short v );
+        internal delegate int GetHNRSpaceIncludedDelegate( [ In ] System.IntPtr pInterface, out short SpaceIncluded );
         
         [EditorBrowsable( EditorBrowsableState.Never)]
         internal delegate int GetHNRStyleDelegate( [ In ] System.IntPtr pInterface, out HNR_STYLE Style );

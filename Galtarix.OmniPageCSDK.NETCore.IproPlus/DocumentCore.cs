@@ -1130,9 +1130,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             [SecuritySafeCritical]
             get
             {
-                short _v;
-                Marshal.ThrowExceptionForHR(pGetHNRSpaceIncluded(pInterface, out _v));
-                return _v == -1;
+                short _SpaceIncluded;
+                Marshal.ThrowExceptionForHR(pGetHNRSpaceIncluded(pInterface, out _SpaceIncluded));
+                return _SpaceIncluded == -1;
             }
             [SecuritySafeCritical]
             set
