@@ -87,17 +87,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
             IntPtr pImgInfo;
             Variant Palette_native;
             Marshal.ThrowExceptionForHR(pGetBitmap(pInterface, out Bitmap_native, out pImgInfo, out Palette_native));
-            Bitmap = (Object)Bitmap_native.ToObject();
+            Bitmap = Bitmap_native.ToObject();
             Bitmap_native.Clear();
             ImgInfo = (pImgInfo == IntPtr.Zero) ? null : new ImageInfo(pImgInfo,false);
-            Palette = (Object)Palette_native.ToObject();
+            Palette = Palette_native.ToObject();
             Palette_native.Clear();
         }
         [System.Security.SecuritySafeCritical]
         public void PutBitmap(ImageInfo ImgInfo, Object Bitmap, [Optional] Object Palette)
         {
-            Variant Bitmap_native = Variant.ToVariant((object)Bitmap);
-            Variant Palette_native = Variant.ToVariant((object)Palette);
+            Variant Bitmap_native = Variant.ToVariant(Bitmap);
+            Variant Palette_native = Variant.ToVariant(Palette);
             Marshal.ThrowExceptionForHR(pPutBitmap(pInterface, (ImgInfo == null) ? IntPtr.Zero : ImgInfo.pInterface, Bitmap_native, Palette_native));
             Bitmap_native.Clear();
             Palette_native.Clear();

@@ -99,8 +99,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [System.Security.SecuritySafeCritical]
         public void Add(ImageInfo ImgInfo, Object Bitmap, [Optional] Object Palette, out MemoryBitmap MemoryBitmap)
         {
-            Variant Bitmap_native = Variant.ToVariant((object)Bitmap);
-            Variant Palette_native = Variant.ToVariant((object)Palette);
+            Variant Bitmap_native = Variant.ToVariant(Bitmap);
+            Variant Palette_native = Variant.ToVariant(Palette);
             IntPtr pMemoryBitmap;
             Marshal.ThrowExceptionForHR(pAdd(pInterface, (ImgInfo == null) ? IntPtr.Zero : ImgInfo.pInterface, Bitmap_native, Palette_native, out pMemoryBitmap));
             Bitmap_native.Clear();
