@@ -27,42 +27,42 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[SecuritySafeCritical]
 		public IEnumerator GetEnumerator()
 		{
-			IntPtr zero = IntPtr.Zero;
-			Marshal.ThrowExceptionForHR(this.pGet_NewEnum(this.pInterface, out zero));
+			IntPtr ptr = IntPtr.Zero;
+			Marshal.ThrowExceptionForHR(this.pGet_NewEnum(this.pInterface, out ptr));
 			IEnumerator result = null;
-			if (zero != IntPtr.Zero)
+			if (ptr != IntPtr.Zero)
 			{
-				result = new Enumerator<BackgroundZone>(zero);
+				result = new Enumerator<BackgroundZone>(ptr);
 			}
 			return result;
 		}
 		[SecuritySafeCritical]
 		public void GetItem(int Index, out BackgroundZone BackgroundZone)
 		{
-			IntPtr zero = IntPtr.Zero;
-			Marshal.ThrowExceptionForHR(this.pGetItem(this.pInterface, Index, out zero));
-			BackgroundZone = ((!(zero == IntPtr.Zero)) ? new BackgroundZone(zero, false) : null);
+			IntPtr ptr = IntPtr.Zero;
+			Marshal.ThrowExceptionForHR(this.pGetItem(this.pInterface, Index, out ptr));
+			BackgroundZone = ((!(ptr == IntPtr.Zero)) ? new BackgroundZone(ptr, false) : null);
 		}
 		[SecuritySafeCritical]
 		public void GetEngine(out Engine Engine)
 		{
-			IntPtr zero = IntPtr.Zero;
-			Marshal.ThrowExceptionForHR(this.pGetEngine(this.pInterface, out zero));
-			Engine = ((!(zero == IntPtr.Zero)) ? new Engine(zero, false) : null);
+			IntPtr ptr = IntPtr.Zero;
+			Marshal.ThrowExceptionForHR(this.pGetEngine(this.pInterface, out ptr));
+			Engine = ((!(ptr == IntPtr.Zero)) ? new Engine(ptr, false) : null);
 		}
 		[SecuritySafeCritical]
 		public void GetDocument(out Document Document)
 		{
-			IntPtr zero = IntPtr.Zero;
-			Marshal.ThrowExceptionForHR(this.pGetDocument(this.pInterface, out zero));
-			Document = ((!(zero == IntPtr.Zero)) ? new Document(zero, false) : null);
+			IntPtr ptr = IntPtr.Zero;
+			Marshal.ThrowExceptionForHR(this.pGetDocument(this.pInterface, out ptr));
+			Document = ((!(ptr == IntPtr.Zero)) ? new Document(ptr, false) : null);
 		}
 		[SecuritySafeCritical]
 		public void ItemByUniqueID(int ID, out BackgroundZone BackgroundZone)
 		{
-			IntPtr zero = IntPtr.Zero;
-			Marshal.ThrowExceptionForHR(this.pItemByUniqueID(this.pInterface, ID, out zero));
-			BackgroundZone = ((!(zero == IntPtr.Zero)) ? new BackgroundZone(zero, false) : null);
+			IntPtr ptr = IntPtr.Zero;
+			Marshal.ThrowExceptionForHR(this.pItemByUniqueID(this.pInterface, ID, out ptr));
+			BackgroundZone = ((!(ptr == IntPtr.Zero)) ? new BackgroundZone(ptr, false) : null);
 		}
 		public int Count
 		{
