@@ -67,19 +67,19 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		internal UDManager(IntPtr ptrinterface, bool addref)
 		{
 			pInterface = ptrinterface;
-			IntPtr ppOutputNamedArgument = vtable.Initialize(pInterface, false);
-			pGetUDSections = vtable.ReadFunction<GetUDSectionsDelegate>(ref ppOutputNamedArgument);
-			pGetIsDirty = vtable.ReadFunction<GetIsDirtyDelegate>(ref ppOutputNamedArgument);
-			pGetName = vtable.ReadFunction<GetNameDelegate>(ref ppOutputNamedArgument);
-			pGetEmbedded = vtable.ReadFunction<GetEmbeddedDelegate>(ref ppOutputNamedArgument);
-			pGetEngine = vtable.ReadFunction<GetEngineDelegate>(ref ppOutputNamedArgument);
-			pSave = vtable.ReadFunction<SaveDelegate>(ref ppOutputNamedArgument);
-			pSaveAs = vtable.ReadFunction<SaveAsDelegate>(ref ppOutputNamedArgument);
-			pClose = vtable.ReadFunction<CloseDelegate>(ref ppOutputNamedArgument);
-			pCreate = vtable.ReadFunction<CreateDelegate>(ref ppOutputNamedArgument);
-			pOpen = vtable.ReadFunction<OpenDelegate>(ref ppOutputNamedArgument);
-			pExport = vtable.ReadFunction<ExportDelegate>(ref ppOutputNamedArgument);
-			pImport = vtable.ReadFunction<ImportDelegate>(ref ppOutputNamedArgument);
+			IntPtr ptr = vtable.Initialize(pInterface, false);
+			pGetUDSections = vtable.ReadFunction<GetUDSectionsDelegate>(ref ptr);
+			pGetIsDirty = vtable.ReadFunction<GetIsDirtyDelegate>(ref ptr);
+			pGetName = vtable.ReadFunction<GetNameDelegate>(ref ptr);
+			pGetEmbedded = vtable.ReadFunction<GetEmbeddedDelegate>(ref ptr);
+			pGetEngine = vtable.ReadFunction<GetEngineDelegate>(ref ptr);
+			pSave = vtable.ReadFunction<SaveDelegate>(ref ptr);
+			pSaveAs = vtable.ReadFunction<SaveAsDelegate>(ref ptr);
+			pClose = vtable.ReadFunction<CloseDelegate>(ref ptr);
+			pCreate = vtable.ReadFunction<CreateDelegate>(ref ptr);
+			pOpen = vtable.ReadFunction<OpenDelegate>(ref ptr);
+			pExport = vtable.ReadFunction<ExportDelegate>(ref ptr);
+			pImport = vtable.ReadFunction<ImportDelegate>(ref ptr);
 			if (addref)
 			{
 				vtable.pAddRef(pInterface);

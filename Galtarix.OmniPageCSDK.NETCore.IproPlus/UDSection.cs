@@ -31,10 +31,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		internal UDSection(IntPtr ptrinterface, bool addref)
 		{
 			pInterface = ptrinterface;
-			IntPtr ppOutputNamedArgument = vtable.Initialize(pInterface, false);
-			pGetName = vtable.ReadFunction<GetNameDelegate>(ref ppOutputNamedArgument);
-			pGetUDItems = vtable.ReadFunction<GetUDItemsDelegate>(ref ppOutputNamedArgument);
-			pGetEngine = vtable.ReadFunction<GetEngineDelegate>(ref ppOutputNamedArgument);
+			IntPtr ptr = vtable.Initialize(pInterface, false);
+			pGetName = vtable.ReadFunction<GetNameDelegate>(ref ptr);
+			pGetUDItems = vtable.ReadFunction<GetUDItemsDelegate>(ref ptr);
+			pGetEngine = vtable.ReadFunction<GetEngineDelegate>(ref ptr);
 			if (addref)
 			{
 				vtable.pAddRef(pInterface);

@@ -48,14 +48,14 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		internal UDSections(IntPtr ptrinterface, bool addref)
 		{
 			pInterface = ptrinterface;
-			IntPtr ppOutputNamedArgument = vtable.Initialize(pInterface, false);
-			pGet_NewEnum = vtable.ReadFunction<Get_NewEnumDelegate>(ref ppOutputNamedArgument);
-			pGetItem = vtable.ReadFunction<GetItemDelegate>(ref ppOutputNamedArgument);
-			pGetCount = vtable.ReadFunction<GetCountDelegate>(ref ppOutputNamedArgument);
-			pGetEngine = vtable.ReadFunction<GetEngineDelegate>(ref ppOutputNamedArgument);
-			pAdd = vtable.ReadFunction<AddDelegate>(ref ppOutputNamedArgument);
-			pRemove = vtable.ReadFunction<RemoveDelegate>(ref ppOutputNamedArgument);
-			pRemoveAll = vtable.ReadFunction<RemoveAllDelegate>(ref ppOutputNamedArgument);
+			IntPtr ptr = vtable.Initialize(pInterface, false);
+			pGet_NewEnum = vtable.ReadFunction<Get_NewEnumDelegate>(ref ptr);
+			pGetItem = vtable.ReadFunction<GetItemDelegate>(ref ptr);
+			pGetCount = vtable.ReadFunction<GetCountDelegate>(ref ptr);
+			pGetEngine = vtable.ReadFunction<GetEngineDelegate>(ref ptr);
+			pAdd = vtable.ReadFunction<AddDelegate>(ref ptr);
+			pRemove = vtable.ReadFunction<RemoveDelegate>(ref ptr);
+			pRemoveAll = vtable.ReadFunction<RemoveAllDelegate>(ref ptr);
 			if (addref)
 			{
 				vtable.pAddRef(pInterface);
