@@ -89,17 +89,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[SecuritySafeCritical]
 		public void GetUDSections(out UDSections Sections)
 		{
-			IntPtr num = default(IntPtr);
-			Marshal.ThrowExceptionForHR(pGetUDSections(pInterface, out num));
-			Sections = ((num == IntPtr.Zero) ? null : new UDSections(num, false));
+			IntPtr outptr = default(IntPtr);
+			Marshal.ThrowExceptionForHR(pGetUDSections(pInterface, out outptr));
+			Sections = ((outptr == IntPtr.Zero) ? null : new UDSections(outptr, false));
 		}
 
 		[SecuritySafeCritical]
 		public void GetEngine(out Engine Engine)
 		{
-			IntPtr num = default(IntPtr);
-			Marshal.ThrowExceptionForHR(pGetEngine(pInterface, out num));
-			Engine = ((num == IntPtr.Zero) ? null : new Engine(num, false));
+			IntPtr outptr = default(IntPtr);
+			Marshal.ThrowExceptionForHR(pGetEngine(pInterface, out outptr));
+			Engine = ((outptr == IntPtr.Zero) ? null : new Engine(outptr, false));
 		}
 
 		[SecuritySafeCritical]

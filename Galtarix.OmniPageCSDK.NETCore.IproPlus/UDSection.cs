@@ -44,17 +44,17 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[SecuritySafeCritical]
 		public void GetUDItems(out UDItems UDItems)
 		{
-			IntPtr num = default(IntPtr);
-			Marshal.ThrowExceptionForHR(pGetUDItems(pInterface, out num));
-			UDItems = ((num == IntPtr.Zero) ? null : new UDItems(num, false));
+			IntPtr outptr = default(IntPtr);
+			Marshal.ThrowExceptionForHR(pGetUDItems(pInterface, out outptr));
+			UDItems = ((outptr == IntPtr.Zero) ? null : new UDItems(outptr, false));
 		}
 
 		[SecuritySafeCritical]
 		public void GetEngine(out Engine Engine)
 		{
-			IntPtr num = default(IntPtr);
-			Marshal.ThrowExceptionForHR(pGetEngine(pInterface, out num));
-			Engine = ((num == IntPtr.Zero) ? null : new Engine(num, false));
+			IntPtr outptr = default(IntPtr);
+			Marshal.ThrowExceptionForHR(pGetEngine(pInterface, out outptr));
+			Engine = ((outptr == IntPtr.Zero) ? null : new Engine(outptr, false));
 		}
 
 		public string Name

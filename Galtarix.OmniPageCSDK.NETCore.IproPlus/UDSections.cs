@@ -65,11 +65,11 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		[SecuritySafeCritical]
 		public IEnumerator GetEnumerator()
 		{
-			IntPtr num = default(IntPtr);
-			Marshal.ThrowExceptionForHR(pGet_NewEnum(pInterface, out num));
-			if (!(num == IntPtr.Zero))
+			IntPtr outptr = default(IntPtr);
+			Marshal.ThrowExceptionForHR(pGet_NewEnum(pInterface, out outptr));
+			if (!(outptr == IntPtr.Zero))
 			{
-				return new Enumerator<UDSection>(num);
+				return new Enumerator<UDSection>(outptr);
 			}
 			return null;
 		}
@@ -78,26 +78,26 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 		public void GetItem(object Item, out UDSection Section)
 		{
 			NativeMarshalers.Variant variant = NativeMarshalers.Variant.ToVariant(Item);
-			IntPtr num = default(IntPtr);
-			Marshal.ThrowExceptionForHR(pGetItem(pInterface, variant, out num));
+			IntPtr outptr = default(IntPtr);
+			Marshal.ThrowExceptionForHR(pGetItem(pInterface, variant, out outptr));
 			variant.Clear();
-			Section = ((num == IntPtr.Zero) ? null : new UDSection(num, false));
+			Section = ((outptr == IntPtr.Zero) ? null : new UDSection(outptr, false));
 		}
 
 		[SecuritySafeCritical]
 		public void GetEngine(out Engine Engine)
 		{
-			IntPtr num = default(IntPtr);
-			Marshal.ThrowExceptionForHR(pGetEngine(pInterface, out num));
-			Engine = ((num == IntPtr.Zero) ? null : new Engine(num, false));
+			IntPtr outptr = default(IntPtr);
+			Marshal.ThrowExceptionForHR(pGetEngine(pInterface, out outptr));
+			Engine = ((outptr == IntPtr.Zero) ? null : new Engine(outptr, false));
 		}
 
 		[SecuritySafeCritical]
 		public void Add(string NewSection, out UDSection Section)
 		{
-			IntPtr num = default(IntPtr);
-			Marshal.ThrowExceptionForHR(pAdd(pInterface, NewSection, out num));
-			Section = ((num == IntPtr.Zero) ? null : new UDSection(num, false));
+			IntPtr outptr = default(IntPtr);
+			Marshal.ThrowExceptionForHR(pAdd(pInterface, NewSection, out outptr));
+			Section = ((outptr == IntPtr.Zero) ? null : new UDSection(outptr, false));
 		}
 
 		[SecuritySafeCritical]
