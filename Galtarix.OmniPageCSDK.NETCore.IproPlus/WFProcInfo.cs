@@ -153,7 +153,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			out Object StepType
 		)
 		{
-			int ret__;
 			Variant _StepType__;
 			int StepIndex;
 
@@ -161,9 +160,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 
 			StepType = _StepType__.ToObject();
 			_StepType__.Clear();
-			ret__ = StepIndex;
 
-			return ret__;
+			return StepIndex;
 		}
 
 		[SecuritySafeCritical]
@@ -219,7 +217,6 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			out Object StepType
 		)
 		{
-			int ret__;
 			Variant _StepType__;
 			int StepIndex;
 
@@ -227,9 +224,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 
 			StepType = _StepType__.ToObject();
 			_StepType__.Clear();
-			ret__ = StepIndex;
 
-			return ret__;
+			return StepIndex;
 		}
 
 		public WFEXEC_STATE WFExecState
