@@ -159,10 +159,10 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         {
             Variant Value;
             Marshal.ThrowExceptionForHR(this.pGetMetaData(this.pInterface, Name, out Value));
-            object PluginValue = Value.ToObject();
+            object MetaDataValue = Value.ToObject();
             Value.Clear();
 
-            return PluginValue;
+            return MetaDataValue;
         }
 
         [SecuritySafeCritical]
