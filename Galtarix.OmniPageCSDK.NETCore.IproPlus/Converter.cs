@@ -342,9 +342,9 @@ namespace Galtarix.OmniPageCSDK.IproPlus
 			{
 				var hr = pGetProperty(pInterface, FullName, out var varProperty);
 				Marshal.ThrowExceptionForHR(hr);
-				var value2 = varProperty.ToObject();
+				var propertyValue = varProperty.ToObject();
 				varProperty.Clear();
-				return value2;
+				return propertyValue;
 			}
 			[SecuritySafeCritical]
 			set
