@@ -55,7 +55,7 @@ namespace Galtarix.OmniPageCSDK.IproPlus.NativeMarshalers {
             if (pNativeData == IntPtr.Zero) {
                 return null;
             }
-            byte[] buf = new byte[(int)(uint)(SysStringByteLen(pNativeData))];
+            byte[] buf = new byte[(int)SysStringByteLen(pNativeData)];
             Marshal.Copy(pNativeData, buf, 0, buf.Length);
             return (IsWindows ? System.Text.Encoding.Unicode : System.Text.Encoding.UTF32).GetString(buf);
         }
