@@ -93,34 +93,34 @@ namespace Galtarix.OmniPageCSDK.IproPlus.OCRServer
 			get
 			{
 				long id;
-				Marshal.ThrowExceptionForHR(pProcessID((IntPtr)pInterface, out id));
+				Marshal.ThrowExceptionForHR(pProcessID(pInterface, out id));
 				return (int)id;
 			}
 		}
 
 		public void Run(string XML, string ID)
 		{
-			Marshal.ThrowExceptionForHR(pRun((IntPtr)pInterface, XML, ID));
+			Marshal.ThrowExceptionForHR(pRun(pInterface, XML, ID));
 		}
 
 		public int CPUUsage
 		{
-			set { Marshal.ThrowExceptionForHR(pCPUUsage((IntPtr)pInterface, value)); }
+			set { Marshal.ThrowExceptionForHR(pCPUUsage(pInterface, value)); }
 		}
 
 		public void Ping(bool KickIdle)
 		{
-			Marshal.ThrowExceptionForHR(pPing((IntPtr)pInterface, KickIdle ? (short)-1 : (short)0));
+			Marshal.ThrowExceptionForHR(pPing(pInterface, KickIdle ? (short)-1 : (short)0));
 		}
 
 		public int TimeOut
 		{
-			set { Marshal.ThrowExceptionForHR(pTimeOut((IntPtr)pInterface, value)); }
+			set { Marshal.ThrowExceptionForHR(pTimeOut(pInterface, value)); }
 		}
 
 		public bool Log
 		{
-			set { Marshal.ThrowExceptionForHR(pLog((IntPtr)pInterface, value ? (short)-1 : (short)0)); }
+			set { Marshal.ThrowExceptionForHR(pLog(pInterface, value ? (short)-1 : (short)0)); }
 		}
 
 		public void SetLicense(string LicenseFile, string Key)
@@ -130,12 +130,12 @@ namespace Galtarix.OmniPageCSDK.IproPlus.OCRServer
 
 		public string WorkingDirectory
 		{
-			set { Marshal.ThrowExceptionForHR(pWorkingDirectory((IntPtr)pInterface, value)); }
+			set { Marshal.ThrowExceptionForHR(pWorkingDirectory(pInterface, value)); }
 		}
 
 		public int PriorityClass
 		{
-			set { Marshal.ThrowExceptionForHR(pPriorityClass((IntPtr)pInterface, value)); }
+			set { Marshal.ThrowExceptionForHR(pPriorityClass(pInterface, value)); }
 		}
 
 		internal delegate int CPUUsageDelegate([In] IntPtr ptr, [In] long CPUUsage);
