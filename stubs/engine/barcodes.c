@@ -1,4 +1,4 @@
-/* Stand-in for the native IproPlus engine: BarcodeTypes/BarcodeType (job IP-4), one per BAR_TYPE value,
+/* Stand-in for the native IproPlus engine: BarcodeTypes/BarcodeType, one per BAR_TYPE value,
  * each enabled or not; EnableAll/DisableAll change them all. */
 #include "ip.h"
 

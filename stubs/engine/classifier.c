@@ -1,5 +1,5 @@
 /* Stand-in for the native IproPlus engine: DocumentClassifierProjects, DocumentClassifierProject,
- * DocumentClassifierClass and DocumentClassifierDocument (job IP-15). A document keeps its page's image size
+ * DocumentClassifierClass and DocumentClassifierDocument. A document keeps its page's image size
  * and recognised words (match.h); a page is classified by its best match among each class's documents.
  * Record arrays (DOCCLASSIFICATIONINFO, DCATTRIBUTE, DCMETAWORD, DCNGRAM) travel as the wrappers' array
  * marshalers lay them out: SAFEARRAY(VT_VARIANT) of each record's fields, record after record.

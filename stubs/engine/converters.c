@@ -1,4 +1,4 @@
-/* Stand-in for the native IproPlus engine: export (job IP-12): Converters, Converter, ConverterProperty,
+/* Stand-in for the native IproPlus engine: export: Converters, Converter, ConverterProperty,
  * ConverterEnumValues, ConverterEnumValue, and ConvertResults, which writes the recognised text as plain text
  * or HTML with the converter's settings. */
 #include <iconv.h>

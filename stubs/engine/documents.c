@@ -1,4 +1,4 @@
-/* Stand-in for the native IproPlus engine: the Documents collection and the Document object (job IP-7), with the
+/* Stand-in for the native IproPlus engine: the Documents collection and the Document object, with the
  * document file that Save writes and Open reads back (its settings, properties, custom data, pages, zones, words). */
 #include <ctype.h>
 #include <stdio.h>

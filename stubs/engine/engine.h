@@ -178,7 +178,7 @@ WEAK Object *links_new(Object *engine, int32_t type);
 WEAK Object *wf_desc_info_new(Object *engine, const char *file_name); /* file_name NULL: empty */
 WEAK Object *image_info_new(void);                                      /* CLSID of ImageInfo() */
 
-/* the engine's objects a Document (IP-7) may hand out for itself: pass the document (owned by the engine) */
+/* the engine's objects a Document may hand out for itself: pass the document (owned by the engine) */
 Object *barcode_types_new(Object *engine, Object *document);
 Object *recognition_languages_new(Object *engine, Object *document);
 Object *vertical_dictionaries_new(Object *engine, Object *document);

@@ -1,5 +1,5 @@
 /* Stand-in for the native IproPlus engine: FormTemplateLibraries, FormTemplateLibrary, FormTemplate,
- * MatchingFormTemplates and MatchingFormTemplate (job IP-14), and the page comparison of match.h.
+ * MatchingFormTemplates and MatchingFormTemplate, and the page comparison of match.h.
  * A template keeps its page's image size, recognised words and user zones; a library is saved as text:
  *   FormTemplateLibrary\t<name>
  *   template\t<name>\t<folder>\t<page>\t<width>\t<height>\t<words>

@@ -1,4 +1,4 @@
-/* Stand-in for the native IproPlus engine: image files and images (jobs IP-8, IP-9): ImageFiles, ImageFile,
+/* Stand-in for the native IproPlus engine: image files and images: ImageFiles, ImageFile,
  * ImageInfo, Image (a page's image operations), MemoryBitmaps, MemoryBitmap, RemovedLines, RemovedLine.
  * Images are read, changed and written with Debian's leptonica. */
 #include <math.h>

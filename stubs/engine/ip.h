@@ -1,4 +1,4 @@
-/* Stand-in for the native IproPlus engine: the Engine's own objects (jobs IP-1 to IP-6), shared between
+/* Stand-in for the native IproPlus engine: the Engine's own objects, shared between
  * iproplus_engine.c, modules.c, languages.c, barcodes.c, settings.c and userdict.c. */
 #ifndef STUBS_ENGINE_IP_H
 #define STUBS_ENGINE_IP_H

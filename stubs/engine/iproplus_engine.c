@@ -1,4 +1,4 @@
-/* Stand-in for the native IproPlus engine: the Engine object (job IP-1), created by DllGetClassObject for
+/* Stand-in for the native IproPlus engine: the Engine object, created by DllGetClassObject for
  * Engine(). Properties keep what was set; Init without a licence goes on, any licence is refused. */
 #include <stdlib.h>
 #include <string.h>

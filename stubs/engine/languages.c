@@ -1,5 +1,5 @@
 /* Stand-in for the native IproPlus engine: RecognitionLanguages/RecognitionLanguage, SpellLanguages/
- * SpellLanguage, UILanguages/UILanguage, VerticalDictionaries/VerticalDictionary (job IP-3). The languages are
+ * SpellLanguage, UILanguages/UILanguage, VerticalDictionaries/VerticalDictionary. The languages are
  * the LANGUAGES values the wrappers name, with their ISO and Windows codes; enabling one raises LanguageChanged. */
 #include <stdlib.h>
 #include <string.h>

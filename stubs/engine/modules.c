@@ -1,4 +1,4 @@
-/* Stand-in for the native IproPlus engine: ModuleInfos/ModuleInfo (job IP-2). The modules are the parts of
+/* Stand-in for the native IproPlus engine: ModuleInfos/ModuleInfo. The modules are the parts of
  * this library; Init loads them, each changing state (not loaded -> loading -> loaded) with OnModuleStateChange. */
 #define _GNU_SOURCE
 #include <stdlib.h>

@@ -1,5 +1,5 @@
 /* Stand-in for the native IproPlus engine: a document's Pages collection (with its undo and redo of image changes)
- * and the Page object (job IP-9). */
+ * and the Page object. */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>

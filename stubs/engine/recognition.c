@@ -1,4 +1,4 @@
-/* Stand-in for the native IproPlus engine: recognition and its results (jobs IP-10, IP-11): a page's image handed
+/* Stand-in for the native IproPlus engine: recognition and its results: a page's image handed
  * to Debian's tesseract (stubs/common/ocr.c), OCR zones from the text's blocks, Characters, Character, Statistics,
  * and the Links/Link of Engine.Links (the desktop applications that open web links or mail addresses). */
 #include <dirent.h>

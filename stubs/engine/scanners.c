@@ -1,4 +1,4 @@
-/* Stand-in for the native IproPlus engine: Scanners and Scanner (job IP-13). The engine has one device, a
+/* Stand-in for the native IproPlus engine: Scanners and Scanner. The engine has one device, a
  * flatbed (no ADF, no transparency unit) whose scan is a blank page of the configured paper size or scan area,
  * resolution, orientation and colour mode; sizes are in 1/1000 inch. The wrappers leave the scanner's mode enums
  * empty: here each mode is 0 or one bit, and an Available* getter answers the bits of the modes the device has

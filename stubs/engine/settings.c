@@ -1,4 +1,4 @@
-/* Stand-in for the native IproPlus engine: SettingManager and SettingNode (job IP-5). The settings are a tree of
+/* Stand-in for the native IproPlus engine: SettingManager and SettingNode. The settings are a tree of
  * nodes named by dotted full names; a node may hold a setting (basic, array or enum) with values and defaults.
  * Save writes them to a text file (one line per value: full name, type, index, value), Load reads them back.
  * The engine keeps its TimeOut and UILang here, so Engine.SaveSettings/LoadSettings carry them. */

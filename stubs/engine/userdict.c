@@ -1,4 +1,4 @@
-/* Stand-in for the native IproPlus engine: UDManager, UDSections/UDSection, UDItems/UDItem (job IP-6).
+/* Stand-in for the native IproPlus engine: UDManager, UDSections/UDSection, UDItems/UDItem.
  * A user dictionary is named sections of items (a value and its attribute), kept sorted; Save/SaveAs write it
  * to its file ("[section]" lines, then "attribute<TAB>value" lines), Open reads it back, Export writes the
  * plain word list (UD_SAVE_TEXT) or the dictionary file, Import adds a word list or a dictionary file. */

@@ -1,5 +1,5 @@
 /* Stand-in for the native IproPlus engine: WFHandler, WFDescInfo, WFProcInfo, WFProgress, WFInfoTags, WFInfoTag,
- * WFSteps, WFStep, WFObjects and WFObject (job IP-16). A workflow's steps are the engine's own operations on the
+ * WFSteps, WFStep, WFObjects and WFObject. A workflow's steps are the engine's own operations on the
  * handler's document: load its input image files, recognise the pages, convert them to its output files.
  * A workflow file is text:
  *   Workflow\t<friendly name>

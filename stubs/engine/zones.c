@@ -1,4 +1,4 @@
-/* Stand-in for the native IproPlus engine: zones (job IP-10): UserZones, UserZone, OCRZones, OCRZone,
+/* Stand-in for the native IproPlus engine: zones: UserZones, UserZone, OCRZones, OCRZone,
  * BackgroundZones, BackgroundZone, TableCells, TableCell. A zone is a union of rectangles on a page. */
 #include <stdio.h>
 #include <stdlib.h>
