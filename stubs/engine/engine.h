@@ -90,7 +90,7 @@ HRESULT not_implemented(void);
 
 void *obj_new(size_t size, const ClassInfo *cls);
 void *obj_new_owned(size_t size, const ClassInfo *cls, Object *owner);
-Object *obj_root(Object *o);                  /* the owner (the engine for the jobs' objects) */
+Object *obj_root(Object *o);                  /* the owner (the engine for the classes' objects) */
 HRESULT obj_out(Object *o, void **out);       /* *out = o AddRef'ed (NULL stays NULL), S_OK */
 Object *obj_from_variant(const VARIANT *v, const ClassInfo *cls); /* VT_UNKNOWN/VT_DISPATCH of that class, or NULL */
 int guid_eq(const GUID *a, const GUID *b);
@@ -165,7 +165,7 @@ const EngineError *engine_error(HRESULT code);
 int engine_initialized(Object *engine);
 void engine_help(Object *engine, int32_t caller, void *handle, int32_t type, int32_t item); /* raises OnHelp */
 
-/* weak factories other jobs' files define; the Engine's getters answer E_NOTIMPL while one is missing */
+/* weak factories other files define; the Engine's getters answer E_NOTIMPL while one is missing */
 #define WEAK __attribute__((weak))
 WEAK Object *documents_new(Object *engine);
 WEAK Object *image_files_new(Object *engine);

@@ -54,7 +54,7 @@ static HRESULT engine_GetTimeOut(Engine *e, int32_t *out)
 	return hr;
 }
 
-/* the getters of other jobs' objects: made once by their file's factory, then kept */
+/* the getters of other files' objects: made once by their file's factory, then kept */
 static HRESULT child(Engine *e, Object **slot, Object *(*make)(Object *), void **out)
 {
 	if (!make)
