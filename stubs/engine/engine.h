@@ -20,7 +20,7 @@
  *   5. raise an event on every advised sink:  FIRE(f, &IID_IFooEvents, slot, HRESULT (*)(void *, int32_t), arg);
  *      the slot counts from 0 after the sink's QueryInterface, AddRef, Release, as the sink's VTABLE struct does.
  * Collections: embed Collection instead of Object and use coll_* (Count, Item, _NewEnum come ready-made).
- * Engine getters of other jobs' objects call the weak factories below; define one to hook your class in
+ * Engine getters of other files' objects call the weak factories below; define one to hook your class in
  * (return an object owned by the engine; the Engine keeps what the collection factories return).
  */
 #ifndef STUBS_ENGINE_H
