@@ -67,16 +67,16 @@ namespace Galtarix.OmniPageCSDK.IproPlus
       internal DocumentClassifierProjects(IntPtr ptrinterface,bool addref)
       {
          pInterface = ptrinterface;
-         IntPtr retval = vtable.Initialize(pInterface, false);
-         pGet_NewEnum = vtable.ReadFunction<Get_NewEnumDelegate>(ref retval);
-         pGetItem = vtable.ReadFunction<GetItemDelegate>(ref retval);
-         pGetCount = vtable.ReadFunction<GetCountDelegate>(ref retval);
-         pGetEngine = vtable.ReadFunction<GetEngineDelegate>(ref retval);
-         pAdd = vtable.ReadFunction<AddDelegate>(ref retval);
-         pRemove = vtable.ReadFunction<RemoveDelegate>(ref retval);
-         pRemoveAll = vtable.ReadFunction<RemoveAllDelegate>(ref retval);
-         pOpen = vtable.ReadFunction<OpenDelegate>(ref retval);
-         pItemByUniqueID = vtable.ReadFunction<ItemByUniqueIDDelegate>(ref retval);
+         IntPtr ptr = vtable.Initialize(pInterface, false);
+         pGet_NewEnum = vtable.ReadFunction<Get_NewEnumDelegate>(ref ptr);
+         pGetItem = vtable.ReadFunction<GetItemDelegate>(ref ptr);
+         pGetCount = vtable.ReadFunction<GetCountDelegate>(ref ptr);
+         pGetEngine = vtable.ReadFunction<GetEngineDelegate>(ref ptr);
+         pAdd = vtable.ReadFunction<AddDelegate>(ref ptr);
+         pRemove = vtable.ReadFunction<RemoveDelegate>(ref ptr);
+         pRemoveAll = vtable.ReadFunction<RemoveAllDelegate>(ref ptr);
+         pOpen = vtable.ReadFunction<OpenDelegate>(ref ptr);
+         pItemByUniqueID = vtable.ReadFunction<ItemByUniqueIDDelegate>(ref ptr);
 
          if (addref) vtable.pAddRef(pInterface);
          pIDocumentClassifierProjectsEvents = new IDocumentClassifierProjectsEvents(this);
