@@ -105,8 +105,8 @@ namespace Galtarix.OmniPageCSDK.IproPlus
         [System.Security.SecuritySafeCritical]
         public override bool Equals(Object obj)
         {
-            var i = obj as MemoryBitmap;
-            if (i == null || i.UniqueID != this.UniqueID)
+            var bitmap = obj as MemoryBitmap;
+            if (bitmap == null || bitmap.UniqueID != this.UniqueID)
                 return false;
             return true;
         }
